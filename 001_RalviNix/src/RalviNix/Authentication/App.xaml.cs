@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RalviNix.Authentication
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace RalviNix.SmartAnnotation.RevitJsonModels
+{
+    /// <summary>
+    /// An existing tag with its points and the element it hosts.
+    /// </summary>
+    public class IndependentTagModel
+    {
+        public int ElementId { get; set; }
+        public string UniqueId { get; set; }
+        public string TagText { get; set; }
+        public List<XYZModel> AllPoints { get; set; }
+        public ElementJsonModel Parent { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace RalviNix.Revit.CompositeApplication.Common;
+
+public interface IErrorHandler
+{
+    void Error(Exception exp);
+}

@@ -1,0 +1,10 @@
+using Autodesk.Revit.ApplicationServices;
+
+namespace RalviNix.Revit.CompositeApplication.Common.Services;
+
+public interface IRevitAccountService
+{
+    IRevitAccountInfo GetRevitAccount();
+
+    void Init(Application application);
+}

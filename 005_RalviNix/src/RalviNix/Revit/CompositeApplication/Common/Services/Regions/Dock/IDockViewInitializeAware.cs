@@ -1,0 +1,10 @@
+using System;
+
+namespace RalviNix.Revit.CompositeApplication.Common.Services.Regions.Dock;
+
+public interface IDockViewInitializeAware
+{
+    event EventHandler Reinitialize;
+
+    void Initialize();
+}

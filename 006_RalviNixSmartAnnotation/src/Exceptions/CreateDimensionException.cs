@@ -1,0 +1,13 @@
+using System;
+
+namespace RalviNix.SmartAnnotation.Exceptions;
+
+/// <summary>
+/// Raised when creating a dimension fails.
+/// </summary>
+internal class CreateDimensionException : Exception
+{
+  public CreateDimensionException(string message) : base(message)
+  {
+  }
+}

@@ -1,0 +1,8 @@
+namespace RalviNix.SmartAnnotation.Managers
+{
+    public class ExtractMetadataResult
+    {
+        public string JsonFileName { get; init; }
+        public string JsonFileNameZipped { get; init; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum AnnotationHostType
+    {
+        Element,
+        LinkElement
+    }
+}

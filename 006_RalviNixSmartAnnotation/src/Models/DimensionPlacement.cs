@@ -1,0 +1,14 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum DimensionPlacement
+    {
+        CenterLine,
+        Face,
+        InteriorFace,
+        ExteriorFace,
+        ObjectCenter,
+        Upper,
+        Lower,
+        Opening
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalviNix.SmartAnnotation.Models.ElementReference
+{
+    public enum FaceType
+    {
+        Above, 
+        Below
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalviNix.SmartAnnotation.Models.ElementReference
+{
+    public interface IFaceReference : ILineReference, IReference
+    {
+        FaceType FaceType { get; }
+    }
+}

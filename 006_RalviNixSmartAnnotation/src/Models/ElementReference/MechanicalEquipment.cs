@@ -1,0 +1,25 @@
+using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Models.DimensionReference;
+using System;
+using System.Collections.Generic;
+
+namespace RalviNix.SmartAnnotation.Models.ElementReference
+{
+    /// <summary>
+    /// References come from the shared family-instance logic; this class only fixes the category
+    /// and allowed placements.
+    /// </summary>
+    internal class MechanicalEquipment : FamilyInstanceReference
+    {
+        public static IDimensionReferenceModel DimensionReferences => new DimensionReferenceModel
+        {
+            Title = Labels.MechanicalEquipment,
+            Category = BuiltInCategory.OST_MechanicalEquipment,
+            Id = Guid.Parse(Constants.MechanicalEquipment),
+            Placements = new List<DimensionPlacement>
+                { DimensionPlacement.CenterLine, DimensionPlacement.ObjectCenter, DimensionPlacement.Face, DimensionPlacement.Opening }
+        };
+        public override BuiltInCategory Category => BuiltInCategory.OST_MechanicalEquipment;
+
+    }
+}

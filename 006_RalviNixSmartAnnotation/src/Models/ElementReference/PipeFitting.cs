@@ -1,0 +1,24 @@
+using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Models.DimensionReference;
+using System;
+using System.Collections.Generic;
+
+namespace RalviNix.SmartAnnotation.Models.ElementReference
+{
+    /// <summary>
+    /// References come from the shared family-instance logic; this class only fixes the category
+    /// and allowed placements.
+    /// </summary>
+    internal class PipeFitting : FamilyInstanceReference
+    {
+        public static IDimensionReferenceModel DimensionReferences => new DimensionReferenceModel
+        {
+            Title = Labels.PipeFitting,
+            Category = BuiltInCategory.OST_PipeFitting,
+            Id = Guid.Parse(Constants.PipeFitting),
+            Placements = new List<DimensionPlacement>
+            { DimensionPlacement.CenterLine, DimensionPlacement.ObjectCenter}
+        };
+        public override BuiltInCategory Category => BuiltInCategory.OST_PipeFitting;
+    }
+}

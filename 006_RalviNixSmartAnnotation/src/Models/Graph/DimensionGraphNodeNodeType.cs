@@ -1,0 +1,9 @@
+namespace RalviNix.SmartAnnotation.Models.Graph
+{
+    internal enum DimensionGraphNodeNodeType
+    {
+        Element,
+        ReferenceLine,
+        Root
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public interface IFabricationDimensionName
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum SettingTemplateType
+    {
+        Model, Link
+    }
+}

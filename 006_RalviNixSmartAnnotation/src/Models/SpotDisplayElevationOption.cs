@@ -1,0 +1,4 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum SpotDisplayElevationOption { ActualElevation, TopElevation, BottomElevation, TopAndBottomElevation };
+}

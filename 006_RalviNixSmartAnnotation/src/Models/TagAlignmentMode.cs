@@ -1,0 +1,7 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum TagAlignmentMode
+    {
+        Strict, Relax, Auto
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalviNix.SmartAnnotation.Models
+{
+    public enum TagLeaderMode
+    {
+        Auto,
+        Always,
+        Off
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalviNix.SmartAnnotation.RevitJsonModels
+{
+    public enum BoundingBoxType
+    {
+        Original,
+        RotatedTag,
+        Rendered,
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels
+{
+    public enum ArrangementResultTypes
+    {
+        Tag,
+        Dimension,
+        Shape
+    }
+}

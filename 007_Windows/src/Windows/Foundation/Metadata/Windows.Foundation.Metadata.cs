@@ -1,0 +1,44 @@
+#pragma warning disable 0169     // The field 'xxx' is never used
+
+#pragma warning disable 0414     // The field 'xxx' is assigned but its value is never used
+
+#pragma warning disable 1591 // CS1591: Missing XML comment for publicly visible type or member 'Type_or_Member'
+
+#pragma warning disable 8669 // The annotation for nullable reference types should only be used in code within a '#nullable' annotations context
+
+namespace Windows.Foundation.Metadata
+{
+    /// <summary>
+    /// AllowMultiple is true, so a class may carry several of these, for example for different
+    /// versions or platforms.
+    /// </summary>
+    [global::WinRT.WindowsRuntimeType("Windows.Foundation.FoundationContract")]
+    [global::System.AttributeUsage(global::System.AttributeTargets.Class, AllowMultiple = true)]
+    [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.10240.0")]
+    [global::Windows.Foundation.Metadata.ContractVersion(typeof(global::Windows.Foundation.Metadata.FoundationContract), 0x10000)]
+    internal sealed class ActivatableAttribute : global::System.Attribute
+    {
+        /// <summary>
+        /// Every constructor ignores its arguments. The values matter only as attribute data read
+        /// through reflection.
+        /// </summary>
+        public ActivatableAttribute(uint version)
+        {
+        }
+        public ActivatableAttribute(uint version, string type)
+        {
+        }
+        public ActivatableAttribute(uint version, global::Windows.Foundation.Metadata.Platform platform)
+        {
+        }
+        public ActivatableAttribute(global::System.Type type, uint version)
+        {
+        }
+        public ActivatableAttribute(global::System.Type type, uint version, string contractName)
+        {
+        }
+        public ActivatableAttribute(global::System.Type type, uint version, global::Windows.Foundation.Metadata.Platform platform)
+        {
+        }
+    }
+}
