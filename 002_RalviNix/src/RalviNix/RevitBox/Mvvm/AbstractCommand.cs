@@ -33,6 +33,8 @@ namespace RalviNix.RevitBox.Mvvm {
 
         public event EventHandler CanExecuteChanged;
 
+        public void NotifyCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+
         #endregion
     }
 }

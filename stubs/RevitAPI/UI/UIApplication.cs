@@ -1,0 +1,8 @@
+// Stand-in for Revit's Autodesk.Revit.UI.UIApplication: the running host and its active document.
+namespace Autodesk.Revit.UI
+{
+    public class UIApplication
+    {
+        public UIDocument ActiveUIDocument { get; set; }
+    }
+}
