@@ -2,7 +2,7 @@ namespace ClosedXML.Excel
 {
     internal struct XLMiscSliceContent
     {
-        internal XLComment Comment { get; set; }
+        internal IXLComment Comment { get; set; }
         internal XLHyperlink Hyperlink { get; set; }
         /// <summary>
         /// Nullable, so a missing index stays distinct from index zero.

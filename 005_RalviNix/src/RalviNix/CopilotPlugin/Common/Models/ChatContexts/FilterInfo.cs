@@ -1,0 +1,8 @@
+namespace RalviNix.CopilotPlugin.Common.Models.ChatContexts;
+
+/// <summary>
+/// The references ISymbolService.GetDocumentContext takes.
+/// </summary>
+public class FilterInfo
+{
+}

@@ -1,0 +1,8 @@
+namespace RalviNix.CopilotPlugin.Common.Services.Symbols;
+
+/// <summary>
+/// What ISymbolService.SearchAvailableSymbols returns.
+/// </summary>
+public class SymbolSearchResult
+{
+}
