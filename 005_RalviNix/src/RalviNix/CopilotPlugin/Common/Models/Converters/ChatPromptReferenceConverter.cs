@@ -27,7 +27,7 @@ public class ChatPromptReferenceConverter : JsonConverter
             return null;
 
         var jObject = JObject.Load(reader);
-        var typeName = (string?)jObject["type"];
+        var typeName = (string?)jObject.GetValue("type", StringComparison.OrdinalIgnoreCase);
         if (typeName == null || !GetReferenceTypes().TryGetValue(typeName, out var type))
             throw new JsonSerializationException($"Unknown reference type '{typeName}'.");
 

@@ -5,7 +5,7 @@ namespace RalviNix.Revit.CompositeApplication.Common.Attributes;
 /// <summary>
 /// Marks a class the container registers; IDependencyInfo.DependencyAttribute holds the one found.
 /// </summary>
-[AttributeUsage(AttributeTargets.Class, Inherited = false)]
+[AttributeUsage(AttributeTargets.Class)]
 public class DependencyAttribute : Attribute
 {
 }
