@@ -8,7 +8,7 @@ using WinRT;
 
 namespace Windows.Foundation
 {
-    [System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.10240.0")]
+    [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.10240.0")]
     [Windows.Foundation.Metadata.ContractVersion(typeof(Windows.Foundation.FoundationContract), 65536u)]
     [global::WinRT.ProjectedRuntimeClass("_default")]
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.FoundationContract")]
@@ -82,20 +82,20 @@ namespace Windows.Foundation
         bool IWinRTObject.HasUnwrappableNativeObject => true;
         WinRT.IObjectReference IWinRTObject.NativeObject => _inner;
 
-        private ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             Interlocked.CompareExchange(ref _queryInterfaceCache, new(), null);
             return _queryInterfaceCache;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-        ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-        private ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             Interlocked.CompareExchange(ref _additionalTypeData, new(), null);
             return _additionalTypeData;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
-        ConcurrentDictionary<System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         internal sealed partial class _IDeferralFactory : global::WinRT.IWinRTObject, IDynamicInterfaceCastable
         {
@@ -117,20 +117,20 @@ namespace Windows.Foundation
 
             bool global::WinRT.IWinRTObject.HasUnwrappableNativeObject => false;
 
-            private ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+            private ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
             {
                 Interlocked.CompareExchange(ref _queryInterfaceCache, new(), null);
                 return _queryInterfaceCache;
             }
-            private volatile ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-            ConcurrentDictionary<System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-            private ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+            private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+            ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+            private ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
             {
                 Interlocked.CompareExchange(ref _additionalTypeData, new(), null);
                 return _additionalTypeData;
             }
-            private volatile ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
-            ConcurrentDictionary<System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+            private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+            ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
         }
 
         public void Complete()
@@ -150,7 +150,7 @@ namespace Windows.Foundation
 
         CustomQueryInterfaceResult ICustomQueryInterface.GetInterface(ref Guid iid, out IntPtr ppv)
         {
-            ppv = (System.IntPtr)0;
+            ppv = (global::System.IntPtr)0;
             // IInspectable is left to default handling; other interfaces are queried on the native
             // deferral.
             if (IsOverridableInterface(in iid) || WinRT.InterfaceIIDs.IInspectable_IID == iid)

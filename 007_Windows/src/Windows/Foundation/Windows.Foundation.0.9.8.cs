@@ -44,11 +44,11 @@ namespace Windows.Foundation
             WinRT.ComWrappersHelper.Init(_inner, false);
         }
 
-        public static global::Windows.Foundation.MemoryBuffer FromAbi(System.IntPtr thisPtr)
+        public static global::Windows.Foundation.MemoryBuffer FromAbi(global::System.IntPtr thisPtr)
         {
             // A null native pointer maps to a null managed buffer rather than to a wrapper around
             // nothing.
-            if (thisPtr == System.IntPtr.Zero)
+            if (thisPtr == global::System.IntPtr.Zero)
                 return null;
             
             return MarshalInspectable<global::Windows.Foundation.MemoryBuffer>.FromAbi(thisPtr);
@@ -66,7 +66,7 @@ namespace Windows.Foundation
         /// Identity is native identity: two wrappers are equal when they hold the same interface
         /// pointer, and two nulls are equal because both map to IntPtr.Zero.
         /// </summary>
-        public static bool operator ==(MemoryBuffer x, MemoryBuffer y) => (x?.ThisPtr ?? System.IntPtr.Zero) == (y?.ThisPtr ?? System.IntPtr.Zero);
+        public static bool operator ==(MemoryBuffer x, MemoryBuffer y) => (x?.ThisPtr ?? global::System.IntPtr.Zero) == (y?.ThisPtr ?? global::System.IntPtr.Zero);
         public static bool operator !=(MemoryBuffer x, MemoryBuffer y) => !(x == y);
         public bool Equals(MemoryBuffer other) => this == other;
         public override bool Equals(object obj) => obj is MemoryBuffer that && this == that;
@@ -78,33 +78,33 @@ namespace Windows.Foundation
         bool global::WinRT.IWinRTObject.HasUnwrappableNativeObject => true;
         global::WinRT.IObjectReference global::WinRT.IWinRTObject.NativeObject => _inner;
 
-        private volatile System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> _queryInterfaceCache;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> _queryInterfaceCache;
 
-        private System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             // Lock-free lazy creation: when two threads race, only the first dictionary is stored
             // and both callers read back that same stored instance, so cached interface references
             // are never split across two caches.
-            System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>(), null);
             return _queryInterfaceCache;
         }
-        System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
 
-        private volatile System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
 
-        private System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             // Same publish-once pattern as the interface cache; a losing thread's dictionary is
             // thrown away unused.
-            System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
             return _additionalTypeData;
         }
-        System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         /// <summary>
         /// Prefers _inner directly and falls back to the IWinRTObject view of the same reference.
         /// </summary>
-        private System.IntPtr ThisPtr => _inner?.ThisPtr ?? ((global::WinRT.IWinRTObject)this).NativeObject.ThisPtr;
+        private global::System.IntPtr ThisPtr => _inner?.ThisPtr ?? ((global::WinRT.IWinRTObject)this).NativeObject.ThisPtr;
         private global::WinRT.IObjectReference _objRef_global__Windows_Foundation_IMemoryBuffer => _inner;
         /// <summary>
         /// _default is always null here, so every call goes through _inner and the ABI method
@@ -118,7 +118,7 @@ namespace Windows.Foundation
         {
             // The IDisposable view is created once and shared; the CompareExchange keeps every
             // caller disposing through the same wrapper object.
-            System.Threading.Interlocked.CompareExchange(ref _lazy_global__System_IDisposable, new global::WinRT.SingleInterfaceOptimizedObject(typeof(global::System.IDisposable), _inner ?? ((global::WinRT.IWinRTObject)this).NativeObject), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _lazy_global__System_IDisposable, new global::WinRT.SingleInterfaceOptimizedObject(typeof(global::System.IDisposable), _inner ?? ((global::WinRT.IWinRTObject)this).NativeObject), null);
             return _lazy_global__System_IDisposable;
         }
 
@@ -155,13 +155,13 @@ namespace Windows.Foundation
             return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
         }
 
-        internal sealed partial class _IMemoryBufferFactory : global::WinRT.IWinRTObject, System.Runtime.InteropServices.IDynamicInterfaceCastable
+        internal sealed partial class _IMemoryBufferFactory : global::WinRT.IWinRTObject, global::System.Runtime.InteropServices.IDynamicInterfaceCastable
         {
             private global::WinRT.IObjectReference _obj;
 
-            private volatile System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> _queryInterfaceCache;
+            private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> _queryInterfaceCache;
 
-            private volatile System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+            private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
 
             private nint ThisPtr => _obj.ThisPtr;
 
@@ -186,18 +186,18 @@ namespace Windows.Foundation
             /// </summary>
             bool global::WinRT.IWinRTObject.HasUnwrappableNativeObject => false;
 
-            private System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> MakeQueryInterfaceCache()
+            private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> MakeQueryInterfaceCache()
             {
-                System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>(), null);
+                global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>(), null);
                 return _queryInterfaceCache;
             }
-            System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-            private System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+            global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+            private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
             {
-                System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
+                global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
                 return _additionalTypeData;
             }
-            System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+            global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
         }
     }
 
@@ -217,7 +217,7 @@ namespace Windows.Foundation
         {
             // Publish-once lazy fetch: concurrent first callers may each query the factory, but
             // only the first result is stored and all of them return it.
-            System.Threading.Interlocked.CompareExchange(ref ___objRef_global__Windows_Foundation_IGuidHelperStatics, _factory._As(WinRT.GuidGenerator.GetIID(typeof(global::Windows.Foundation.IGuidHelperStatics).GetHelperType())), null);
+            global::System.Threading.Interlocked.CompareExchange(ref ___objRef_global__Windows_Foundation_IGuidHelperStatics, _factory._As(WinRT.GuidGenerator.GetIID(typeof(global::Windows.Foundation.IGuidHelperStatics).GetHelperType())), null);
             return ___objRef_global__Windows_Foundation_IGuidHelperStatics;
         }
         private static global::WinRT.IObjectReference _objRef_global__Windows_Foundation_IGuidHelperStatics => ___objRef_global__Windows_Foundation_IGuidHelperStatics ?? Make___objRef_global__Windows_Foundation_IGuidHelperStatics();
@@ -263,7 +263,7 @@ namespace Windows.Foundation
         {
             // Same publish-once CompareExchange pattern as in GuidHelper: the first stored
             // reference wins and every caller shares it.
-            System.Threading.Interlocked.CompareExchange(ref ___objRef_global__Windows_Foundation_IPropertyValueStatics, _factory._As(WinRT.GuidGenerator.GetIID(typeof(global::Windows.Foundation.IPropertyValueStatics).GetHelperType())), null);
+            global::System.Threading.Interlocked.CompareExchange(ref ___objRef_global__Windows_Foundation_IPropertyValueStatics, _factory._As(WinRT.GuidGenerator.GetIID(typeof(global::Windows.Foundation.IPropertyValueStatics).GetHelperType())), null);
             return ___objRef_global__Windows_Foundation_IPropertyValueStatics;
         }
         private static global::WinRT.IObjectReference _objRef_global__Windows_Foundation_IPropertyValueStatics => ___objRef_global__Windows_Foundation_IPropertyValueStatics ?? Make___objRef_global__Windows_Foundation_IPropertyValueStatics();

@@ -16,8 +16,8 @@ namespace Windows.Foundation.Collections {
         private volatile global::WinRT.IObjectReference ___objRef_global__System_Collections_Generic_IDictionary_string__string_;
         private volatile global::WinRT.IObjectReference ___objRef_global__System_Collections_Generic_IEnumerable_global__System_Collections_Generic_KeyValuePair_string__string__;
         private volatile global::WinRT.IObjectReference ___objRef_global__Windows_Foundation_Collections_IObservableMap_string__string_;
-        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
 
         /// <summary>
         /// Uses _inner when it is set and otherwise falls back to NativeObject. Equality and
@@ -91,7 +91,7 @@ namespace Windows.Foundation.Collections {
         /// This lookup cache is passed to the indexer getter, TryGetValue and Contains. Setters,
         /// Add, Remove and Clear do not receive it.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, (System.IntPtr abi, string value)> _lookupCache = new System.Collections.Generic.Dictionary<string, (System.IntPtr abi, string value)>();
+        private global::System.Collections.Generic.Dictionary<string, (global::System.IntPtr abi, string value)> _lookupCache = new global::System.Collections.Generic.Dictionary<string, (global::System.IntPtr abi, string value)>();
 
         /// <summary>
         /// Narrows the incoming reference to the IDictionary&lt;string, string&gt; interface, so
@@ -116,21 +116,21 @@ namespace Windows.Foundation.Collections {
         public override int GetHashCode() => ThisPtr.GetHashCode();
         bool global::WinRT.IWinRTObject.HasUnwrappableNativeObject => true;
         global::WinRT.IObjectReference global::WinRT.IWinRTObject.NativeObject => _inner;
-        private global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             // Only the first cache created is kept, so concurrent first callers all end up sharing
             // a single dictionary.
-            global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference>(), null);
             return _queryInterfaceCache;
         }
-        global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-        private global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             // Same first-writer-wins creation as the query-interface cache.
-            global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
             return _additionalTypeData;
         }
-        global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         public global::System.Collections.Generic.ICollection<string> Keys => global::ABI.System.Collections.Generic.IDictionaryMethods<string, string>.get_Keys(_objRef_global__System_Collections_Generic_IDictionary_string__string_);
 
@@ -220,14 +220,14 @@ namespace Windows.Foundation.Collections {
         /// registration.
         /// </summary>
         event global::Windows.Foundation.Collections.MapChangedEventHandler<string, string> global::Windows.Foundation.Collections.IObservableMap<string, string>.MapChanged { add => MapChanged += value; remove => MapChanged -= value; }
-        private bool IsOverridableInterface(System.Guid iid)
+        private bool IsOverridableInterface(global::System.Guid iid)
         {
             return false;
         }
         /// <summary>
         /// ppv starts at zero so that it is zero on every NotHandled return.
         /// </summary>
-        global::System.Runtime.InteropServices.CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref System.Guid iid, out System.IntPtr ppv)
+        global::System.Runtime.InteropServices.CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref global::System.Guid iid, out global::System.IntPtr ppv)
         {
             ppv = global::System.IntPtr.Zero;
             // IInspectable is left to the runtime. IsOverridableInterface always returns false
@@ -262,8 +262,8 @@ namespace Windows.Foundation.Collections {
         private volatile global::WinRT.IObjectReference ___objRef_global__Windows_Foundation_Collections_IObservableMap_string__object_;
         private volatile global::WinRT.IObjectReference ___objRef_global__System_Collections_Generic_IDictionary_string__object_;
         private volatile global::WinRT.IObjectReference ___objRef_global__System_Collections_Generic_IEnumerable_global__System_Collections_Generic_KeyValuePair_string__object__;
-        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+        private volatile global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
 
         private global::System.IntPtr ThisPtr => _inner is null ? ((global::WinRT.IWinRTObject)this).NativeObject.ThisPtr : _inner.ThisPtr;
         /// <summary>
@@ -328,7 +328,7 @@ namespace Windows.Foundation.Collections {
         /// Lookups from the indexer getter, TryGetValue and Contains go through this cache. Writes
         /// do not receive it.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, (System.IntPtr abi, object value)> _lookupCache = new System.Collections.Generic.Dictionary<string, (System.IntPtr abi, object value)>();
+        private global::System.Collections.Generic.Dictionary<string, (global::System.IntPtr abi, object value)> _lookupCache = new global::System.Collections.Generic.Dictionary<string, (global::System.IntPtr abi, object value)>();
 
         /// <summary>
         /// Unlike StringMap, this narrows to IPropertySet, so _inner and the IPropertySet reference
@@ -353,20 +353,20 @@ namespace Windows.Foundation.Collections {
         public override int GetHashCode() => ThisPtr.GetHashCode();
         bool global::WinRT.IWinRTObject.HasUnwrappableNativeObject => true;
         global::WinRT.IObjectReference global::WinRT.IWinRTObject.NativeObject => _inner;
-        private global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             // Only the first cache created survives a race.
-            global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _queryInterfaceCache, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference>(), null);
             return _queryInterfaceCache;
         }
-        global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-        private global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference> global::WinRT.IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             // Only the first dictionary created survives a race.
-            global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object>(), null);
+            global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>(), null);
             return _additionalTypeData;
         }
-        global::System.Collections.Concurrent.ConcurrentDictionary<System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         /// <summary>
         /// Subscribing and unsubscribing both fetch the handler pair for this wrapper from the
@@ -454,11 +454,11 @@ namespace Windows.Foundation.Collections {
             return GetEnumerator();
         }
 
-        private bool IsOverridableInterface(System.Guid iid)
+        private bool IsOverridableInterface(global::System.Guid iid)
         {
             return false;
         }
-        global::System.Runtime.InteropServices.CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref System.Guid iid, out System.IntPtr ppv)
+        global::System.Runtime.InteropServices.CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref global::System.Guid iid, out global::System.IntPtr ppv)
         {
             ppv = global::System.IntPtr.Zero;
             // IInspectable is not answered here. The overridable check always returns false.

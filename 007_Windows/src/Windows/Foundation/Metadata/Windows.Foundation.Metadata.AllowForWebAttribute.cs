@@ -14,7 +14,7 @@ namespace Windows.Foundation.Metadata
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.FoundationContract")]
     [global::System.AttributeUsage(global::System.AttributeTargets.Class, AllowMultiple = false)]
     [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.10240.0")]
-    [global::Windows.Foundation.Metadata.ContractVersion(typeof(global::Windows.Foundation.Metadata.FoundationContract), 0x10000)]
+    [global::Windows.Foundation.Metadata.ContractVersion(typeof(global::Windows.Foundation.FoundationContract), 0x10000)]
     internal sealed class AllowForWebAttribute : global::System.Attribute
     {
         public AllowForWebAttribute()

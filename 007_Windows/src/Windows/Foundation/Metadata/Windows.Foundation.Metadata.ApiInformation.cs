@@ -16,7 +16,7 @@ namespace Windows.Foundation.Metadata
     /// </summary>
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.FoundationContract")]
     [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.10240.0")]
-    [global::Windows.Foundation.Metadata.ContractVersion(typeof(global::Windows.Foundation.Metadata.FoundationContract), 0x10000)]
+    [global::Windows.Foundation.Metadata.ContractVersion(typeof(global::Windows.Foundation.FoundationContract), 0x10000)]
     internal static class ApiInformation
     {
         /// <summary>

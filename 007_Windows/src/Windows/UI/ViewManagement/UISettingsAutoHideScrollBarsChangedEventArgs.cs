@@ -12,7 +12,7 @@ namespace Windows.UI.ViewManagement
     /// Thin wrapper over a native event-args object; it holds only the COM reference, so identity
     /// and equality follow the native pointer.
     /// </summary>
-    [System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.18362.0")]
+    [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.18362.0")]
     [Windows.Foundation.Metadata.ContractVersion(typeof(Windows.Foundation.UniversalApiContract), 524288u)]
     [global::WinRT.ProjectedRuntimeClass("_default")]
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.UniversalApiContract")]
@@ -59,22 +59,22 @@ namespace Windows.UI.ViewManagement
         bool IWinRTObject.HasUnwrappableNativeObject => true;
         WinRT.IObjectReference IWinRTObject.NativeObject => _inner;
 
-        private ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             // Only the first thread's dictionary is kept; a loser's new instance is discarded and
             // the stored one returned, so every caller sees one cache.
             Interlocked.CompareExchange(ref _queryInterfaceCache, new(), null);
             return _queryInterfaceCache;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-        ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-        private ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             Interlocked.CompareExchange(ref _additionalTypeData, new(), null);
             return _additionalTypeData;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
-        ConcurrentDictionary<System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         /// <summary>
         /// Always false here, so no interface is routed to managed overrides.
@@ -83,7 +83,7 @@ namespace Windows.UI.ViewManagement
 
         CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref Guid iid, out IntPtr ppv)
         {
-            ppv = (System.IntPtr)0;
+            ppv = (global::System.IntPtr)0;
             // IInspectable is left to the runtime's default handling rather than forwarded to the
             // native object.
             if (IsOverridableInterface(in iid) || WinRT.InterfaceIIDs.IInspectable_IID == iid)

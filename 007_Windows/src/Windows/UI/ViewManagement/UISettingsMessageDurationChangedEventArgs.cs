@@ -12,7 +12,7 @@ namespace Windows.UI.ViewManagement
     /// Same wrapper pattern as the scroll-bar args, but needs a newer OS build, so callers on older
     /// Windows must not rely on this event.
     /// </summary>
-    [System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.19041.0")]
+    [global::System.Runtime.Versioning.SupportedOSPlatform("Windows10.0.19041.0")]
     [Windows.Foundation.Metadata.ContractVersion(typeof(Windows.Foundation.UniversalApiContract), 655360u)]
     [global::WinRT.ProjectedRuntimeClass("_default")]
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.UniversalApiContract")]
@@ -54,22 +54,22 @@ namespace Windows.UI.ViewManagement
         bool IWinRTObject.HasUnwrappableNativeObject => true;
         WinRT.IObjectReference IWinRTObject.NativeObject => _inner;
 
-        private ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> MakeQueryInterfaceCache()
         {
             // First writer wins; later calls return the already stored dictionary, so lazily
             // creating it is race-free.
             Interlocked.CompareExchange(ref _queryInterfaceCache, new(), null);
             return _queryInterfaceCache;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
-        ConcurrentDictionary<System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
-        private ConcurrentDictionary<System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> _queryInterfaceCache;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, WinRT.IObjectReference> IWinRTObject.QueryInterfaceCache => _queryInterfaceCache ?? MakeQueryInterfaceCache();
+        private ConcurrentDictionary<global::System.RuntimeTypeHandle, object> MakeAdditionalTypeData()
         {
             Interlocked.CompareExchange(ref _additionalTypeData, new(), null);
             return _additionalTypeData;
         }
-        private volatile ConcurrentDictionary<System.RuntimeTypeHandle, object> _additionalTypeData;
-        ConcurrentDictionary<System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+        private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
+        ConcurrentDictionary<global::System.RuntimeTypeHandle, object> IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
 
         /// <summary>
         /// Constant false, so no interface ID gets custom handling.
@@ -78,7 +78,7 @@ namespace Windows.UI.ViewManagement
 
         CustomQueryInterfaceResult global::System.Runtime.InteropServices.ICustomQueryInterface.GetInterface(ref Guid iid, out IntPtr ppv)
         {
-            ppv = (System.IntPtr)0;
+            ppv = (global::System.IntPtr)0;
             // IInspectable is not forwarded; the runtime answers it itself.
             if (IsOverridableInterface(in iid) || WinRT.InterfaceIIDs.IInspectable_IID == iid)
                 return CustomQueryInterfaceResult.NotHandled;

@@ -15,7 +15,7 @@ namespace ABI.Windows.Foundation.Metadata
         /// UnmanagedCallersOnly with stdcall means this method is called only from native code
         /// through its function pointer, never directly from managed code.
         /// </summary>
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsTypePresent_0(global::System.IntPtr thisPtr, global::System.IntPtr typeName, byte* result)
         {
             // The out value is cleared first so a failing call leaves false in result, not stale
@@ -38,7 +38,7 @@ namespace ABI.Windows.Foundation.Metadata
             // Zero is the success HRESULT; result is only meaningful when this is returned.
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsMethodPresent_1(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr methodName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -58,7 +58,7 @@ namespace ABI.Windows.Foundation.Metadata
         /// <summary>
         /// Overload of the method query that also checks the number of input parameters.
         /// </summary>
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsMethodPresent_2(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr methodName, uint inputParameterCount, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -76,7 +76,7 @@ namespace ABI.Windows.Foundation.Metadata
             }
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsEventPresent_3(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr eventName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -93,7 +93,7 @@ namespace ABI.Windows.Foundation.Metadata
             }
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsPropertyPresent_4(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr propertyName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -110,7 +110,7 @@ namespace ABI.Windows.Foundation.Metadata
             }
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsReadOnlyPropertyPresent_5(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr propertyName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -127,7 +127,7 @@ namespace ABI.Windows.Foundation.Metadata
             }
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsWriteablePropertyPresent_6(global::System.IntPtr thisPtr, global::System.IntPtr typeName, global::System.IntPtr propertyName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -144,7 +144,7 @@ namespace ABI.Windows.Foundation.Metadata
             }
             return 0;
         }
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsEnumNamedValuePresent_7(global::System.IntPtr thisPtr, global::System.IntPtr enumTypeName, global::System.IntPtr valueName, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -164,7 +164,7 @@ namespace ABI.Windows.Foundation.Metadata
         /// <summary>
         /// Contract check by major version only.
         /// </summary>
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsApiContractPresent_8(global::System.IntPtr thisPtr, global::System.IntPtr contractName, ushort majorVersion, byte* result)
         {
             var __result = default(global::System.Boolean);
@@ -184,7 +184,7 @@ namespace ABI.Windows.Foundation.Metadata
         /// <summary>
         /// Contract check by both major and minor version; both arrive as unsigned 16-bit values.
         /// </summary>
-        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
+        [global::System.Runtime.InteropServices.UnmanagedCallersOnly(CallConvs = new global::System.Type[] { typeof(global::System.Runtime.CompilerServices.CallConvStdcall) })]
         private static unsafe int Do_Abi_IsApiContractPresent_9(global::System.IntPtr thisPtr, global::System.IntPtr contractName, ushort majorVersion, ushort minorVersion, byte* result)
         {
             var __result = default(global::System.Boolean);
