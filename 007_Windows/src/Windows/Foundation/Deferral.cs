@@ -27,7 +27,7 @@ namespace Windows.Foundation
         /// </summary>
         private global::System.IDisposable Make__lazy_global__System_IDisposable()
         {
-            Interlocked.CompareExchange(ref _lazy_global__System_IDisposable, ((global::System.IDisposable)new global::WinRT.SingleInterfaceOptimizedObject(typeof(global::System.IDisposable), _inner ?? ((global::WinRT.IWinRTObject)this).NativeObject)), null);
+            Interlocked.CompareExchange(ref _lazy_global__System_IDisposable, ((global::System.IDisposable)(object)new global::WinRT.SingleInterfaceOptimizedObject(typeof(global::System.IDisposable), _inner ?? ((global::WinRT.IWinRTObject)this).NativeObject)), null);
             return _lazy_global__System_IDisposable;
         }
 
@@ -131,6 +131,22 @@ namespace Windows.Foundation
             }
             private volatile ConcurrentDictionary<global::System.RuntimeTypeHandle, object> _additionalTypeData;
             ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+
+            public unsafe nint Create(global::Windows.Foundation.DeferralCompletedHandler handler)
+            {
+                ObjectReferenceValue __handler = default;
+                nint __retval = default;
+                try
+                {
+                    __handler = global::ABI.Windows.Foundation.DeferralCompletedHandler.CreateMarshaler2(handler);
+                    global::WinRT.ExceptionHelpers.ThrowExceptionForHR((*(delegate* unmanaged[Stdcall]<nint, nint, nint*, int>**)ThisPtr)[6](ThisPtr, MarshalInspectable<object>.GetAbi(__handler), &__retval));
+                    return __retval;
+                }
+                finally
+                {
+                    MarshalInspectable<object>.DisposeMarshaler(__handler);
+                }
+            }
         }
 
         public void Complete()

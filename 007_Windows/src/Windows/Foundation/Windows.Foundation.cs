@@ -231,6 +231,16 @@ namespace Windows.Foundation
                 return _additionalTypeData;
             }
             global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => this._additionalTypeData ?? MakeAdditionalTypeData();
+            public unsafe global::System.IntPtr CreateWwwFormUrlDecoder(string query)
+            {
+                global::WinRT.MarshalString.Pinnable __query = new(query);
+                global::System.IntPtr __retval = default;
+                fixed (void* ___query = __query)
+                {
+                    global::WinRT.ExceptionHelpers.ThrowExceptionForHR((*(delegate* unmanaged[Stdcall]<global::System.IntPtr, global::System.IntPtr, global::System.IntPtr*, int>**)ThisPtr)[6](ThisPtr, global::WinRT.MarshalString.GetAbi(ref __query), &__retval));
+                }
+                return __retval;
+            }
         }
     }
 }

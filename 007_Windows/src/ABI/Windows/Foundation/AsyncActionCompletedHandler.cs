@@ -79,6 +79,22 @@ namespace ABI.Windows.Foundation
                 global::System.Threading.Interlocked.CompareExchange(ref _additionalTypeData, new global::System.Collections.Concurrent.ConcurrentDictionary<RuntimeTypeHandle, object>(), null);
                 return _additionalTypeData;
             }
+
+            public unsafe void Invoke(global::Windows.Foundation.IAsyncAction asyncInfo, global::Windows.Foundation.AsyncStatus asyncStatus)
+            {
+                var ThisPtr = _nativeDelegate.ThisPtr;
+                var abiInvoke = (delegate* unmanaged[Stdcall]<IntPtr, IntPtr, global::Windows.Foundation.AsyncStatus, int>)_nativeDelegate.Vftbl.Invoke;
+                ObjectReferenceValue __asyncInfo = default;
+                try
+                {
+                    __asyncInfo = MarshalInterface<global::Windows.Foundation.IAsyncAction>.CreateMarshaler2(asyncInfo);
+                    ExceptionHelpers.ThrowExceptionForHR(abiInvoke(ThisPtr, MarshalInspectable<object>.GetAbi(__asyncInfo), asyncStatus));
+                }
+                finally
+                {
+                    MarshalInspectable<object>.DisposeMarshaler(__asyncInfo);
+                }
+            }
         }
 
         /// <summary>
