@@ -3,8 +3,7 @@ namespace Windows.Foundation
 {
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.FoundationContract")]
     [global::System.Runtime.InteropServices.Guid("D6269732-3B7F-46A7-B40B-4FDCA2A2C693")]
-    internal interface IDeferral : global::System.IDisposable
+    internal interface IDeferral
     {
-        void Complete();
     }
 }

@@ -3,8 +3,7 @@ namespace Windows.Foundation
 {
     [global::WinRT.WindowsRuntimeType("Windows.Foundation.UniversalApiContract")]
     [global::System.Runtime.InteropServices.Guid("D45A0451-F225-4542-9296-0E1DF5D254DF")]
-    internal interface IWwwFormUrlDecoderRuntimeClass : global::System.Collections.Generic.IReadOnlyList<IWwwFormUrlDecoderEntry>
+    internal interface IWwwFormUrlDecoderRuntimeClass
     {
-        string GetFirstValueByName(string name);
     }
 }
