@@ -3,7 +3,7 @@ namespace WinRT
 {
     internal static class ActivationFactory<T>
     {
-        private static readonly BaseActivationFactory _factory = new BaseActivationFactory(typeof(T).Namespace, typeof(T).FullName);
+        private static readonly BaseActivationFactory _factory = new BaseActivationFactory(typeof(T).Namespace!, typeof(T).FullName!);
 
         public static IObjectReference As(global::System.Guid iid) => _factory._As(iid);
 

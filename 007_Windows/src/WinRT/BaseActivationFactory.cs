@@ -4,7 +4,7 @@ namespace WinRT
     internal class BaseActivationFactory
     {
         private readonly string _typeFullName;
-        private IObjectReference _IActivationFactory;
+        private IObjectReference? _IActivationFactory;
 
         public BaseActivationFactory(string typeNamespace, string typeFullName) => _typeFullName = typeFullName;
 

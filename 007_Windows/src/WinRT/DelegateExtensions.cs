@@ -5,7 +5,7 @@ namespace WinRT
     {
         public static void DynamicInvokeAbi(this global::System.Delegate del, object[] invoke_params)
         {
-            global::System.Runtime.InteropServices.Marshal.ThrowExceptionForHR((int)del.DynamicInvoke(invoke_params));
+            global::System.Runtime.InteropServices.Marshal.ThrowExceptionForHR((int)del.DynamicInvoke(invoke_params)!);
         }
     }
 }
