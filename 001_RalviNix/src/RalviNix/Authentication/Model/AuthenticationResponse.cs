@@ -46,6 +46,13 @@ namespace RalviNix.Authentication.Model
         [JsonProperty("token_expires_at")]
         public DateTime TokenExpireDate { get; set; }
 
+        // The smart annotation add-in reads these under their wire names.
+        [JsonIgnore] public string plugin_name => PluginName;
+        [JsonIgnore] public string shopify_username => ShopifyUsername;
+        [JsonIgnore] public DateTime valid_until => ValidUntil;
+        [JsonIgnore] public string signature => Signature;
+        [JsonIgnore] public string message => Message;
+
     }
 
     public class Feature {

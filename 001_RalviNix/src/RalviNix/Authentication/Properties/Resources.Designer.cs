@@ -402,5 +402,53 @@ namespace RalviNix.Authentication.Properties {
                 return ResourceManager.GetString("UsernameTextBoxTooltip", resourceCulture);
             }
         }
+        
+        public static string ColonSemiColon {
+            get {
+                return ResourceManager.GetString("ColonSemiColon", resourceCulture);
+            }
+        }
+        
+        public static string CommaDot {
+            get {
+                return ResourceManager.GetString("CommaDot", resourceCulture);
+            }
+        }
+        
+        public static string CommaSemiColon {
+            get {
+                return ResourceManager.GetString("CommaSemiColon", resourceCulture);
+            }
+        }
+        
+        public static string DefaultWebException {
+            get {
+                return ResourceManager.GetString("DefaultWebException", resourceCulture);
+            }
+        }
+        
+        public static string DotMessage {
+            get {
+                return ResourceManager.GetString("DotMessage", resourceCulture);
+            }
+        }
+        
+        public static string LoginFailedCaption {
+            get {
+                return ResourceManager.GetString("LoginFailedCaption", resourceCulture);
+            }
+        }
+        
+        public static string UnexpectedError {
+            get {
+                return ResourceManager.GetString("UnexpectedError", resourceCulture);
+            }
+        }
+        
+        public static string UserFeedbackWebIssuedErrorMessage {
+            get {
+                return ResourceManager.GetString("UserFeedbackWebIssuedErrorMessage", resourceCulture);
+            }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using App.Resources2;
 using RalviNix.Authentication.Constants;
 using RalviNix.Authentication.Model;
-using RalviNix.Authentication.Utils;
 using Newtonsoft.Json;
 using System;
 using System.IO;

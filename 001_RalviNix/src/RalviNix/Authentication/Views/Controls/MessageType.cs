@@ -1,4 +1,3 @@
-using RalviNix.Authentication.Core;
 
 namespace RalviNix.Authentication.Views.Controls
 {
