@@ -5,6 +5,7 @@ using Xunit;
 
 namespace RalviNix.Authentication.Tests
 {
+    [Collection("Token store")]
     public class AccountControllerTests
     {
         [Fact]
@@ -42,6 +43,15 @@ namespace RalviNix.Authentication.Tests
             Assert.Equal(validUntil, token.valid_until);
             Assert.Equal("sig", token.Signature);
             Assert.Equal("SUCCESSFUL", token.message);
+        }
+
+        [Fact]
+        public void EachPluginKeepsItsOwnToken()
+        {
+            new TokenRepository("TestFirst").SetToken(new AuthenticationResponse { Signature = "first" });
+            new TokenRepository("TestSecond").SetToken(new AuthenticationResponse { Signature = "second" });
+
+            Assert.Equal("first", new TokenRepository("TestFirst").GetToken().Signature);
         }
     }
 }
