@@ -38,6 +38,7 @@ namespace RalviNix.Authentication.Controllers
             var isAuthenticated = false;
             try
             {
+                // The user name fills the request's username field (the service's version argument).
                 using (var authenticationService = new AuthenticationService(_product, _userName, _loginUserId))
                 {
                     var token = _tokenRepository.GetToken();
