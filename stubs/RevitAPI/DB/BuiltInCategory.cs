@@ -14,6 +14,7 @@ namespace Autodesk.Revit.DB
         OST_MechanicalEquipment = -2001140,
         OST_FabricationDuctwork = -2008193,
         OST_FabricationPipework = -2008208,
+        OST_FabricationHangers = -2008203,
         OST_DuctTags = -2008017,
         OST_PipeTags = -2008047,
         OST_Dimensions = -2000260,

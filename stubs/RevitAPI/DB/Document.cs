@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
             element.Id = new ElementId(_nextId++);
             element.Document = this;
             _elements[element.Id] = element;
+            Record($"Element made: {element.GetType().Name} {element.Id}");
             return element;
         }
 
@@ -27,10 +28,45 @@ namespace Autodesk.Revit.DB
         {
             var deleted = new List<ElementId>();
             if (id != null && _elements.Remove(id))
+            {
                 deleted.Add(id);
+                Record($"Element deleted: {id}");
+            }
             return deleted;
         }
 
         public ICollection<ElementId> Delete(ICollection<ElementId> ids) => ids.ToList().SelectMany(Delete).ToList();
+
+        /// <summary>What was done to the model (transactions, elements made or deleted), for the host to print.</summary>
+        public List<string> Records { get; } = new List<string>();
+
+        public void Record(string text) => Records.Add(text);
+
+        public View ActiveView { get; set; }
+        public bool IsModifiable { get; set; } = true;
+        public bool IsReadOnly { get; set; }
+        public bool IsLinked { get; set; }
+        public bool IsWorkshared { get; set; }
+        public Autodesk.Revit.ApplicationServices.Application Application { get; set; }
+        public ProjectInfo ProjectInformation { get; set; }
+        public Units Units { get; set; } = new Units(UnitSystem.Imperial);
+
+        public Units GetUnits() => Units;
+
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
+
+        public Element GetElement(string uniqueId) => _elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
+
+        public void Regenerate() { }
+
+        /// <summary>Writes a placeholder DXF per view into the folder (the host's drawing writer is not rebuilt).</summary>
+        public bool Export(string folder, string name, ICollection<ElementId> views, DXFExportOptions options)
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, name.EndsWith(".dxf", StringComparison.OrdinalIgnoreCase) ? name : name + ".dxf"),
+                "0\nSECTION\n2\nENTITIES\n0\nENDSEC\n0\nEOF\n");
+            Record($"Exported DXF: {name}");
+            return true;
+        }
     }
 }

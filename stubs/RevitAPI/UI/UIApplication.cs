@@ -4,5 +4,11 @@ namespace Autodesk.Revit.UI
     public class UIApplication
     {
         public UIDocument ActiveUIDocument { get; set; }
+
+        public Autodesk.Revit.ApplicationServices.Application Application { get; set; } = new Autodesk.Revit.ApplicationServices.Application();
+
+        public event EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
+
+        public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
     }
 }

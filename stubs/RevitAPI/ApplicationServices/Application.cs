@@ -1,0 +1,17 @@
+// Stand-in for Revit's Autodesk.Revit.ApplicationServices.Application: the running host application.
+using Autodesk.Revit.DB.Events;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public class Application
+    {
+        public string VersionNumber { get; set; } = "2024";
+        public string VersionName { get; set; } = "Autodesk Revit 2024";
+        public string Username { get; set; } = Environment.UserName;
+        public double ShortCurveTolerance { get; set; } = 0.00256;
+        public string SharedParametersFilename { get; set; } = string.Empty;
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
+        /// <summary>Tells the add-ins what a transaction changed (the host calls it).</summary>
+        public void RaiseDocumentChanged(DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
+    }
+}

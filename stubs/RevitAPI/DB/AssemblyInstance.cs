@@ -1,0 +1,9 @@
+// Stand-in for Revit's Autodesk.Revit.DB.AssemblyInstance: an assembly of elements.
+namespace Autodesk.Revit.DB
+{
+    public class AssemblyInstance : Element
+    {
+        public List<ElementId> MemberIds { get; } = new List<ElementId>();
+        public ICollection<ElementId> GetMemberIds() => MemberIds;
+    }
+}

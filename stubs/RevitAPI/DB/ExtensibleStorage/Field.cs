@@ -1,0 +1,15 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ExtensibleStorage.Field: a field of a schema.
+namespace Autodesk.Revit.DB.ExtensibleStorage
+{
+    public class Field
+    {
+        internal Field(string fieldName, Type valueType)
+        {
+            FieldName = fieldName;
+            ValueType = valueType;
+        }
+        public string FieldName { get; }
+        public Type ValueType { get; }
+        public Schema Schema { get; internal set; }
+    }
+}

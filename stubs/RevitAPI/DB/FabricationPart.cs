@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FabricationPart: a fabrication duct, pipe, hanger or containment part.
+namespace Autodesk.Revit.DB
+{
+    public class FabricationPart : Element
+    {
+        public ConnectorManager ConnectorManager { get; } = new ConnectorManager();
+        public int ServiceId { get; set; }
+        public string ServiceName { get; set; } = string.Empty;
+        public Dictionary<FabricationDimensionDefinition, double> DimensionValues { get; } = new Dictionary<FabricationDimensionDefinition, double>();
+        public IList<FabricationDimensionDefinition> GetDimensions() => DimensionValues.Keys.ToList();
+        public double GetDimensionValue(FabricationDimensionDefinition dimension) => DimensionValues.TryGetValue(dimension, out var value) ? value : 0;
+        public bool IsAHanger() => Category?.BuiltInCategory == BuiltInCategory.OST_FabricationHangers;
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FabricationServiceButton: a button of a fabrication service palette.
+namespace Autodesk.Revit.DB
+{
+    public class FabricationServiceButton
+    {
+        public FabricationServiceButton(string name, int conditionCount = 1)
+        {
+            Name = name;
+            ConditionCount = conditionCount;
+        }
+        public string Name { get; }
+        public int ConditionCount { get; }
+    }
+}

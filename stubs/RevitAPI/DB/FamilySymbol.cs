@@ -1,0 +1,10 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FamilySymbol: a family type.
+namespace Autodesk.Revit.DB
+{
+    public class FamilySymbol : ElementType
+    {
+        public Family Family { get; set; }
+        public bool IsActive { get; set; } = true;
+        public void Activate() => IsActive = true;
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FilteredElementCollector: filters the elements of a document (class, category, view, type or instance) for real.
+using System.Collections;
+
+namespace Autodesk.Revit.DB
+{
+    public class FilteredElementCollector : IEnumerable<Element>
+    {
+        private IEnumerable<Element> _elements;
+        
+        public FilteredElementCollector(Document document)
+        {
+            _elements = document.Elements.ToList();
+        }
+        
+        public FilteredElementCollector(Document document, ElementId viewId)
+        {
+            _elements = document.Elements.Where(e => !(e is View) && (!e.ViewSpecific || e.OwnerViewId == viewId)).ToList();
+        }
+        
+        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
+        {
+            _elements = elementIds.Select(document.GetElement).Where(e => e != null).ToList();
+        }
+        
+        private FilteredElementCollector Where(Func<Element, bool> predicate)
+        {
+            _elements = _elements.Where(predicate).ToList();
+            return this;
+        }
+        
+        public FilteredElementCollector OfClass(Type type) => Where(type.IsInstanceOfType);
+        public FilteredElementCollector OfCategory(BuiltInCategory category) => Where(e => e.Category?.BuiltInCategory == category);
+        public FilteredElementCollector OfCategoryId(ElementId categoryId) => Where(e => e.Category?.Id == categoryId);
+        public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
+        public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
+        public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesElement);
+        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => Where(e => !idsToExclude.Contains(e.Id));
+        public FilteredElementCollector OwnedByView(ElementId viewId) => Where(e => e.OwnerViewId == viewId);
+        public IList<Element> ToElements() => _elements.ToList();
+        public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();
+        public Element FirstElement() => _elements.FirstOrDefault();
+        public ElementId FirstElementId() => _elements.FirstOrDefault()?.Id;
+        public int GetElementCount() => _elements.Count();
+        public IEnumerator<Element> GetEnumerator() => _elements.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for Revit's Autodesk.Revit.DB.IndependentTag: a tag of one or more elements in a view.
+namespace Autodesk.Revit.DB
+{
+    public class IndependentTag : Element
+    {
+        public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
+        public bool HasLeader { get; set; }
+        public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Free;
+        public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
+        public double RotationAngle { get; set; }
+        public bool IsMaterialTag { get; set; }
+        public bool IsMulticategoryTag { get; set; }
+        public bool IsOrphaned => TaggedReferences.Count == 0;
+        public string TagText { get; set; } = string.Empty;
+        public List<LinkElementId> TaggedIds { get; } = new List<LinkElementId>();
+        public List<Reference> TaggedReferences { get; } = new List<Reference>();
+        public Dictionary<string, XYZ> LeaderEnds { get; } = new Dictionary<string, XYZ>();
+        public Dictionary<string, XYZ> LeaderElbows { get; } = new Dictionary<string, XYZ>();
+        public ICollection<LinkElementId> GetTaggedElementIds() => TaggedIds;
+        public ICollection<ElementId> GetTaggedLocalElementIds() => TaggedIds.Select(id => id.HostElementId).ToList();
+        public ISet<Element> GetTaggedLocalElements() => new HashSet<Element>(GetTaggedLocalElementIds().Select(id => Document.GetElement(id)).Where(e => e != null));
+        public IList<Reference> GetTaggedReferences() => TaggedReferences;
+        public XYZ GetLeaderEnd(Reference reference) => LeaderEnds.TryGetValue(reference.ConvertToStableRepresentation(Document), out var end) ? end : TagHeadPosition;
+        public void SetLeaderEnd(Reference reference, XYZ point) => LeaderEnds[reference.ConvertToStableRepresentation(Document)] = point;
+        public XYZ GetLeaderElbow(Reference reference) => LeaderElbows.TryGetValue(reference.ConvertToStableRepresentation(Document), out var elbow) ? elbow : TagHeadPosition;
+        public void SetLeaderElbow(Reference reference, XYZ point) => LeaderElbows[reference.ConvertToStableRepresentation(Document)] = point;
+        public bool HasLeaderElbow(Reference reference) => LeaderElbows.ContainsKey(reference.ConvertToStableRepresentation(Document));
+        
+        /// <summary>Tags the referenced element in the view: the tag is added to the document.</summary>
+        public static IndependentTag Create(Document document, ElementId symbolId, ElementId ownerViewId, Reference referenceToTag, bool addLeader, TagOrientation tagOrientation, XYZ pnt)
+        {
+            var tag = document.Add(new IndependentTag { TypeId = symbolId, OwnerViewId = ownerViewId, HasLeader = addLeader, TagOrientation = tagOrientation, TagHeadPosition = pnt });
+            var tagged = document.GetElement(referenceToTag.ElementId);
+            tag.Category = tagged?.Category;
+            tag.TaggedReferences.Add(referenceToTag);
+            tag.TaggedIds.Add(referenceToTag.LinkedElementId != ElementId.InvalidElementId
+                ? new LinkElementId(referenceToTag.ElementId, referenceToTag.LinkedElementId)
+                : new LinkElementId(referenceToTag.ElementId));
+            return tag;
+        }
+        public static IndependentTag Create(Document document, ElementId ownerViewId, Reference referenceToTag, bool addLeader, TagMode tagMode, TagOrientation tagOrientation, XYZ pnt) =>
+            Create(document, ElementId.InvalidElementId, ownerViewId, referenceToTag, addLeader, tagOrientation, pnt);
+    }
+}

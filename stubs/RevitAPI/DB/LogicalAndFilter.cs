@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.DB.LogicalAndFilter: passes elements that pass both filters.
+namespace Autodesk.Revit.DB
+{
+    public class LogicalAndFilter : ElementFilter
+    {
+        private readonly IList<ElementFilter> _filters;
+        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) : this(new List<ElementFilter> { filter1, filter2 }) { }
+        public LogicalAndFilter(IList<ElementFilter> filters)
+        {
+            _filters = filters;
+        }
+        public override bool PassesElement(Element element) => _filters.All(f => f.PassesElement(element));
+    }
+}

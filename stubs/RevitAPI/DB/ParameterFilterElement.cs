@@ -1,0 +1,9 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ParameterFilterElement: a view filter by parameter rules.
+namespace Autodesk.Revit.DB
+{
+    public class ParameterFilterElement : Element
+    {
+        public List<ElementId> CategoryIds { get; } = new List<ElementId>();
+        public ICollection<ElementId> GetCategories() => CategoryIds;
+    }
+}

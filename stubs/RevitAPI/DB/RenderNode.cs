@@ -1,0 +1,8 @@
+// Stand-in for Revit's Autodesk.Revit.DB.RenderNode: a node handed to an export context.
+namespace Autodesk.Revit.DB
+{
+    public class RenderNode
+    {
+        public string NodeName { get; set; } = string.Empty;
+    }
+}

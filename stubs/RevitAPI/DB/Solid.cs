@@ -1,0 +1,11 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Solid: faces and edges held as given.
+namespace Autodesk.Revit.DB
+{
+    public class Solid : GeometryObject
+    {
+        public FaceArray Faces { get; } = new FaceArray();
+        public EdgeArray Edges { get; } = new EdgeArray();
+        public double Volume { get; set; }
+        public double SurfaceArea { get; set; }
+    }
+}

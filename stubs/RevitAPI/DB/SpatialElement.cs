@@ -1,0 +1,9 @@
+// Stand-in for Revit's Autodesk.Revit.DB.SpatialElement: a room, space or area.
+namespace Autodesk.Revit.DB
+{
+    public class SpatialElement : Element
+    {
+        public double Area { get; set; }
+        public string Number { get; set; } = string.Empty;
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Transaction: a named change to the document; tracks its status.
+namespace Autodesk.Revit.DB
+{
+    public class Transaction : IDisposable
+    {
+        private FailureHandlingOptions _failureHandlingOptions = new FailureHandlingOptions();
+        public Transaction(Document document, string name = null)
+        {
+            Document = document;
+            Name = name;
+        }
+        public Document Document { get; }
+        public string Name { get; set; }
+        public TransactionStatus Status { get; private set; } = TransactionStatus.Uninitialized;
+        public bool IsValidObject => true;
+        public bool HasStarted() => Status == TransactionStatus.Started;
+        public bool HasEnded() => Status == TransactionStatus.Committed || Status == TransactionStatus.RolledBack;
+        public TransactionStatus Start()
+        {
+            Document.Record($"Transaction started: {Name}");
+            return Status = TransactionStatus.Started;
+        }
+        public TransactionStatus Start(string name)
+        {
+            Name = name;
+            return Start();
+        }
+        public TransactionStatus Commit()
+        {
+            Document.Record($"Transaction committed: {Name}");
+            return Status = TransactionStatus.Committed;
+        }
+        public TransactionStatus RollBack()
+        {
+            Document.Record($"Transaction rolled back: {Name}");
+            return Status = TransactionStatus.RolledBack;
+        }
+        public TransactionStatus GetStatus() => Status;
+        public string GetName() => Name;
+        public void SetName(string name) => Name = name;
+        public FailureHandlingOptions GetFailureHandlingOptions() => _failureHandlingOptions;
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) => _failureHandlingOptions = options;
+        public void Dispose()
+        {
+            if (Status == TransactionStatus.Started)
+                RollBack();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ViewNode: the view being exported.
+namespace Autodesk.Revit.DB
+{
+    public class ViewNode : RenderNode
+    {
+        public ViewNode(ElementId viewId)
+        {
+            ViewId = viewId;
+        }
+        public ElementId ViewId { get; }
+    }
+}

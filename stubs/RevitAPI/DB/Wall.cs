@@ -1,0 +1,9 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Wall: a wall.
+namespace Autodesk.Revit.DB
+{
+    public class Wall : Element
+    {
+        public double Width { get; set; }
+        public WallType WallType { get; set; }
+    }
+}
