@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Models;
 using System.Windows;
 using System.Windows.Controls;
+using Visibility = System.Windows.Visibility;
 
 namespace RalviNix.SmartAnnotation.Views.DimensionSettingPreviewControls
 {
