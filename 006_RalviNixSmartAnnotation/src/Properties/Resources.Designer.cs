@@ -2632,5 +2632,827 @@ namespace RalviNix.SmartAnnotation.Properties {
                 return ResourceManager.GetString("YouCanTitle", resourceCulture);
             }
         }
+        
+        public static string ActionHeader {
+            get {
+                return ResourceManager.GetString("ActionHeader", resourceCulture);
+            }
+        }
+        
+        public static string AirTerminalTagsTitle {
+            get {
+                return ResourceManager.GetString("AirTerminalTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ApplicationTitle {
+            get {
+                return ResourceManager.GetString("ApplicationTitle", resourceCulture);
+            }
+        }
+        
+        public static string ApplyAll {
+            get {
+                return ResourceManager.GetString("ApplyAll", resourceCulture);
+            }
+        }
+        
+        public static string AreaReinforcementTagsTitle {
+            get {
+                return ResourceManager.GetString("AreaReinforcementTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string AreaTagsTitle {
+            get {
+                return ResourceManager.GetString("AreaTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ArrangeTemplates {
+            get {
+                return ResourceManager.GetString("ArrangeTemplates", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyTagsTitle {
+            get {
+                return ResourceManager.GetString("AssemblyTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string BoundingBoxNotCreatedMessage {
+            get {
+                return ResourceManager.GetString("BoundingBoxNotCreatedMessage", resourceCulture);
+            }
+        }
+        
+        public static string CableTagsTitle {
+            get {
+                return ResourceManager.GetString("CableTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CableTrayFittingsTagsTitle {
+            get {
+                return ResourceManager.GetString("CableTrayFittingsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CancelProcess {
+            get {
+                return ResourceManager.GetString("CancelProcess", resourceCulture);
+            }
+        }
+        
+        public static string CantExportBoundingBoxElementRender {
+            get {
+                return ResourceManager.GetString("CantExportBoundingBoxElementRender", resourceCulture);
+            }
+        }
+        
+        public static string CantExportBoundingBoxTag {
+            get {
+                return ResourceManager.GetString("CantExportBoundingBoxTag", resourceCulture);
+            }
+        }
+        
+        public static string CaseworkTagsTitle {
+            get {
+                return ResourceManager.GetString("CaseworkTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CheckTagBoundingBoxUsedIn {
+            get {
+                return ResourceManager.GetString("CheckTagBoundingBoxUsedIn", resourceCulture);
+            }
+        }
+        
+        public static string CheckToAdd {
+            get {
+                return ResourceManager.GetString("CheckToAdd", resourceCulture);
+            }
+        }
+        
+        public static string CheckViewHasNeededViewPlan {
+            get {
+                return ResourceManager.GetString("CheckViewHasNeededViewPlan", resourceCulture);
+            }
+        }
+        
+        public static string CollectingElementParametersMessage {
+            get {
+                return ResourceManager.GetString("CollectingElementParametersMessage", resourceCulture);
+            }
+        }
+        
+        public static string CommonExceptionMessage {
+            get {
+                return ResourceManager.GetString("CommonExceptionMessage", resourceCulture);
+            }
+        }
+        
+        public static string CommunicationDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("CommunicationDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CompressingFiles {
+            get {
+                return ResourceManager.GetString("CompressingFiles", resourceCulture);
+            }
+        }
+        
+        public static string ConduitFittingsTagsTitle {
+            get {
+                return ResourceManager.GetString("ConduitFittingsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ConduitTagsTitle {
+            get {
+                return ResourceManager.GetString("ConduitTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CurrentVersion {
+            get {
+                return ResourceManager.GetString("CurrentVersion", resourceCulture);
+            }
+        }
+        
+        public static string CurtainPanelTagsTitle {
+            get {
+                return ResourceManager.GetString("CurtainPanelTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string CurveBasedDuctTitle {
+            get {
+                return ResourceManager.GetString("CurveBasedDuctTitle", resourceCulture);
+            }
+        }
+        
+        public static string DefaultExceptionMessage {
+            get {
+                return ResourceManager.GetString("DefaultExceptionMessage", resourceCulture);
+            }
+        }
+        
+        public static string DetailComponentTagsTitle {
+            get {
+                return ResourceManager.GetString("DetailComponentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DetailsAndMessageHeader {
+            get {
+                return ResourceManager.GetString("DetailsAndMessageHeader", resourceCulture);
+            }
+        }
+        
+        public static string DeviceTagsTitle {
+            get {
+                return ResourceManager.GetString("DeviceTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DoorTagsTitle {
+            get {
+                return ResourceManager.GetString("DoorTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DuctAccessoriesTagsTitle {
+            get {
+                return ResourceManager.GetString("DuctAccessoriesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DuctFittingTagsTitle {
+            get {
+                return ResourceManager.GetString("DuctFittingTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DuctInsulationTagsTitle {
+            get {
+                return ResourceManager.GetString("DuctInsulationTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string DuctLiningTagsTitle {
+            get {
+                return ResourceManager.GetString("DuctLiningTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ElectricalEquipmentTagsTitle {
+            get {
+                return ResourceManager.GetString("ElectricalEquipmentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ElectricalFixturesTagsTitle {
+            get {
+                return ResourceManager.GetString("ElectricalFixturesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string EmptyFileName {
+            get {
+                return ResourceManager.GetString("EmptyFileName", resourceCulture);
+            }
+        }
+        
+        public static string ErrorAddNewFabricationParameterFailed {
+            get {
+                return ResourceManager.GetString("ErrorAddNewFabricationParameterFailed", resourceCulture);
+            }
+        }
+        
+        public static string ErrorPleaseTryAgainOrReportToDeveloper {
+            get {
+                return ResourceManager.GetString("ErrorPleaseTryAgainOrReportToDeveloper", resourceCulture);
+            }
+        }
+        
+        public static string ErrorSharedParameterFileNotFound {
+            get {
+                return ResourceManager.GetString("ErrorSharedParameterFileNotFound", resourceCulture);
+            }
+        }
+        
+        public static string FabricAreaTagsTitle {
+            get {
+                return ResourceManager.GetString("FabricAreaTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FabricReinforcementTagsTitle {
+            get {
+                return ResourceManager.GetString("FabricReinforcementTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FabricationContainmentTagsTitle {
+            get {
+                return ResourceManager.GetString("FabricationContainmentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FabricationPipeTagTitle {
+            get {
+                return ResourceManager.GetString("FabricationPipeTagTitle", resourceCulture);
+            }
+        }
+        
+        public static string FailedProcessBallonMessage {
+            get {
+                return ResourceManager.GetString("FailedProcessBallonMessage", resourceCulture);
+            }
+        }
+        
+        public static string FileIsWritingOn {
+            get {
+                return ResourceManager.GetString("FileIsWritingOn", resourceCulture);
+            }
+        }
+        
+        public static string FilterByLabel {
+            get {
+                return ResourceManager.GetString("FilterByLabel", resourceCulture);
+            }
+        }
+        
+        public static string FireAlarmDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("FireAlarmDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FlexDuctTagsTitle {
+            get {
+                return ResourceManager.GetString("FlexDuctTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FlexPipeTagsTitle {
+            get {
+                return ResourceManager.GetString("FlexPipeTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FloorTagsTitle {
+            get {
+                return ResourceManager.GetString("FloorTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FoodServiceEquipmentTagsTitle {
+            get {
+                return ResourceManager.GetString("FoodServiceEquipmentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FramingsTagsTitle {
+            get {
+                return ResourceManager.GetString("FramingsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FurnitureSystemTagsTitle {
+            get {
+                return ResourceManager.GetString("FurnitureSystemTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string FurnitureTagsTitle {
+            get {
+                return ResourceManager.GetString("FurnitureTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string GenerateRequestFilesProgressBarMessage {
+            get {
+                return ResourceManager.GetString("GenerateRequestFilesProgressBarMessage", resourceCulture);
+            }
+        }
+        
+        public static string GenericModelsTagsTitle {
+            get {
+                return ResourceManager.GetString("GenericModelsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string GlobalDuctTagsTitle {
+            get {
+                return ResourceManager.GetString("GlobalDuctTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string GlobalHangerTagsTitle {
+            get {
+                return ResourceManager.GetString("GlobalHangerTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string IncludeOtherCategories {
+            get {
+                return ResourceManager.GetString("IncludeOtherCategories", resourceCulture);
+            }
+        }
+        
+        public static string IncludeOtherCategoriesTooltip {
+            get {
+                return ResourceManager.GetString("IncludeOtherCategoriesTooltip", resourceCulture);
+            }
+        }
+        
+        public static string InferenceOutputReadingError {
+            get {
+                return ResourceManager.GetString("InferenceOutputReadingError", resourceCulture);
+            }
+        }
+        
+        public static string InvalidConvertException {
+            get {
+                return ResourceManager.GetString("InvalidConvertException", resourceCulture);
+            }
+        }
+        
+        public static string InvalidReferenceType {
+            get {
+                return ResourceManager.GetString("InvalidReferenceType", resourceCulture);
+            }
+        }
+        
+        public static string LightingDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("LightingDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string LightingFixturesTagsTitle {
+            get {
+                return ResourceManager.GetString("LightingFixturesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string LineTooShort {
+            get {
+                return ResourceManager.GetString("LineTooShort", resourceCulture);
+            }
+        }
+        
+        public static string MassTagsTitle {
+            get {
+                return ResourceManager.GetString("MassTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string MaxLineVerticalSpace {
+            get {
+                return ResourceManager.GetString("MaxLineVerticalSpace", resourceCulture);
+            }
+        }
+        
+        public static string MaxTagLeaderSize {
+            get {
+                return ResourceManager.GetString("MaxTagLeaderSize", resourceCulture);
+            }
+        }
+        
+        public static string MechanicalEquipmentTagsTitle {
+            get {
+                return ResourceManager.GetString("MechanicalEquipmentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string NurseCallDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("NurseCallDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string OnlyContainsGeneratedTags {
+            get {
+                return ResourceManager.GetString("OnlyContainsGeneratedTags", resourceCulture);
+            }
+        }
+        
+        public static string OnlyContainsGeneratedTagsTooltip {
+            get {
+                return ResourceManager.GetString("OnlyContainsGeneratedTagsTooltip", resourceCulture);
+            }
+        }
+        
+        public static string PartTagsTitle {
+            get {
+                return ResourceManager.GetString("PartTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PathReinforcementTagsTitle {
+            get {
+                return ResourceManager.GetString("PathReinforcementTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PipeAccessoriesTagsTitle {
+            get {
+                return ResourceManager.GetString("PipeAccessoriesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PipeFittingsTagsTitle {
+            get {
+                return ResourceManager.GetString("PipeFittingsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PipeInsulationTagsTitle {
+            get {
+                return ResourceManager.GetString("PipeInsulationTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PipeTagsTitle {
+            get {
+                return ResourceManager.GetString("PipeTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string PleaseWaitPrompt {
+            get {
+                return ResourceManager.GetString("PleaseWaitPrompt", resourceCulture);
+            }
+        }
+        
+        public static string PlumbingFixturesTagsTitle {
+            get {
+                return ResourceManager.GetString("PlumbingFixturesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ProcessCheckUpdateStatus {
+            get {
+                return ResourceManager.GetString("ProcessCheckUpdateStatus", resourceCulture);
+            }
+        }
+        
+        public static string ProcessHeader {
+            get {
+                return ResourceManager.GetString("ProcessHeader", resourceCulture);
+            }
+        }
+        
+        public static string RampsTagsTitle {
+            get {
+                return ResourceManager.GetString("RampsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string RebarTagsTitle {
+            get {
+                return ResourceManager.GetString("RebarTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string RemoveTagsInstruction {
+            get {
+                return ResourceManager.GetString("RemoveTagsInstruction", resourceCulture);
+            }
+        }
+        
+        public static string RemoveTagsTransaction {
+            get {
+                return ResourceManager.GetString("RemoveTagsTransaction", resourceCulture);
+            }
+        }
+        
+        public static string RemoveUnwantedTagsTransaction {
+            get {
+                return ResourceManager.GetString("RemoveUnwantedTagsTransaction", resourceCulture);
+            }
+        }
+        
+        public static string ResetTagAppearancesTransaction {
+            get {
+                return ResourceManager.GetString("ResetTagAppearancesTransaction", resourceCulture);
+            }
+        }
+        
+        public static string RoadTagsTitle {
+            get {
+                return ResourceManager.GetString("RoadTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string RoomTagsTitle {
+            get {
+                return ResourceManager.GetString("RoomTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SecurityDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("SecurityDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SelectDefaultText {
+            get {
+                return ResourceManager.GetString("SelectDefaultText", resourceCulture);
+            }
+        }
+        
+        public static string SendRequestFailedPromptMessage {
+            get {
+                return ResourceManager.GetString("SendRequestFailedPromptMessage", resourceCulture);
+            }
+        }
+        
+        public static string SetArrangeInferenceReadingError {
+            get {
+                return ResourceManager.GetString("SetArrangeInferenceReadingError", resourceCulture);
+            }
+        }
+        
+        public static string SetArrangeInferenceReadingOutputMessage {
+            get {
+                return ResourceManager.GetString("SetArrangeInferenceReadingOutputMessage", resourceCulture);
+            }
+        }
+        
+        public static string SetProgressBarWindow_ActionTitle {
+            get {
+                return ResourceManager.GetString("SetProgressBarWindow_ActionTitle", resourceCulture);
+            }
+        }
+        
+        public static string SetSuccessRemoveTagsTransaction {
+            get {
+                return ResourceManager.GetString("SetSuccessRemoveTagsTransaction", resourceCulture);
+            }
+        }
+        
+        public static string SetSuccessRemoveUnwantedTagsTransaction {
+            get {
+                return ResourceManager.GetString("SetSuccessRemoveUnwantedTagsTransaction", resourceCulture);
+            }
+        }
+        
+        public static string SetSuccessResetTagAppearance {
+            get {
+                return ResourceManager.GetString("SetSuccessResetTagAppearance", resourceCulture);
+            }
+        }
+        
+        public static string SettingTemplateMsg {
+            get {
+                return ResourceManager.GetString("SettingTemplateMsg", resourceCulture);
+            }
+        }
+        
+        public static string SiteTagsTitle {
+            get {
+                return ResourceManager.GetString("SiteTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SmartAnnotationsSharedParameterGroup {
+            get {
+                return ResourceManager.GetString("SmartAnnotationsSharedParameterGroup", resourceCulture);
+            }
+        }
+        
+        public static string SpaceTagsTitle {
+            get {
+                return ResourceManager.GetString("SpaceTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SpecialityEquipmentTagsTitle {
+            get {
+                return ResourceManager.GetString("SpecialityEquipmentTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SprinklersTagsTitle {
+            get {
+                return ResourceManager.GetString("SprinklersTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StairsTagsTitle {
+            get {
+                return ResourceManager.GetString("StairsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StartFormatingData {
+            get {
+                return ResourceManager.GetString("StartFormatingData", resourceCulture);
+            }
+        }
+        
+        public static string StructuralColumnTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralColumnTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionAnchorTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionAnchorTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionBoltTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionBoltTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionHoleTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionHoleTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionShearStudTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionShearStudTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralConnectionWeldTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralConnectionWeldTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralFoundationTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralFoundationTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralStiffenerTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralStiffenerTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string StructuralTendonTagsTitle {
+            get {
+                return ResourceManager.GetString("StructuralTendonTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string SuccessProcessBallonMessage {
+            get {
+                return ResourceManager.GetString("SuccessProcessBallonMessage", resourceCulture);
+            }
+        }
+        
+        public static string TelephoneDevicesTagsTitle {
+            get {
+                return ResourceManager.GetString("TelephoneDevicesTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string TripleDots {
+            get {
+                return ResourceManager.GetString("TripleDots", resourceCulture);
+            }
+        }
+        
+        public static string TruseTagsTitle {
+            get {
+                return ResourceManager.GetString("TruseTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ViewTypeLabel {
+            get {
+                return ResourceManager.GetString("ViewTypeLabel", resourceCulture);
+            }
+        }
+        
+        public static string ViewsHeader {
+            get {
+                return ResourceManager.GetString("ViewsHeader", resourceCulture);
+            }
+        }
+        
+        public static string WallsTagsTitle {
+            get {
+                return ResourceManager.GetString("WallsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string WarningConnectorElementLog {
+            get {
+                return ResourceManager.GetString("WarningConnectorElementLog", resourceCulture);
+            }
+        }
+        
+        public static string WindowsTagsTitle {
+            get {
+                return ResourceManager.GetString("WindowsTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string WireTagsTitle {
+            get {
+                return ResourceManager.GetString("WireTagsTitle", resourceCulture);
+            }
+        }
+        
+        public static string TagLogKey {
+            get {
+                return ResourceManager.GetString("TagLogKey", resourceCulture);
+            }
+        }
+        
+        public static string LogNullTagsMessage {
+            get {
+                return ResourceManager.GetString("LogNullTagsMessage", resourceCulture);
+            }
+        }
+        
+        public static string LogZeroTagsMessage {
+            get {
+                return ResourceManager.GetString("LogZeroTagsMessage", resourceCulture);
+            }
+        }
+        
+        public static string LogNotNullTagsMessage {
+            get {
+                return ResourceManager.GetString("LogNotNullTagsMessage", resourceCulture);
+            }
+        }
+        
+        public static string ProcessTagErrorMessage {
+            get {
+                return ResourceManager.GetString("ProcessTagErrorMessage", resourceCulture);
+            }
+        }
+        
+        public static string ProcessTagSampleTextErrorMessage {
+            get {
+                return ResourceManager.GetString("ProcessTagSampleTextErrorMessage", resourceCulture);
+            }
+        }
     }
 }
