@@ -3454,5 +3454,11 @@ namespace RalviNix.SmartAnnotation.Properties {
                 return ResourceManager.GetString("ProcessTagSampleTextErrorMessage", resourceCulture);
             }
         }
+        
+        public static string CollectingDataFromSelectedLines {
+            get {
+                return ResourceManager.GetString("CollectingDataFromSelectedLines", resourceCulture);
+            }
+        }
     }
 }

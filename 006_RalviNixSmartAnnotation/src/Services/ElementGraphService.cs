@@ -55,7 +55,7 @@ internal class ElementGraphService : IElementGraphService
     private void InitProgressHandler(int count)
     {
         if (_progressHandler == null) return;
-        _progressHandler.ActionTitle = Resources.ResourceHolder.CollectingDataFromSelectedLines;
+        _progressHandler.ActionTitle = Properties.Resources.CollectingDataFromSelectedLines;
         _progressHandler.TotalStepCount = count;
     }
 

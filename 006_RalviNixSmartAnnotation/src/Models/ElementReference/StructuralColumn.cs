@@ -22,9 +22,9 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
         {
             get => new DimensionReferenceModel
             {
-                Title = Resources.Strings.Settings_Dimension_Category_CenterStructureColumns,
+                Title = Properties.Strings.Settings_Dimension_Category_CenterStructureColumns,
                 Category = BuiltInCategory.OST_StructuralColumns,
-                Id = Guid.Parse(Resources.Strings.DimensionTemplate_Structural_Column),
+                Id = Guid.Parse(Properties.Strings.DimensionTemplate_Structural_Column),
                 Placements = new List<DimensionPlacement>
                 {
                     DimensionPlacement.CenterLine,

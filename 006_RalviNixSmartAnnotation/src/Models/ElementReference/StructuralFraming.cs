@@ -21,9 +21,9 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
         {
             get => new DimensionReferenceModel
             {
-                Title = Resources.Strings.Settings_Dimension_Category_CenterStructureFraming,
+                Title = Properties.Strings.Settings_Dimension_Category_CenterStructureFraming,
                 Category = BuiltInCategory.OST_StructuralFraming,
-                Id = Guid.Parse(Resources.Strings.DimensionTemplate_Structural_Framing),
+                Id = Guid.Parse(Properties.Strings.DimensionTemplate_Structural_Framing),
                 Placements = new List<DimensionPlacement>
                 {
                     DimensionPlacement.CenterLine
