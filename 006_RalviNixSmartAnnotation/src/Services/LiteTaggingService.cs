@@ -32,7 +32,7 @@ public class LiteTaggingService
         RevitApplication.Init(uiApplication.Application, jsonFileLogger);
     }
 
-    public void TagAndArrange(View view)
+    public void TagAndArrange(View view, AnnotationJobAction action = AnnotationJobAction.TagAndArrange)
     {
         var uiDocument = _uIApplication.ActiveUIDocument;
         var document = uiDocument.Document;
@@ -43,7 +43,7 @@ public class LiteTaggingService
         if (settingUi.DialogResult != true)
             throw new System.OperationCanceledException();
 
-        var annotationSetting = AskUserToSelectSettingTemplate(uiDocument);
+        var annotationSetting = AskUserToSelectSettingTemplate(uiDocument, action);
 
         var collector = new ElementCollector(uiDocument);
         var selectedElementIDs = collector.GetElements(annotationSetting, view).ToList();
@@ -158,9 +158,9 @@ public class LiteTaggingService
         }
     }
 
-    private AnnotationSetting AskUserToSelectSettingTemplate(UIDocument uiDocument)
+    private AnnotationSetting AskUserToSelectSettingTemplate(UIDocument uiDocument, AnnotationJobAction action)
     {
-        var vm = new AnnotationSettingViewModel(uiDocument, AnnotationJobAction.TagAndArrange, new MessageBoxService(),
+        var vm = new AnnotationSettingViewModel(uiDocument, action, new MessageBoxService(),
             _issueHandler, new CurrentContextEventHandler(uiDocument.Application));
         var view = new AnnotationSettingView(vm);
         if (!view.ShowDialog().GetValueOrDefault())
