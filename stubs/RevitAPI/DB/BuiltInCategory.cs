@@ -21,5 +21,12 @@ namespace Autodesk.Revit.DB
         OST_Lines = -2000051,
         OST_GenericAnnotation = -2000150,
         OST_Views = -2000279,
+        OST_DetailComponents = -2002000,
+        OST_FlexDuctCurves = -2008020,
+        OST_FlexPipeCurves = -2008050,
+        OST_PipeInsulations = -2008122,
+        OST_PlumbingFixtures = -2001160,
+        OST_RvtLinks = -2001352,
+        OST_Sprinklers = -2008099,
     }
 }

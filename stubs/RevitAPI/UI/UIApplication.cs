@@ -4,5 +4,7 @@ namespace Autodesk.Revit.UI
     public class UIApplication
     {
         public UIDocument ActiveUIDocument { get; set; }
+        public ApplicationServices.Application Application { get; set; } = new ApplicationServices.Application();
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
     }
 }

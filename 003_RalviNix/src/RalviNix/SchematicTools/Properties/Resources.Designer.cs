@@ -1232,5 +1232,161 @@ namespace RalviNix.SchematicTools.Properties {
                 return ResourceManager.GetString("ZoomOutTooltip", resourceCulture);
             }
         }
+        
+        public static string ApplyElementParameterValueEventHandler {
+            get {
+                return ResourceManager.GetString("ApplyElementParameterValueEventHandler", resourceCulture);
+            }
+        }
+        
+        public static string ApplyParameterTransactionName {
+            get {
+                return ResourceManager.GetString("ApplyParameterTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string CalculatingBoundingBoxErrorMessage {
+            get {
+                return ResourceManager.GetString("CalculatingBoundingBoxErrorMessage", resourceCulture);
+            }
+        }
+        
+        public static string ClearFlowArrowEventHandler {
+            get {
+                return ResourceManager.GetString("ClearFlowArrowEventHandler", resourceCulture);
+            }
+        }
+        
+        public static string ClearFlowArrowFailedMessage {
+            get {
+                return ResourceManager.GetString("ClearFlowArrowFailedMessage", resourceCulture);
+            }
+        }
+        
+        public static string CommandEnablerClassName {
+            get {
+                return ResourceManager.GetString("CommandEnablerClassName", resourceCulture);
+            }
+        }
+        
+        public static string CreateDraftingViewImportSymbolEventTransactionName {
+            get {
+                return ResourceManager.GetString("CreateDraftingViewImportSymbolEventTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string CreateDraftingViewTransactionName {
+            get {
+                return ResourceManager.GetString("CreateDraftingViewTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string CreateInstanceImportSymbolEventTransactionName {
+            get {
+                return ResourceManager.GetString("CreateInstanceImportSymbolEventTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string CreateSchematicTransactionName {
+            get {
+                return ResourceManager.GetString("CreateSchematicTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string DeleteDraftedViewImportSymbolEventTransactionName {
+            get {
+                return ResourceManager.GetString("DeleteDraftedViewImportSymbolEventTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string DeleteFlowArrowTransactionName {
+            get {
+                return ResourceManager.GetString("DeleteFlowArrowTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string Edge {
+            get {
+                return ResourceManager.GetString("Edge", resourceCulture);
+            }
+        }
+        
+        public static string ExportToDraftView {
+            get {
+                return ResourceManager.GetString("ExportToDraftView", resourceCulture);
+            }
+        }
+        
+        public static string FlowArrowFamilyFile {
+            get {
+                return ResourceManager.GetString("FlowArrowFamilyFile", resourceCulture);
+            }
+        }
+        
+        public static string FlowArrowFamilyName {
+            get {
+                return ResourceManager.GetString("FlowArrowFamilyName", resourceCulture);
+            }
+        }
+        
+        public static string ImageExtension {
+            get {
+                return ResourceManager.GetString("ImageExtension", resourceCulture);
+            }
+        }
+        
+        public static string ImportSymbolEventHandler {
+            get {
+                return ResourceManager.GetString("ImportSymbolEventHandler", resourceCulture);
+            }
+        }
+        
+        public static string InvalidUnitType {
+            get {
+                return ResourceManager.GetString("InvalidUnitType", resourceCulture);
+            }
+        }
+        
+        public static string LabelNumber {
+            get {
+                return ResourceManager.GetString("LabelNumber", resourceCulture);
+            }
+        }
+        
+        public static string LogState {
+            get {
+                return ResourceManager.GetString("LogState", resourceCulture);
+            }
+        }
+        
+        public static string NonConvertableParameterError {
+            get {
+                return ResourceManager.GetString("NonConvertableParameterError", resourceCulture);
+            }
+        }
+        
+        public static string RevitProduct {
+            get {
+                return ResourceManager.GetString("RevitProduct", resourceCulture);
+            }
+        }
+        
+        public static string Stack {
+            get {
+                return ResourceManager.GetString("Stack", resourceCulture);
+            }
+        }
+        
+        public static string SymbolSeparatorText {
+            get {
+                return ResourceManager.GetString("SymbolSeparatorText", resourceCulture);
+            }
+        }
+        
+        public static string SymbolUnitText {
+            get {
+                return ResourceManager.GetString("SymbolUnitText", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.ApplicationServices.ControlledApplication: the application's events during startup.
+using Autodesk.Revit.DB.Events;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public class ControlledApplication
+    {
+        public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized;
+
+        /// <summary>Raised by the host once the application has finished initialising; the sender is the application.</summary>
+        public void RaiseApplicationInitialized(Application application) =>
+            ApplicationInitialized?.Invoke(application, new ApplicationInitializedEventArgs());
+    }
+}

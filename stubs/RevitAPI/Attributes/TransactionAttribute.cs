@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.Attributes.TransactionAttribute: how a command's transactions are run.
+namespace Autodesk.Revit.Attributes
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class TransactionAttribute : Attribute
+    {
+        public TransactionAttribute(TransactionMode mode)
+        {
+            Mode = mode;
+        }
+
+        public TransactionMode Mode { get; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Mechanical.Duct: a duct segment.
+namespace Autodesk.Revit.DB.Mechanical
+{
+    public class Duct : MEPCurve
+    {
+        public Duct()
+        {
+            Category = new Category(BuiltInCategory.OST_DuctCurves);
+        }
+    }
+}

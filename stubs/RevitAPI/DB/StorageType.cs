@@ -1,0 +1,12 @@
+// Stand-in for Revit's Autodesk.Revit.DB.StorageType.
+namespace Autodesk.Revit.DB
+{
+    public enum StorageType
+    {
+        None = 0,
+        Integer = 1,
+        Double = 2,
+        String = 3,
+        ElementId = 4,
+    }
+}

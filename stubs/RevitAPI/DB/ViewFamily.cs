@@ -1,0 +1,13 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ViewFamily.
+namespace Autodesk.Revit.DB
+{
+    public enum ViewFamily
+    {
+        Invalid = 0,
+        ThreeDimensional = 102,
+        FloorPlan = 109,
+        Section = 113,
+        Drafting = 108,
+        Detail = 114,
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Revit's Autodesk.Revit.UI.ExternalEventRequest.
+namespace Autodesk.Revit.UI
+{
+    public enum ExternalEventRequest
+    {
+        Accepted = 0,
+        Pending = 1,
+        Denied = 2,
+        TimedOut = 3,
+    }
+}

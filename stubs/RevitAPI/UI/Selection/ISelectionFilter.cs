@@ -1,0 +1,11 @@
+// Stand-in for Revit's Autodesk.Revit.UI.Selection.ISelectionFilter.
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.UI.Selection
+{
+    public interface ISelectionFilter
+    {
+        bool AllowElement(Element elem);
+        bool AllowReference(Reference reference, XYZ position);
+    }
+}
