@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using RalviNix.SchematicTools.Application;
+using static RalviNix.SchematicTools.Application;
 using System;
 using ConversionUtilities = Autodesk.Revit.DB.UnitUtils;
 

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
-using RalviNix.SchematicTools.Application;
+using static RalviNix.SchematicTools.Application;
 using System;
 using System.Globalization;
 

@@ -130,7 +130,7 @@ namespace SchematicLayout
             {
                 if (!visualBuilder.ContainsLevel(node.Level))
                 {
-                    var level = new LevelLayer(node.Level);
+                    var level = new SchematicLevel(node.Level);
                     visualBuilder.AddVertex(level);
                 }
                 visualBuilder[node.Level].AddComponent(node);

@@ -4,7 +4,7 @@ using Autodesk.Revit.DB.Plumbing;
 
 namespace Autodesk.Revit.DB
 {
-    public class Connector
+    public class Connector : IConnector
     {
         private readonly List<Connector> _refs = new List<Connector>();
 

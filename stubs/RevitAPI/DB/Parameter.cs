@@ -46,6 +46,7 @@ namespace Autodesk.Revit.DB
                 return false;
             _value = value;
             ValueString = null;
+            Element?.Document?.Modified.Add(Element.Id);
             return true;
         }
     }

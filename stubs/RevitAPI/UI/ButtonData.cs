@@ -1,6 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.UI.ButtonData: text and images of a button.
-using System.Windows.Media;
-
+// Stand-in for Revit's Autodesk.Revit.UI.ButtonData: text and images of a button (images held as plain objects, so the stand-in loads without WPF).
 namespace Autodesk.Revit.UI
 {
     public abstract class ButtonData : RibbonItemData
@@ -11,7 +9,7 @@ namespace Autodesk.Revit.UI
         }
 
         public string Text { get; set; }
-        public ImageSource Image { get; set; }
-        public ImageSource LargeImage { get; set; }
+        public object Image { get; set; }
+        public object LargeImage { get; set; }
     }
 }

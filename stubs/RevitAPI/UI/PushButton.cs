@@ -1,6 +1,4 @@
 // Stand-in for Revit's Autodesk.Revit.UI.PushButton: a button on a panel, bound to a command class.
-using System.Windows.Media;
-
 namespace Autodesk.Revit.UI
 {
     public class PushButton : RibbonItem
@@ -21,7 +19,7 @@ namespace Autodesk.Revit.UI
         public string AssemblyName { get; }
         public string ClassName { get; }
         public string AvailabilityClassName { get; set; }
-        public ImageSource Image { get; set; }
-        public ImageSource LargeImage { get; set; }
+        public object Image { get; set; }
+        public object LargeImage { get; set; }
     }
 }

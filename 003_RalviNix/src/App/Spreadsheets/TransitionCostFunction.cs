@@ -26,7 +26,7 @@ namespace App.Spreadsheets
         /// Stateful: targets of discounted steps are remembered across calls, so one instance's
         /// results depend on the order edges are costed.
         /// </summary>
-        public double ComputeCost(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode source, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode target, QuikGraph.IVertexListGraph<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge> graph)
+        public double GetSeparation(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode source, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode target, QuikGraph.IVertexListGraph<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge> graph)
         {
             double num = this.cost;
             // Source is null-checked but target is not; a null target throws when its node type is

@@ -25,4 +25,11 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
 
         bool IsMainEdge { get; }
     }
+
+    /// <summary>
+    /// Edge between two schematic nodes, the form the graphs and their callers use.
+    /// </summary>
+    public interface ISchematicEdge : ISchematicEdge<ISchematicNode>
+    {
+    }
 }
