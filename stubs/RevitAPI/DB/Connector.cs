@@ -1,14 +1,19 @@
 // Stand-in for Revit's Autodesk.Revit.DB.Connector: a connector of an MEP element and the connectors it is joined to.
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+
 namespace Autodesk.Revit.DB
 {
-    public class Connector
+    public class Connector : IConnector
     {
+        private readonly List<Connector> _refs = new List<Connector>();
+
         public Connector(Element owner, XYZ origin)
         {
             Owner = owner;
             Origin = origin;
         }
-        
+
         public Element Owner { get; }
         public XYZ Origin { get; set; }
         public int Id { get; set; }
@@ -18,15 +23,28 @@ namespace Autodesk.Revit.DB
         public double Radius { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }
+        public FlowDirectionType Direction { get; set; } = FlowDirectionType.Bidirectional;
+        public DuctSystemType DuctSystemType { get; set; } = DuctSystemType.UndefinedSystemType;
+        public PipeSystemType PipeSystemType { get; set; } = PipeSystemType.UndefinedSystemType;
+        public double Flow { get; set; }
         public Transform CoordinateSystem { get; set; } = Transform.Identity;
-        public ConnectorSet AllRefs { get; } = new ConnectorSet();
-        public bool IsConnected => AllRefs.Size > 0;
-        public ConnectorManager ConnectorManager => (Owner as MEPCurve)?.ConnectorManager ?? (Owner as FamilyInstance)?.MEPModel?.ConnectorManager;
+        public ConnectorSet AllRefs => new ConnectorSet(_refs);
+        public bool IsConnected => _refs.Count > 0;
+        public ConnectorManager ConnectorManager => (Owner as MEPCurve)?.ConnectorManager ?? (Owner as FamilyInstance)?.MEPModel?.ConnectorManager
+            ?? (Owner as FabricationPart)?.ConnectorManager;
+
         public void ConnectTo(Connector connector)
         {
-            AllRefs.Insert(connector);
-            connector.AllRefs.Insert(this);
+            if (!_refs.Contains(connector)) _refs.Add(connector);
+            if (!connector._refs.Contains(this)) connector._refs.Add(this);
         }
-        public bool IsConnectedTo(Connector connector) => AllRefs.Contains(connector);
+
+        public void DisconnectFrom(Connector connector)
+        {
+            _refs.Remove(connector);
+            connector._refs.Remove(this);
+        }
+
+        public bool IsConnectedTo(Connector connector) => _refs.Contains(connector);
     }
 }

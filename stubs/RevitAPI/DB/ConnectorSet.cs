@@ -5,7 +5,15 @@ namespace Autodesk.Revit.DB
 {
     public class ConnectorSet : IEnumerable
     {
-        private readonly List<Connector> _items = new List<Connector>();
+        private readonly List<Connector> _items;
+
+        public ConnectorSet() : this(Enumerable.Empty<Connector>()) { }
+
+        public ConnectorSet(IEnumerable<Connector> connectors)
+        {
+            _items = connectors.Distinct().ToList();
+        }
+
         public int Size => _items.Count;
         public bool IsEmpty => _items.Count == 0;
         public void Insert(Connector connector)

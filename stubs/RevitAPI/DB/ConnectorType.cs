@@ -6,13 +6,13 @@ namespace Autodesk.Revit.DB
         Invalid = 0,
         End = 1,
         Curve = 2,
+        MasterSurface = 4,
+        BlankEnd = 17,
         Physical = 19,
-        Reference = 20,
         Logical = 64,
-        MasterSurface = 128,
+        Reference = 128,
+        AnyEnd = 129,
         NodeReference = 256,
-        MasterSurfaceReference = 512,
-        AnyEnd = 1 | 2 | 16,
-        BlankEnd = 32
+        MasterSurfaceReference = 512
     }
 }

@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
         public ElementId GroupId { get; set; } = ElementId.InvalidElementId;
         public ElementId AssemblyInstanceId { get; set; } = ElementId.InvalidElementId;
-        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
+        public bool ViewSpecific => OwnerViewId != null && OwnerViewId != ElementId.InvalidElementId;
         public string UniqueId { get; set; } = Guid.NewGuid().ToString();
         public virtual Location Location { get; set; }
         public BoundingBoxXYZ BoundingBox { get; set; }

@@ -3,6 +3,11 @@ namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Element
     {
+        public FamilyInstance()
+        {
+            MEPModel = new MEPModel(this);
+        }
+
         public FamilySymbol Symbol { get; set; }
         public Element Host { get; set; }
         public Element SuperComponent { get; set; }

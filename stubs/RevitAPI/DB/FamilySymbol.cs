@@ -4,7 +4,7 @@ namespace Autodesk.Revit.DB
     public class FamilySymbol : ElementType
     {
         public Family Family { get; set; }
-        public bool IsActive { get; set; } = true;
+        public bool IsActive { get; set; }
         public void Activate() => IsActive = true;
     }
 }

@@ -3,7 +3,12 @@ namespace Autodesk.Revit.DB
 {
     public class MEPCurve : Element
     {
-        public ConnectorManager ConnectorManager { get; } = new ConnectorManager();
+        public MEPCurve()
+        {
+            ConnectorManager = new ConnectorManager(this);
+        }
+
+        public ConnectorManager ConnectorManager { get; }
         public MEPSystem MEPSystem { get; set; }
         public Level ReferenceLevel { get; set; }
         public double Diameter { get; set; }

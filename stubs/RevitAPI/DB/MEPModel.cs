@@ -3,6 +3,12 @@ namespace Autodesk.Revit.DB
 {
     public class MEPModel
     {
-        public ConnectorManager ConnectorManager { get; set; } = new ConnectorManager();
+        public MEPModel(Element owner)
+        {
+            ConnectorManager = new ConnectorManager(owner);
+        }
+
+        public ConnectorManager ConnectorManager { get; set; }
+        public PartType PartType { get; set; } = PartType.Undefined;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.Parameter: a typed value held by an element.
+// Stand-in for Revit's Autodesk.Revit.DB.Parameter: a typed value held by an element, by BuiltInParameter and by name.
 namespace Autodesk.Revit.DB
 {
     public class Parameter
@@ -12,23 +12,35 @@ namespace Autodesk.Revit.DB
             _value = value;
         }
 
+        public Parameter(string name, StorageType storageType, ForgeTypeId dataType = null, BuiltInParameter builtIn = BuiltInParameter.INVALID)
+            : this(new InternalDefinition(name, builtIn, dataType), storageType)
+        {
+        }
+
+        public Parameter(BuiltInParameter builtIn, StorageType storageType, ForgeTypeId dataType = null)
+            : this(builtIn.ToString(), storageType, dataType, builtIn)
+        {
+        }
+
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         public Element Element { get; internal set; }
         public bool IsReadOnly { get; set; }
         public bool IsShared { get; set; }
         public Guid GUID { get; set; }
-        public ElementId Id => Definition is InternalDefinition d && d.BuiltInParameter != BuiltInParameter.INVALID
-            ? new ElementId(d.BuiltInParameter) : ElementId.InvalidElementId;
+        public BuiltInParameter BuiltIn => Definition is InternalDefinition d ? d.BuiltInParameter : BuiltInParameter.INVALID;
+        public ElementId Id => BuiltIn != BuiltInParameter.INVALID ? new ElementId(BuiltIn) : ElementId.InvalidElementId;
         public bool HasValue => _value != null;
+        /// <summary>Text the host shows for the value; when unset, the value in plain form.</summary>
+        public string ValueString { get; set; }
 
         public double AsDouble() => _value is IConvertible ? Convert.ToDouble(_value) : 0;
         public int AsInteger() => _value is IConvertible ? Convert.ToInt32(_value) : 0;
         public string AsString() => _value as string;
         public ElementId AsElementId() => _value as ElementId ?? ElementId.InvalidElementId;
 
-        /// <summary>The value as text: strings as they are, numbers in internal units.</summary>
-        public string AsValueString() => _value switch
+        /// <summary>The value as text: the host's text when set, else strings as they are, numbers in internal units.</summary>
+        public string AsValueString() => ValueString ?? _value switch
         {
             null => null,
             string text => text,
@@ -37,19 +49,36 @@ namespace Autodesk.Revit.DB
             _ => Convert.ToString(_value, System.Globalization.CultureInfo.InvariantCulture)
         };
 
-        public ForgeTypeId GetUnitTypeId() => new ForgeTypeId();
+        public ForgeTypeId GetUnitTypeId() => Definition.GetDataType();
 
-        public bool Set(double value) => SetValue(value);
-        public bool Set(int value) => SetValue(value);
-        public bool Set(string value) => SetValue(value);
-        public bool Set(ElementId value) => SetValue(value);
-        public bool SetValueString(string value) => SetValue(value);
+        public bool Set(double value) => SetValue(value, StorageType.Double);
+        public bool Set(int value) => SetValue(value, StorageType.Integer);
+        public bool Set(string value) => SetValue(value, StorageType.String);
+        public bool Set(ElementId value) => SetValue(value, StorageType.ElementId);
 
-        private bool SetValue(object value)
+        public bool SetValueString(string value)
         {
-            if (IsReadOnly)
+            var culture = System.Globalization.CultureInfo.InvariantCulture;
+            switch (StorageType)
+            {
+                case StorageType.String:
+                    return SetValue(value, StorageType.String);
+                case StorageType.Double:
+                    return double.TryParse(value, System.Globalization.NumberStyles.Float, culture, out var number) && SetValue(number, StorageType.Double);
+                case StorageType.Integer:
+                    return int.TryParse(value, System.Globalization.NumberStyles.Integer, culture, out var integer) && SetValue(integer, StorageType.Integer);
+                default:
+                    return false;
+            }
+        }
+
+        private bool SetValue(object value, StorageType type)
+        {
+            if (IsReadOnly || type != StorageType)
                 return false;
             _value = value;
+            ValueString = null;
+            Element?.Document?.Modified.Add(Element.Id);
             return true;
         }
     }

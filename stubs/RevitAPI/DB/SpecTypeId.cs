@@ -12,5 +12,12 @@ namespace Autodesk.Revit.DB
         {
             public static ForgeTypeId Text => new ForgeTypeId("autodesk.spec:spec.string-2.0.0");
         }
+        public static ForgeTypeId AirFlow => new ForgeTypeId("autodesk.spec.aec.hvac:airFlow-2.0.0");
+        public static ForgeTypeId HvacRoughness => new ForgeTypeId("autodesk.spec.aec.hvac:roughness-2.0.0");
+        public static ForgeTypeId HvacFriction => new ForgeTypeId("autodesk.spec.aec.hvac:friction-2.0.0");
+        public static ForgeTypeId HvacVelocity => new ForgeTypeId("autodesk.spec.aec.hvac:velocity-2.0.0");
+        public static ForgeTypeId HvacPressure => new ForgeTypeId("autodesk.spec.aec.hvac:pressure-2.0.0");
+        public static ForgeTypeId HvacDensity => new ForgeTypeId("autodesk.spec.aec.hvac:density-2.0.0");
+        public static ForgeTypeId Area => new ForgeTypeId("autodesk.spec.aec:area-2.0.0");
     }
 }

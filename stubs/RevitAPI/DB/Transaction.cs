@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.Transaction: a named change to the document; tracks its status.
+// Stand-in for Revit's Autodesk.Revit.DB.Transaction: a named change to the document; tracks its status, the document records it.
 namespace Autodesk.Revit.DB
 {
     public class Transaction : IDisposable
@@ -17,6 +17,7 @@ namespace Autodesk.Revit.DB
         public bool HasEnded() => Status == TransactionStatus.Committed || Status == TransactionStatus.RolledBack;
         public TransactionStatus Start()
         {
+            Document.Transactions.Add(this);
             Document.Record($"Transaction started: {Name}");
             return Status = TransactionStatus.Started;
         }

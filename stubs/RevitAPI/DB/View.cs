@@ -30,5 +30,7 @@ namespace Autodesk.Revit.DB
         }
 
         public void DisableTemporaryViewMode(TemporaryViewMode mode) => IsolatedIds.Clear();
+
+        public string Title => Name;
     }
 }

@@ -1,11 +1,11 @@
-// Stand-in for Revit's Autodesk.Revit.UI.TaskDialog: writes its text to the console and returns the default answer.
+// Stand-in for Revit's Autodesk.Revit.UI.TaskDialog: writes its text to the console, records it and returns the default answer.
 namespace Autodesk.Revit.UI
 {
     public class TaskDialog
     {
-        /// <summary>What the dialogs showed (for the host to print).</summary>
+        /// <summary>What the dialogs showed, in order (for the host to print).</summary>
         public static List<string> Shown { get; } = new List<string>();
-        public static TaskDialogResult Show(string title, string mainInstruction) => Show(title, mainInstruction, TaskDialogCommonButtons.Ok);
+        public static TaskDialogResult Show(string title, string mainInstruction) => Show(title, mainInstruction, TaskDialogCommonButtons.Close);
         public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) => Show(title, mainInstruction, buttons, TaskDialogResult.None);
         public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons, TaskDialogResult defaultButton)
         {

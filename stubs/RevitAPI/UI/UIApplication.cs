@@ -10,5 +10,7 @@ namespace Autodesk.Revit.UI
         public event EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
 
         public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
+
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
     }
 }

@@ -36,5 +36,7 @@ namespace Autodesk.Revit.UI
         public void ShowElements(ICollection<ElementId> elementIds) => Selection.SetElementIds(elementIds);
 
         public void ShowElements(ElementId elementId) => Selection.SetElementIds(new List<ElementId> { elementId });
+
+        public void ShowElements(Element element) => ShowElements(element.Id);
     }
 }

@@ -22,6 +22,7 @@ namespace Autodesk.Revit.UI.Selection
         public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) => PickObjects(objectType, selectionFilter, statusPrompt)[0];
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, string.Empty);
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
         public XYZ PickPoint(string statusPrompt) => PickedPoint ?? throw new Autodesk.Revit.Exceptions.OperationCanceledException("The user cancelled the pick.");
