@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models;
-using RalviNix.SmartAnnotation.Models.ElementFilter;
 using RalviNix.SmartAnnotation.Properties;
 using System.Collections.Generic;
 

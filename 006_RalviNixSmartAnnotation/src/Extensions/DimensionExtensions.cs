@@ -3,7 +3,6 @@ using RalviNix.SmartAnnotation.Constant;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.Services;
-using RalviNix.SmartAnnotation.ViewModel;
 using System;
 using System.Linq;
 

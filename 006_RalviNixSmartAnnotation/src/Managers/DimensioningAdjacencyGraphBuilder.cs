@@ -11,6 +11,7 @@ using QuikGraph;
 using QuikGraph.Graphviz;
 using QuikGraph.Graphviz.Dot;
 using Grid = Autodesk.Revit.DB.Grid;
+using Wall = Autodesk.Revit.DB.Wall;
 
 namespace RalviNix.SmartAnnotation.Managers;
 

@@ -10,25 +10,19 @@ namespace RalviNix.SmartAnnotation.Managers
   using RevitJsonModels.Converters;
   using Newtonsoft.Json;
   using Newtonsoft.Json.Converters;
-  using MechanicalEquipment = RevitEnums.MechanicalEquipment;
-  using MechanicalEquipmentData = SupportiveData.MechanicalEquipmentData;
   using ElementExtensions = Extensions.ElementExtensions;
   using FabricationPart = Autodesk.Revit.DB.FabricationPart;
   using Extensions;
   using Helpers;
   using Filters;
-  using LinkElementFilters;
   using SmartAnnotation.Export;
   using Models;
   using Models.SettingTemplate;
   using Repositories;
   using System.Diagnostics.CodeAnalysis;
-  using ElementReference;
-  using Rules.LocationManager;
   using Exceptions;
   using RevitJsonModels;
   using Services;
-  using Settings.Views;
   using Views;
   using Serilog;
 

@@ -3,7 +3,6 @@ using RalviNix.SmartAnnotation.Managers;
 using System.Collections.Generic;
 using System.Linq;
 using RalviNix.SmartAnnotation.Models.Graph;
-using RalviNix.SmartAnnotation.Producer.Services;
 
 namespace RalviNix.SmartAnnotation.Models;
 

@@ -1,6 +1,4 @@
-using RalviNix.SmartAnnotation.Handlers;
 using RalviNix.SmartAnnotation.Managers;
-using RalviNix.SmartAnnotation.Producer.ViewModels;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

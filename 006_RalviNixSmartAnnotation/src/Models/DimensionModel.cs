@@ -43,4 +43,12 @@ public class DimensionModel
     public DimensionSettingModel DimensionSettingModel { get; set; }
 
     public List<LineSegmentModel>? LineSegments { get; set; }
+
+    /// <summary>
+    /// available options for dimension leader.
+    /// - Use Default
+    /// - Always Displayed
+    /// - Displayed For Extended Origin
+    /// </summary>
+    public DimLeaderDisplayCondition LeaderDisplayCondition { get; set; }
 }

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Extensions;
-using RalviNix.SmartAnnotation.Utilities;
+using RalviNix.SmartAnnotation.Helpers;
 
 namespace RalviNix.SmartAnnotation.Models;
 

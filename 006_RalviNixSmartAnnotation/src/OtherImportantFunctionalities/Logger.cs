@@ -1,6 +1,6 @@
 using Autodesk.Revit.ApplicationServices;
 using RalviNix.SmartAnnotation.Helpers;
-using RalviNix.SmartAnnotation.Utility;
+using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using RalviNix.SmartAnnotation.Views;
 using Newtonsoft.Json;
 using System;

@@ -17,7 +17,7 @@ using System.IO;
 
 namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
 {
-    public class Utility
+    namespace Utility
     {
         public static class UIApplication
         {

@@ -6,7 +6,6 @@ using System.Threading;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using RalviNix.SmartAnnotation.Constant;
-using RalviNix.SmartAnnotation.Enumerators;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.DimensionReference;

@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Properties;
-using RalviNix.SmartAnnotation.Repositories.Interfaces;
 using RalviNix.SmartAnnotation.Views;
 using Serilog;
 

@@ -1,6 +1,5 @@
 using System.IO;
 using RalviNix.SmartAnnotation.Constant;
-using RalviNix.SmartAnnotation.Repositories.Interfaces;
 using RalviNix.SmartAnnotation.Models;
 using Newtonsoft.Json;
 using Path = System.IO.Path;

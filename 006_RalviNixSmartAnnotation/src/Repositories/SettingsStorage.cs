@@ -5,7 +5,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using RalviNix.SmartAnnotation.Constant;
-using RalviNix.SmartAnnotation.Repositories.Interfaces;
 using RalviNix.SmartAnnotation.RevitJsonModels;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using RalviNix.SmartAnnotation.Models;

@@ -18,6 +18,9 @@ using RalviNix.SmartAnnotation.ViewModels;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using TagSettingModel = RalviNix.SmartAnnotation.Models.TagSettingModel;
+using ElementCategoryModel = RalviNix.SmartAnnotation.Models.ElementCategoryModel;
+using ElementTypeModel = RalviNix.SmartAnnotation.Models.ElementTypeModel;
 
 namespace RalviNix.SmartAnnotation.Repositories
 {

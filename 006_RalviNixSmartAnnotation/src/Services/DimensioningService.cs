@@ -8,12 +8,16 @@ using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.Views;
 using Serilog;
+using DimensionModel = RalviNix.SmartAnnotation.Models.DimensionModel;
 using System.Diagnostics;
 
 namespace RalviNix.SmartAnnotation.Services
 {
     internal class DimensioningService : IDimensioningService
     {
+        private readonly record struct DimensionTypeSettings(DimensionReadConvention ReadConvention, DimLeaderDisplayCondition LeaderDisplayCondition);
+        private readonly Dictionary<ElementId, DimensionTypeSettings> _dimensionTypeSettings = new Dictionary<ElementId, DimensionTypeSettings>();
+
         private readonly Document _document;
         private readonly ElementReferencesService _referencesService;
         private readonly DimensionBuilder _dimensionBuilder;
@@ -138,6 +142,29 @@ namespace RalviNix.SmartAnnotation.Services
             var d = collection.Cast<Dimension>().ToList();
 
             return d;
+        }
+
+        /// <summary>
+        /// Read convention and leader condition are cached per dimension type id for the lifetime
+        /// of this service. A missing read convention parameter becomes -1, which never equals
+        /// Horizontal, so the text then follows the dimension line orientation.
+        /// </summary>
+        private DimensionTypeSettings GetDimensionTypeSettings(Dimension dimension)
+        {
+            var typeElementId = dimension.GetTypeId();
+
+            if (_dimensionTypeSettings.TryGetValue(typeElementId, out var cachedResult))
+                return cachedResult;
+
+            var dimensionType = dimension.DimensionType;
+
+            var result = new DimensionTypeSettings(
+                ReadConvention: (DimensionReadConvention)(dimensionType.get_Parameter(BuiltInParameter.DIM_STYLE_READ_CONVENTION)?.AsInteger() ?? -1),
+                LeaderDisplayCondition: (DimLeaderDisplayCondition)(dimensionType.get_Parameter(BuiltInParameter.DIM_LEADER_CONDITION)?.AsInteger() ?? (int)DimLeaderDisplayCondition.UnderPointDivergenceThreshold)
+            );
+
+            _dimensionTypeSettings[typeElementId] = result;
+            return result;
         }
 
         /// <summary>
@@ -481,9 +508,7 @@ namespace RalviNix.SmartAnnotation.Services
                         }
                     }
 
-                    // A missing read convention parameter becomes -1, which never equals
-                    // Horizontal, so the text then follows the dimension line orientation.
-                    var fmtType = (DimensionReadConvention)(dimension.DimensionType.get_Parameter(BuiltInParameter.DIM_STYLE_READ_CONVENTION)?.AsInteger() ?? -1);
+                    var (fmtType, leaderDisplayCondition) = GetDimensionTypeSettings(dimension);
 
                     var x = new DimensionModel
                     {
@@ -502,6 +527,7 @@ namespace RalviNix.SmartAnnotation.Services
                         SecondReference = valueTargetReference,
                         ChainPathId = request.ChainPathId,
                         DimensionSettingModel = request.Setting,
+                        LeaderDisplayCondition = leaderDisplayCondition,
                     };
 
                     dimensions.Add(x);

@@ -28,9 +28,9 @@ namespace RalviNix.SmartAnnotation.Services
         void SetSharedParameterFilePath(string fileName, bool createNewFile);
 
         /// <summary>
-        /// Each entry gives a parameter's name, guid and unit type.
+        /// Each entry gives a parameter's name, group and unit type.
         /// </summary>
-        IList<(string Name, string Guid, FabricationDimensionUnitType Type)> GetAvailableSharedFileParameters();
+        IList<(string ParameterName, string GroupName, FabricationDimensionUnitType UnitType)> GetAvailableSharedFileParameters();
 
         void ApplyParameterMappings(IEnumerable<FabricationSharedParameterModel> models);
     }

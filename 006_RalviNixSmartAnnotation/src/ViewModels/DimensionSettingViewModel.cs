@@ -11,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 
 namespace RalviNix.SmartAnnotation.ViewModels
 {

@@ -68,5 +68,8 @@ namespace Autodesk.Revit.DB
             Record($"Exported DXF: {name}");
             return true;
         }
+
+        /// <summary>Failures the next committed transaction reports (set by the host or a test).</summary>
+        public List<FailureMessageAccessor> PendingFailures { get; } = new List<FailureMessageAccessor>();
     }
 }

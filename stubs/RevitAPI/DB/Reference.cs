@@ -12,7 +12,6 @@ namespace Autodesk.Revit.DB
         public ElementId LinkedElementId { get; set; } = ElementId.InvalidElementId;
         public XYZ GlobalPoint { get; set; }
         public UV UVPoint { get; set; }
-        public ElementReferenceType ElementReferenceType { get; set; } = ElementReferenceType.REFERENCE_TYPE_NONE;
 
         /// <summary>"id" or "linkInstanceId:RVTLINK/linkedId", plus ":n" for a sub-reference.</summary>
         public string StableRepresentation { get; set; }

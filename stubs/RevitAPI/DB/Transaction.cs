@@ -45,5 +45,20 @@ namespace Autodesk.Revit.DB
             if (Status == TransactionStatus.Started)
                 RollBack();
         }
+
+        /// <summary>Hands the document's pending failures to the preprocessor, then commits.</summary>
+        public TransactionStatus Commit(FailureHandlingOptions options)
+        {
+            _failureHandlingOptions = options;
+            var preprocessor = options?.FailuresPreprocessor;
+            if (preprocessor != null && Document.PendingFailures.Count > 0)
+            {
+                var accessor = new FailuresAccessor();
+                accessor.Messages.AddRange(Document.PendingFailures);
+                Document.PendingFailures.Clear();
+                preprocessor.PreprocessFailures(accessor);
+            }
+            return Commit();
+        }
     }
 }

@@ -9,7 +9,6 @@ using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.RevitJsonModels;
 using RalviNix.SmartAnnotation.Services;
-using RalviNix.SmartAnnotation.Utils;
 using Serilog;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using System;

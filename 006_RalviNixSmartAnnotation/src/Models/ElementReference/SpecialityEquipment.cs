@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Helpers;
 using RalviNix.SmartAnnotation.Models.DimensionReference;
 using System;
 using System.Collections.Generic;

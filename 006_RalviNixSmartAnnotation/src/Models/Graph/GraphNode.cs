@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
-using RalviNix.SmartAnnotation.OtherImportantFunctionalities.LongitudinalRouting;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using Autodesk.Revit.DB;
 

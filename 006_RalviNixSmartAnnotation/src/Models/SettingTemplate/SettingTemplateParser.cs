@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Helpers;
 using RalviNix.SmartAnnotation.Models.SettingTemplate.Migrations;
 using RalviNix.SmartAnnotation.Models.SettingTemplate.Versions;
 using RalviNix.SmartAnnotation.Repositories;

@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using RalviNix.SmartAnnotation.Enums;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models.SettingTemplate.Versions;
 using RalviNix.SmartAnnotation.Repositories;

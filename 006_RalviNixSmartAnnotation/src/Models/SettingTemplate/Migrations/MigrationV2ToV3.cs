@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LegacyVersion = RalviNix.SmartAnnotation.Models.SettingTemplate.Versions.SettingTemplateModelV2;
-using NewVersion = RalviNix.SmartAnnotation.Models.SettingTemplate.SettingTemplateModel;
+using NewVersion = RalviNix.SmartAnnotation.Models.SettingTemplateModel;
 
 namespace RalviNix.SmartAnnotation.Models.SettingTemplate.Migrations
 {

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using RalviNix.SmartAnnotation.Helpers;
 
 namespace RalviNix.SmartAnnotation.Models.SettingTemplate.Versions;
 

@@ -1,3 +1,5 @@
+using RalviNix.SmartAnnotation.Helpers;
+
 namespace RalviNix.SmartAnnotation.Models.SettingTemplate.Versions;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using RalviNix.SmartAnnotation.Data;
 using RalviNix.SmartAnnotation.Models.SettingTemplate.Migrations;
 using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.Services;
