@@ -97,5 +97,8 @@ namespace Autodesk.Revit.DB
         }
 
         public void ExportImage(ImageExportOptions options) => ExportedImages.Add(options);
+
+        /// <summary>Failures the next committed transaction reports (set by the host or a test).</summary>
+        public List<FailureMessageAccessor> PendingFailures { get; } = new List<FailureMessageAccessor>();
     }
 }
