@@ -13,5 +13,6 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
         /// <summary>Tells the add-ins what a transaction changed (the host calls it).</summary>
         public void RaiseDocumentChanged(DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
+        public string LoginUserId { get; set; } = string.Empty;
     }
 }

@@ -21,5 +21,7 @@ namespace Autodesk.Revit.DB.Events
         public ICollection<ElementId> GetModifiedElementIds() => Modified;
         public ICollection<ElementId> GetDeletedElementIds() => Deleted;
         public IList<string> GetTransactionNames() => new List<string>();
+        public ICollection<ElementId> GetAddedElementIds(ElementFilter filter) => Added.Where(id => filter.PassesElement(Document.GetElement(id))).ToList();
+        public ICollection<ElementId> GetModifiedElementIds(ElementFilter filter) => Modified.Where(id => filter.PassesElement(Document.GetElement(id))).ToList();
     }
 }
