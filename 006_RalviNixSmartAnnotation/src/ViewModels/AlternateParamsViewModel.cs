@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using RalviNix.SmartAnnotation.Models;
-using RalviNix.SmartAnnotation.ViewModels.Commands;
+using RalviNix.RevitBox.Mvvm;
 
 namespace RalviNix.SmartAnnotation.ViewModels;
 

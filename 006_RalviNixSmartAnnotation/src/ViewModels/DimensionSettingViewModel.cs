@@ -2,7 +2,8 @@ using RalviNix.SmartAnnotation.Comparers;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.SettingTemplate;
 using RalviNix.SmartAnnotation.Repositories;
-using RalviNix.SmartAnnotation.ViewModels.Commands;
+using RalviNix.RevitBox.Mvvm;
+using RalviNix.RevitBox.Mvvm.Interfaces;
 using RalviNix.SmartAnnotation.Views.Collections;
 using Autodesk.Revit.DB;
 using System;
@@ -11,6 +12,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 
 namespace RalviNix.SmartAnnotation.ViewModels
 {

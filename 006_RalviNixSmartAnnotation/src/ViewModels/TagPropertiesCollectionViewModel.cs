@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Reflection;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Models;

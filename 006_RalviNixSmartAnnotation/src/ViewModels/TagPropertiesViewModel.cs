@@ -6,11 +6,9 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Extensions;
-using RalviNix.SmartAnnotation.ModellingChecker;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.SettingTemplate;
 using RalviNix.SmartAnnotation.Properties;
-using RalviNix.SmartAnnotation.SmartAppManager.Models;
 using Newtonsoft.Json;
 
 namespace RalviNix.SmartAnnotation.ViewModels

@@ -1,6 +1,7 @@
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Media.Imaging;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Managers;

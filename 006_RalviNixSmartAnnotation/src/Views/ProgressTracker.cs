@@ -13,6 +13,7 @@ namespace RalviNix.SmartAnnotation.Views
         public CancellationTokenSource CancellationToken => _cancellationTokenSource;
 
         public int TotalStepCount { get; set; } = 0;
+        public bool IsDisposed { get; private set; }
         private int _stepCount;
         private readonly CancellationTokenSource _cancellationTokenSource;
 
@@ -47,7 +48,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         public void Dispose()
         {
-            
+            IsDisposed = true;
         }
 
     }

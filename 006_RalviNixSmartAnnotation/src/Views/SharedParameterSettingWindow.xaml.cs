@@ -1,4 +1,3 @@
-using RalviNix.ModernWpf.Controls.Primitives;
 using RalviNix.SmartAnnotation.Exceptions;
 using RalviNix.SmartAnnotation.Exceptions.SettingErrors;
 using RalviNix.SmartAnnotation.Export;

@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.ViewModels;
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Controls;
 
 namespace RalviNix.SmartAnnotation.Views

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Navigation;
 using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Managers;

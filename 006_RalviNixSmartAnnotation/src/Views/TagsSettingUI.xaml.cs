@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Autodesk.Revit.DB;
-using RalviNix.SmartAnnotation.ApplicationConstants;
 using RalviNix.SmartAnnotation.Commands;
 using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.ExternalEvents;

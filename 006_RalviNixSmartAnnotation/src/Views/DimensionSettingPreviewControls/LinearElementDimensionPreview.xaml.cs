@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Models;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Controls;
 
 namespace RalviNix.SmartAnnotation.Views.DimensionSettingPreviewControls

@@ -12,11 +12,11 @@ namespace RalviNix.RevitBox.Mvvm
         private readonly Func<bool> _canExecute;
         private readonly IIssueHandler _issueHandler;
 
-        public RelayCommand(Action execute, IIssueHandler issueHandler) : this(execute, null, issueHandler)
+        public RelayCommand(Action execute, IIssueHandler issueHandler = null) : this(execute, null, issueHandler)
         {
         }
 
-        public RelayCommand(Action execute, Func<bool> canExecute, IIssueHandler issueHandler)
+        public RelayCommand(Action execute, Func<bool> canExecute, IIssueHandler issueHandler = null)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
             _canExecute = canExecute;
@@ -41,7 +41,7 @@ namespace RalviNix.RevitBox.Mvvm
         private readonly Func<T, bool> _canExecute;
         private readonly IIssueHandler _issueHandler;
 
-        public RelayCommand(Action<T> execute, IIssueHandler issueHandler) : this(execute, null, issueHandler)
+        public RelayCommand(Action<T> execute, IIssueHandler issueHandler = null) : this(execute, null, issueHandler)
         {
         }
 
