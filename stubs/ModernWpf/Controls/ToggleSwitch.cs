@@ -1,4 +1,4 @@
-// Stand-in for ModernWpf.Controls.ToggleSwitch: a toggle button whose IsOn raises Toggled and shows OnContent/OffContent.
+// Stand-in for ModernWpf.Controls.ToggleSwitch: a toggle button whose IsOn (bindable) raises Toggled and shows OnContent/OffContent.
 using System.Windows;
 using System.Windows.Controls.Primitives;
 
@@ -6,6 +6,11 @@ namespace ModernWpf.Controls
 {
     public class ToggleSwitch : ToggleButton
     {
+        public static readonly DependencyProperty IsOnProperty = DependencyProperty.Register(
+            nameof(IsOn), typeof(bool), typeof(ToggleSwitch),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                (d, e) => ((ToggleSwitch)d).IsChecked = (bool)e.NewValue));
+
         private object _onContent;
         private object _offContent;
 
@@ -13,8 +18,8 @@ namespace ModernWpf.Controls
 
         public bool IsOn
         {
-            get => IsChecked == true;
-            set => IsChecked = value;
+            get => (bool)GetValue(IsOnProperty);
+            set => SetValue(IsOnProperty, value);
         }
 
         public object OnContent
@@ -32,6 +37,7 @@ namespace ModernWpf.Controls
         protected override void OnChecked(RoutedEventArgs e)
         {
             base.OnChecked(e);
+            IsOn = true;
             Content = OnContent;
             Toggled?.Invoke(this, new RoutedEventArgs());
         }
@@ -39,6 +45,7 @@ namespace ModernWpf.Controls
         protected override void OnUnchecked(RoutedEventArgs e)
         {
             base.OnUnchecked(e);
+            IsOn = false;
             Content = OffContent;
             Toggled?.Invoke(this, new RoutedEventArgs());
         }
