@@ -28,11 +28,11 @@ namespace RalviNix.SmartAnnotation.Commands
                 }
                 return Result.Succeeded;
             }
-            catch (OperationCanceledException)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
                 return Result.Cancelled;
             }
-            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            catch (OperationCanceledException)
             {
                 return Result.Cancelled;
             }

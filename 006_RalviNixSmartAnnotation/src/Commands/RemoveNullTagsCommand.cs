@@ -5,6 +5,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.Filters;
@@ -37,6 +38,7 @@ namespace RalviNix.SmartAnnotation.Commands
 				using (Transaction transaction = new Transaction(_doc, Properties.Resources.RemoveUnwantedTagsTransaction))
 				{
 					transaction.Start(Properties.Resources.SetSuccessRemoveUnwantedTagsTransaction);
+					var removeNullTagManager = new RemoveNullTagManager(_doc, Serilog.Log.Logger);
 					foreach (ElementId id in selectedElements)
 					{
 						// The filter may admit tag kinds other than IndependentTag. Those are
@@ -47,9 +49,9 @@ namespace RalviNix.SmartAnnotation.Commands
 
 						// Either check alone is enough to delete the tag. Deleting inside the loop
 						// is fine because the loop walks the HashSet, not a document collection.
-						if (RemoveNullTagManager.IsTagEmpty(independentTag))
+						if (removeNullTagManager.IsTagEmpty(independentTag.ProxyTag()))
 							_doc.Delete(id);
-						else if (RemoveNullTagManager.IsTagZero(independentTag))
+						else if (removeNullTagManager.IsTagZero(independentTag.ProxyTag()))
 							_doc.Delete(id);
 					}
 

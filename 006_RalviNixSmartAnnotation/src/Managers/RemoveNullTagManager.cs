@@ -118,7 +118,7 @@ public class RemoveNullTagManager : IRemoveNullTagManager
         t.Commit();
     }
 
-    private bool IsTagZero(ITagProxy tagProxy)
+    internal bool IsTagZero(ITagProxy tagProxy)
     {
         try
         {
