@@ -10,5 +10,10 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>Raised by the host once the application has finished initialising; the sender is the application.</summary>
         public void RaiseApplicationInitialized(Application application) =>
             ApplicationInitialized?.Invoke(application, new ApplicationInitializedEventArgs());
+
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Tells the add-ins what a transaction changed (the host calls it).</summary>
+        public void RaiseDocumentChanged(DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
     }
 }
