@@ -4,7 +4,6 @@ namespace RalviNix.SchematicTools
     using Autodesk.Revit.DB.Events;
     using Autodesk.Revit.UI;
     using RalviNix.Authentication.Controllers;
-    using RalviNix.SchematicTools.Commands;
     using RalviNix.SchematicTools.Properties;
     using Numerics;
     using SchematicLayout;
