@@ -824,8 +824,8 @@ namespace RalviNix.SmartAnnotation.Export
             {
                 Max = max.ToModel(),
                 Min = min.ToModel(),
-                A0 = basisX.ToModel(),
-                A1 = basisY.ToModel(),
+                StartCorner = basisX.ToModel(),
+                EndCorner = basisY.ToModel(),
                 Type = boundingBox.Type,
                 Center = center.ToModel(),
                 Height = height,

@@ -4,9 +4,9 @@ using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 
 namespace RalviNix.SmartAnnotation.Extensions
 {
-    internal class GeometryExtentions
+    internal static class GeometryExtentions
     {
-        internal static UV CorrectDirectionVector(UV direction)
+        internal static UV CorrectDirectionVector(this UV direction)
         {
             var epsilon = 1e-2;
             
@@ -21,7 +21,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             return direction;
         }
 
-        internal static XYZ CorrectDirectionVector(XYZ direction)
+        internal static XYZ CorrectDirectionVector(this XYZ direction)
         {
             var epsilon = 1e-2;
 
@@ -39,7 +39,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             return direction;
         }
 
-        internal static XYZ CorrectUpDirectionVector(XYZ direction, View view)
+        internal static XYZ CorrectUpDirectionVector(this XYZ direction, View view)
         {
             var epsilon = 1e-2;
 
@@ -50,7 +50,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             return direction;
         }
 
-        internal static XYZ CorrectDirectionVector(XYZ direction, View view)
+        internal static XYZ CorrectDirectionVector(this XYZ direction, View view)
         {
             var epsilon = 1e-2;
 
@@ -64,7 +64,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             return direction;
         }      
 
-        internal static XYZ ProjectDirectionVectorToView(XYZ direction, View view)
+        internal static XYZ ProjectDirectionVectorToView(this XYZ direction, View view)
         {
             // The component along the view direction is removed. A vector parallel to the view
             // direction becomes zero before Normalize.
@@ -80,7 +80,7 @@ namespace RalviNix.SmartAnnotation.Extensions
         /// <param name="vectorToTarget"></param>
         /// <param name="view"></param>
         /// <returns></returns>
-        internal static bool IsVectorPositive(XYZ vectorToTarget, View view)
+        internal static bool IsVectorPositive(this XYZ vectorToTarget, View view)
         {
             // Get view plane directions
             var viewDirection = (view.UpDirection - view.RightDirection).Normalize();
@@ -106,7 +106,7 @@ namespace RalviNix.SmartAnnotation.Extensions
         /// <param name="view">Revit view context</param>
         /// <param name="setNegative"></param>
         /// <returns>The direction vector, either as is or flipped</returns>
-        internal static XYZ SetVectorPositive(XYZ vectorToTarget, View view , bool setNegative = false)
+        internal static XYZ SetVectorPositive(this XYZ vectorToTarget, View view , bool setNegative = false)
         {
             // Get view plane directions
             var viewDirection = (view.UpDirection - view.RightDirection).Normalize();
@@ -142,7 +142,7 @@ namespace RalviNix.SmartAnnotation.Extensions
         /// <param name="projectDirection"></param>
         /// <param name="length"></param>
         /// <returns></returns>
-        public static XYZ ProjectPointOntoFaceByDirection(Face face, XYZ point, XYZ projectDirection, double length = 1000)
+        public static XYZ ProjectPointOntoFaceByDirection(this Face face, XYZ point, XYZ projectDirection, double length = 1000)
         {
             if (face == null || point == null)
                 return null;

@@ -361,7 +361,7 @@ namespace RalviNix.SmartAnnotation.Managers
       }
       else
       {
-        if (context.AnnotationJobAction.CreatesTags() && context.ArrangementMode == ArrangementMode.NewTags && !hasNewTags)
+        if (context.AnnotationJobAction.CreatesTags() && context.ArrangementMode == ArrangementMode.OnlyNewTags && !hasNewTags)
         {
           throw new NoAnnotationException();
         }

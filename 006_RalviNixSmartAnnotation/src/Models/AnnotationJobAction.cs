@@ -15,6 +15,7 @@ namespace RalviNix.SmartAnnotation.Models
         /// <summary>
         /// Draws shape lines instead of annotations.
         /// </summary>
-        [Description("Draw shapes lines")] DebugeShapes
+        [Description("Draw shapes lines")] DebugeShapes,
+        [Description("Tag all, ignoring existing tags")] TagAllIgnoreExistingTags
     }
 }

@@ -10,6 +10,7 @@ namespace RalviNix.SmartAnnotation.Models
         UP_DOWN_45DEGREE = 3,
         RIGHT_LEFT_45DEGREE = 4,
         UP_DOWN_DIRECT = 5,
-        RIGHT_LEFT_DIRECT = 6
+        RIGHT_LEFT_DIRECT = 6,
+        TOP_CENTER = 7
     }
 }

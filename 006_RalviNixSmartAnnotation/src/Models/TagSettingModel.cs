@@ -122,7 +122,7 @@ namespace RalviNix.SmartAnnotation.Models
             var setting = new TagSettingModel()
             {
                 RemoveTagOptions = RemoveNullTagOption.RemoveNullTags,
-                DirectionFilter = (elementInfo.IsCurveElement && !elementInfo.Fabrication) ? ElementDirection.HOrizontal | ElementDirection.VErtical : ElementDirection.All,
+                DirectionFilter = (elementInfo.IsCurveElement && !elementInfo.Fabrication) ? ElementDirection.Normal | ElementDirection.RiserDropper : ElementDirection.Normal | ElementDirection.RiserDropper | ElementDirection.Offset,
                 TagRotation = elementInfo.DefaultTagRotation,
                 TagLeaderMode = TagLeaderMode.Auto,
                 TagElementInAssembly = false,

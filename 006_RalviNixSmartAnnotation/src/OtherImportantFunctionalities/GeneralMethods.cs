@@ -40,5 +40,34 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 }
             }
         }
+
+        /// <summary>
+        /// Moves the tag's head to the given point, in its own transaction.
+        /// </summary>
+        public static void MoveIndependentTag(Autodesk.Revit.DB.IndependentTag tag, Autodesk.Revit.DB.XYZ newHeadPosition)
+        {
+            using (var transaction = new Autodesk.Revit.DB.Transaction(tag.Document, "Move tag"))
+            {
+                transaction.Start();
+                tag.TagHeadPosition = newHeadPosition;
+                transaction.Commit();
+            }
+        }
+
+        /// <summary>
+        /// The family name of the element's type; empty when it has no type.
+        /// </summary>
+        public static string GetFamilyName(Autodesk.Revit.DB.Element element)
+        {
+            return (element.Document.GetElement(element.GetTypeId()) as Autodesk.Revit.DB.ElementType)?.FamilyName ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The name of the element's type; empty when it has no type.
+        /// </summary>
+        public static string GetTypeName(Autodesk.Revit.DB.Element element)
+        {
+            return element.Document.GetElement(element.GetTypeId())?.Name ?? string.Empty;
+        }
     }
 }

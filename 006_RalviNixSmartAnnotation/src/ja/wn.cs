@@ -521,4 +521,39 @@ internal partial class wn
     /// dak. It also sets the minimum size of dal at 451 entries.
     /// </summary>
     public static string ER() { return dal[450] ?? dam(450, 10762, 20); }
+    /// <summary>
+    /// Accessors the code reads beyond slot 450; their slices are not in this repository either.
+    /// </summary>
+    public static string FP() { return dal[451] ?? dam(451, 10782, 0); }
+    public static string Fg() { return dal[452] ?? dam(452, 10782, 0); }
+    public static string Hl() { return dal[453] ?? dam(453, 10782, 0); }
+    public static string Hv() { return dal[454] ?? dam(454, 10782, 0); }
+    public static string IG() { return dal[455] ?? dam(455, 10782, 0); }
+    public static string IU() { return dal[456] ?? dam(456, 10782, 0); }
+    public static string IV() { return dal[457] ?? dam(457, 10782, 0); }
+    public static string IW() { return dal[458] ?? dam(458, 10782, 0); }
+    public static string IX() { return dal[459] ?? dam(459, 10782, 0); }
+    public static string IY() { return dal[460] ?? dam(460, 10782, 0); }
+    public static string IZ() { return dal[461] ?? dam(461, 10782, 0); }
+    public static string If() { return dal[462] ?? dam(462, 10782, 0); }
+    public static string Ig() { return dal[463] ?? dam(463, 10782, 0); }
+    public static string Iu() { return dal[464] ?? dam(464, 10782, 0); }
+    public static string Iv() { return dal[465] ?? dam(465, 10782, 0); }
+    public static string Iw() { return dal[466] ?? dam(466, 10782, 0); }
+    public static string Ix() { return dal[467] ?? dam(467, 10782, 0); }
+    public static string Iy() { return dal[468] ?? dam(468, 10782, 0); }
+    public static string Iz() { return dal[469] ?? dam(469, 10782, 0); }
+    public static string JF() { return dal[470] ?? dam(470, 10782, 0); }
+    public static string JG() { return dal[471] ?? dam(471, 10782, 0); }
+    public static string Jf() { return dal[472] ?? dam(472, 10782, 0); }
+    public static string Jg() { return dal[473] ?? dam(473, 10782, 0); }
+    public static string fj() { return dal[474] ?? dam(474, 10782, 0); }
+    public static string iA() { return dal[475] ?? dam(475, 10782, 0); }
+    public static string iB() { return dal[476] ?? dam(476, 10782, 0); }
+    public static string iC() { return dal[477] ?? dam(477, 10782, 0); }
+    public static string iD() { return dal[478] ?? dam(478, 10782, 0); }
+    public static string ia() { return dal[479] ?? dam(479, 10782, 0); }
+    public static string ib() { return dal[480] ?? dam(480, 10782, 0); }
+    public static string ic() { return dal[481] ?? dam(481, 10782, 0); }
+    public static string id() { return dal[482] ?? dam(482, 10782, 0); }
 }

@@ -3,6 +3,8 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
     public enum FaceType
     {
         Above, 
-        Below
+        Below,
+        Begin,
+        End
     }
 }

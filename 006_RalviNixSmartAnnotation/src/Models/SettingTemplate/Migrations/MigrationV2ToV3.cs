@@ -34,7 +34,7 @@ namespace RalviNix.SmartAnnotation.Models.SettingTemplate.Migrations
             var fabricationSet = new HashSet<long>(fabricationCategoriesId);
             // Host templates read fabrication types from the host document; other templates read
             // them from linked documents.
-            List<ElementTypeModel> allFabricationTypeModels = sourceTemplate.Type == SettingTemplateType.Host
+            List<ElementTypeModel> allFabricationTypeModels = sourceTemplate.Type == SettingTemplateType.Model
                 ? _elementTypeRepository.GetFabricationPartTypes().ToList()
                 : _elementTypeRepository.GetLinkedDocumentsFabricationPartTypes().ToList();
             var fabricationTypesIdLookup = allFabricationTypeModels.ToLookup(t => t.Id);

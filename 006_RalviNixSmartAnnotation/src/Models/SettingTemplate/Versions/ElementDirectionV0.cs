@@ -9,6 +9,8 @@ namespace RalviNix.SmartAnnotation.Models.SettingTemplate.Versions
     [Flags]
     public enum ElementDirectionV0
     {
+        None = 0,
+        Riser = 1,
         [Description("Vertical")]
         RiserDropper = 2,
         [Description("Horizontal")]
