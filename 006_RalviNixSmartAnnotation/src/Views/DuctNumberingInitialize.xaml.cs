@@ -11,13 +11,13 @@ namespace RalviNix.SmartAnnotation.Views
 {
     public partial class DuctNumberingInitialize : Window
     {
-        readonly DuctNumberingSetting _ductNumberingSetting;
-        readonly DuctNumberingSetting.DuctNumberingSettingModel _model;
+        readonly Controls.DuctNumberingSetting _ductNumberingSetting;
+        readonly Controls.DuctNumberingSetting.DuctNumberingSettingModel _model;
 
         public DuctNumberingInitialize(Document document)
         {
             InitializeComponent();
-            _ductNumberingSetting = new DuctNumberingSetting(document);
+            _ductNumberingSetting = new Controls.DuctNumberingSetting(document);
             // The same false flag is passed back to SaveSetting on OK.
             _model = _ductNumberingSetting.GetSettingModel(false);
             DataContext = this._model;
