@@ -1,4 +1,4 @@
-using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Extensions;
+using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.Extensions;
 using System;
 using System.ComponentModel;
 using System.Windows;

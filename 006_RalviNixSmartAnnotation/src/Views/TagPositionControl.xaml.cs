@@ -3,7 +3,7 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using RalviNix.SmartAnnotation.Filters;
 using RalviNix.SmartAnnotation.Models;
-using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Extensions;
+using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.Extensions;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using RalviNix.SmartAnnotation.RevitJsonModels;
 using RalviNix.SmartAnnotation.Services;

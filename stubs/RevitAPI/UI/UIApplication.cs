@@ -10,5 +10,8 @@ namespace Autodesk.Revit.UI
         public event EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
 
         public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
+
+        /// <summary>The handle of Revit's main window; the stand-in host has none.</summary>
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
     }
 }
