@@ -50,5 +50,26 @@ namespace RalviNix.SchematicTools.Tests
                 SetAuthenticated(false);
             }
         }
+
+        [Fact]
+        public void Ribbon_registers_command_and_availability_classes_of_the_assembly()
+        {
+            // CreateUi cannot run here (its icons are WPF images, absent under Mono), so the class names are
+            // read from its code: the plain-word string literals, less the appSettings key, are the command
+            // names it appends to "<assembly>.SchematicTools.".
+            var createUi = typeof(Application).GetMethod("CreateUi", BindingFlags.Instance | BindingFlags.NonPublic);
+            var il = createUi.GetMethodBody().GetILAsByteArray();
+            var names = Enumerable.Range(0, il.Length - 4)
+                .Where(i => il[i] == 0x72 && il[i + 4] == 0x70)
+                .Select(i => createUi.Module.ResolveString(BitConverter.ToInt32(il, i + 1)))
+                .Where(s => Regex.IsMatch(s, "^[A-Za-z]+$") && s != "FaqUrl")
+                .Distinct().ToList();
+            var prefix = typeof(Application).Assembly.GetName().Name + ".SchematicTools.";
+            var assembly = typeof(Application).Assembly;
+
+            Assert.Equal(new[] { "CreateSchematic", "Settings", "ActivationCommand", "AboutCommand", "FaqCommand", "UpdateCommand" }, names);
+            Assert.All(names, n => Assert.True(typeof(IExternalCommand).IsAssignableFrom(assembly.GetType(prefix + n)), n));
+            Assert.True(typeof(IExternalCommandAvailability).IsAssignableFrom(assembly.GetType(prefix + Properties.Resources.CommandEnablerClassName)));
+        }
     }
 }

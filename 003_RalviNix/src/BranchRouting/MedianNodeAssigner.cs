@@ -19,12 +19,12 @@ namespace BranchRouting
             {
                 var nodes = new List<ISchematicNode>();
 
-                if (edge.Source.NodeType == NodeType.ConnectionPoint)
+                if (edge.Source.NodeType == RalviNix.SchematicTools.Models.TreeNodeType.Route)
                 {
                     nodes.Add(ElementNodeAdapter.A(edge.Source as SchematicElementNode));
                 }
 
-                if (edge.Target.NodeType == NodeType.ConnectionPoint)
+                if (edge.Target.NodeType == RalviNix.SchematicTools.Models.TreeNodeType.Route)
                 {
                     nodes.Add(ElementNodeAdapter.A(edge.Target as SchematicElementNode));
                 }

@@ -1,7 +1,6 @@
 using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Actions;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
-using RalviNix.SchematicTools.Models.Schematic.Services;
 using ea;
 using ExportProperties;
 using QuikGraph;
@@ -54,7 +53,7 @@ namespace BranchRouting
             // When the source leads to any level transition, its first frame lets a single
             // out-edge be reattached.
             var firstNodeHasLevelTransitions = visitingGraph.OutEdges(_sourceNode)
-                   .Any(x => x.Target.TransitionDirection != TransitionDirection.None);
+                   .Any(x => x.Target.TransitionDirection != LevelEdgeDirection.Unknown);
 
             TraversalFrame sourceElementNodeEdge = new TraversalFrame(this.NewRoot, _sourceNode, firstNodeHasLevelTransitions);
 
@@ -88,7 +87,7 @@ namespace BranchRouting
                     .Where(e => e.Target.ContainsRiser)
                     .Where(e => !e.Target.IsOnMainRoute || e.Target.IsLevelTransition)
                     .OrderBy(e => e.Target.IsOnMainRoute)
-                    .ThenByDescending(e => e.Target.TransitionDirection == edgee.Node.TransitionDirection && edgee.Node.TransitionDirection != TransitionDirection.None)
+                    .ThenByDescending(e => e.Target.TransitionDirection == edgee.Node.TransitionDirection && edgee.Node.TransitionDirection != LevelEdgeDirection.Unknown)
                     .ThenBy(e => e.Target.NodeIndex)
                     .FirstOrDefault();
 

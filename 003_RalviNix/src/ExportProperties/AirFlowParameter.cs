@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using App.Spreadsheets;
 
 using Autodesk.Revit.DB;
+using BuiltInParameter = Autodesk.Revit.DB.BuiltInParameter;
 
 using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Graph;

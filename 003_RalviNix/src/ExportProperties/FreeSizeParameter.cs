@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using BuiltInParameter = Autodesk.Revit.DB.BuiltInParameter;
 
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Parameters;

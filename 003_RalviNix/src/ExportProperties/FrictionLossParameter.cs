@@ -14,6 +14,7 @@ namespace ExportProperties
     internal class FrictionLossParameter : AbstractParameter
     {
         private readonly TotalFittingLossCoefficient totalKCalculator;
+        private readonly VelocityParameter velocityProvider;
         private readonly ValueFormatter unitFormatter;
         private readonly FittingLengthCalculator lengthCalculator;
         private readonly NodeDiameterCalculator hydraulicDiameterProvider;
@@ -22,10 +23,11 @@ namespace ExportProperties
         public override string FullName => Resources.ParamNameFriction_FullName;
         public override bool AllowExport => false;
 
-        public FrictionLossParameter(Autodesk.Revit.DB.Document document, TotalFittingLossCoefficient calculator)
+        public FrictionLossParameter(Autodesk.Revit.DB.Document document, VelocityParameter velocity)
             : base(document)
         {
-            totalKCalculator = calculator;
+            velocityProvider = velocity;
+            totalKCalculator = new TotalFittingLossCoefficient(document);
             // The pressure calculator uses the roughness friction method for this document.
             frictionLossCalculator = new DuctPressureCalculator(FrictionMethod.Roughness, document);
             lengthCalculator = new FittingLengthCalculator(document);
@@ -71,7 +73,7 @@ namespace ExportProperties
 
             // The total coefficient goes into the first constructor argument, which fills
             // Velocity.
-            FrictionContext context = new FrictionContext(totalKValue.Value, length.Value, hydraulicDiameter.Value);
+            FrictionContext context = new FrictionContext(velocityProvider.GetVelocity(fittingNode) ?? 0.0, length.Value, hydraulicDiameter.Value);
             // The calculator writes its results into the context, and FrictionLoss is read back
             // from it.
             frictionLossCalculator.CalculatePressureDrop(context);

@@ -12,5 +12,7 @@ namespace Numerics
         Cross = 4,
         CrossSmall = 5,
         Reducer = 6,
+        OPPOSITE = 7,
+        SAME = 8,
     }
 }

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using static RalviNix.SchematicTools.Application;
+using RalviNix.SchematicTools.Properties;
 using System;
 using System.Globalization;
 

@@ -28,5 +28,7 @@ namespace Autodesk.Revit.DB
         OST_PlumbingFixtures = -2001160,
         OST_RvtLinks = -2001352,
         OST_Sprinklers = -2008099,
+        OST_Rooms = -2000160,
+        OST_MEPSpaces = -2003600,
     }
 }

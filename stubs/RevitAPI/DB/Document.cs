@@ -63,7 +63,8 @@ namespace Autodesk.Revit.DB
             if (!System.IO.File.Exists(fileName))
                 return false;
             var name = System.IO.Path.GetFileNameWithoutExtension(fileName);
-            family = FamilyFiles.TryGetValue(name, out var make) ? make() : new Family { Name = name };
+            // A family file here holds a detail component unless FamilyFiles says otherwise.
+            family = FamilyFiles.TryGetValue(name, out var make) ? make() : new Family { Name = name, FamilyCategory = new Category(BuiltInCategory.OST_DetailComponents) };
             Add(family);
             var symbol = Add(new FamilySymbol { Name = name, FamilyName = name, Family = family, Category = family.FamilyCategory });
             family.SymbolIds.Add(symbol.Id);

@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB
         public Category Category { get; set; }
         public bool Pinned { get; set; }
         public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
+
         public virtual Location Location { get; set; }
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
@@ -34,5 +35,8 @@ namespace Autodesk.Revit.DB
             ParameterList.Add(parameter);
             return parameter;
         }
+
+        /// <summary>The element's geometry: here only its bounding box; null without one.</summary>
+        public GeometryElement get_Geometry(Options options) => BoundingBox == null ? null : new GeometryElement(BoundingBox);
     }
 }

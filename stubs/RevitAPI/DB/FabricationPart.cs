@@ -12,5 +12,8 @@ namespace Autodesk.Revit.DB
         public int ItemCustomId { get; set; }
         public string ProductName { get; set; } = string.Empty;
         public bool IsAStraight() => Location is LocationCurve;
+        public bool IsTap { get; set; }
+        public bool IsATap() => IsTap;
+        public XYZ Origin { get; set; } = XYZ.Zero;
     }
 }

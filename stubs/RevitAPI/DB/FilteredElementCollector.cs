@@ -41,6 +41,12 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
+        public FilteredElementCollector WherePasses(ElementFilter filter)
+        {
+            _elements = _elements.Where(filter.PassesFilter);
+            return this;
+        }
+
         public IList<Element> ToElements() => _elements.ToList();
 
         public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();

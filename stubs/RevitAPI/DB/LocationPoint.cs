@@ -10,5 +10,12 @@ namespace Autodesk.Revit.DB
 
         public XYZ Point { get; set; }
         public double Rotation { get; set; }
+
+        /// <summary>Turns the element about a vertical axis (the stand-in keeps the angle only).</summary>
+        public bool Rotate(Line axis, double angle)
+        {
+            Rotation += angle;
+            return true;
+        }
     }
 }

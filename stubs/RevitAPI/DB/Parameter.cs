@@ -38,7 +38,10 @@ namespace Autodesk.Revit.DB
         public bool Set(string value) => SetValue(value, StorageType.String);
         public bool Set(ElementId value) => SetValue(value, StorageType.ElementId);
 
-        public ForgeTypeId GetUnitTypeId() => Definition.GetDataType();
+        /// <summary>Unit the value is shown in.</summary>
+        public ForgeTypeId DisplayUnit { get; set; } = UnitTypeId.General;
+
+        public ForgeTypeId GetUnitTypeId() => DisplayUnit;
 
         private bool SetValue(object value, StorageType type)
         {

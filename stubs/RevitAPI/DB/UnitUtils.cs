@@ -36,6 +36,9 @@ namespace Autodesk.Revit.DB
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value * Factor(unitTypeId);
 
+        public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) =>
+            value * Factor(currentUnitTypeId) / Factor(desiredUnitTypeId);
+
         public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId != null && specTypeId.TypeId.StartsWith("autodesk.spec.aec", StringComparison.Ordinal) && specTypeId != SpecTypeId.Number;
 
         private static double Factor(ForgeTypeId unitTypeId) =>

@@ -1,7 +1,6 @@
 using System.Linq;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using QuikGraph;
-using QuikGraph.Graphviz;
 
 namespace App.Spreadsheets;
 

@@ -118,7 +118,7 @@ namespace App.Spreadsheets
             IIssueHandler errorHandler,
             UIDocument uiDocument,
             Schematic schematic,
-            SchematicRenderer render,
+            RalviNix.SchematicTools.Views.Controls.SchematicCanvas render,
             IExternalEvents externalEvents,
             IMessageBox messageService)
         {
@@ -171,7 +171,7 @@ namespace App.Spreadsheets
                 () => UpdateCalculations<FrictionLossParameter>(), 
                 errorHandler);
             _calculateVelocityCommand = new RelayCommand(
-                () => UpdateCalculations<VelocityCalculator>(), 
+                () => UpdateCalculations<VelocityParameter>(), 
                 errorHandler);
             _calculatePressureDropCommand = new RelayCommand(
                 () => UpdateCalculations<RoughnessSettings>(), 
@@ -465,7 +465,7 @@ namespace App.Spreadsheets
         private void ToggleFlowDirection()
         {
             FlowDirection = FlowDirection == FlowDirection.Forward
-                ? FlowDirection.Reverse
+                ? FlowDirection.Backward
                 : FlowDirection.Forward;
 
             RenderProjection();
@@ -746,7 +746,7 @@ namespace App.Spreadsheets
 
                 foreach (var node in nodes)
                 {
-                    var bb = _uiDocument.Document.GetElement(node.Id)?.get_BoundingBox(view);
+                    var bb = _uiDocument.Document.GetElement(new ElementId(node.Id))?.get_BoundingBox(view);
                     if (bb == null)
                     {
                         continue;

@@ -139,7 +139,7 @@ public static class ElementExtensions
 		if (element.Location is LocationCurve locationCurve)
 		{
 			// Curve-based elements are placed at the midpoint by parameter fraction.
-			return locationCurve.Curve.Evaluate(0.5, asFraction: true);
+			return locationCurve.Curve.Evaluate(0.5, normalized: true);
 		}
 		if (element is FabricationPart fabricationPart)
 		{

@@ -36,7 +36,7 @@ namespace RalviNix.SchematicTools.ExternalEvents
         trans.Start(Resources.ApplyParameterTransactionName);
         foreach (var pValue in _parameterValues)
         {
-          var element = doc.GetElement(pValue.Node.Id);
+          var element = doc.GetElement(new ElementId(pValue.Node.Id));
           if (pValue.BuiltInParameter.SetValue(element, pValue.Value))
           {
             // Only values that were actually written lose their modified flag. Values that failed
@@ -49,7 +49,7 @@ namespace RalviNix.SchematicTools.ExternalEvents
       MessageBox.Show(Resources.ApplyParameterSuccessMessage, Resources.ApplyParameterSuccessTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
-    internal void QueueValues(IList<IEditableParameterValue> parameterValues)
+    public void Raise(IList<IEditableParameterValue> parameterValues)
     {
       // The list is kept by reference and replaced on each call, so only the last list queued
       // before Execute runs is applied.

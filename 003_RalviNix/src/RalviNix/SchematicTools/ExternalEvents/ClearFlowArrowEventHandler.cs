@@ -32,7 +32,8 @@ namespace RalviNix.SchematicTools.ExternalEvents
     }
 
     /// <summary>
-    /// Creates no external event, so only Execute can be used on this instance.
+    /// Creates no external event, so only Execute can be used on this instance (Dispose then has
+    /// nothing to release).
     /// </summary>
     public ClearFlowArrowEventHandler(ISchematicNode root, ElementGraph graph)
     {
@@ -135,7 +136,7 @@ namespace RalviNix.SchematicTools.ExternalEvents
 
     public void Dispose()
     {
-      _externalEvent.Dispose();
+      _externalEvent?.Dispose();
     }
 
     private bool FlowArrowWasCreatedByRalviNix(ElementId symbolId)

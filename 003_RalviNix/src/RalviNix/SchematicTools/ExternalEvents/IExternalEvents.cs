@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
-using RalviNix.SchematicTools.ViewModels;
 
 namespace RalviNix.SchematicTools.ExternalEvents
 {

@@ -5,7 +5,6 @@ using App.Spreadsheets;
 using Autodesk.Revit.DB;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Models.Schematic.Repository;
-using RalviNix.SchematicTools.Models.Schematic.Settings;
 using RalviNix.SchematicTools.Models;
 using BranchRouting;
 using ExportProperties;
@@ -24,7 +23,7 @@ namespace RalviNix.SchematicTools.Managers
         private readonly SecondaryValueLookup secondaryValueLookup;
         private readonly FreeSizeParameter freeSizeParameter;
         private readonly AirFlowParameter airFlowParameter;
-        private readonly VelocityCalculator velocityCalculator;
+        private readonly VelocityParameter velocityCalculator;
         private readonly NodeAreaCalculator nodeAreaCalculator;
         private readonly LengthCalculator lengthCalculator;
         private readonly NodeDiameterCalculator nodeDiameterCalculator;
@@ -38,7 +37,7 @@ namespace RalviNix.SchematicTools.Managers
             this.elementRepository = new ElementRepository(document);
             this.secondaryValueLookup = new SecondaryValueLookup(document);
             this.airFlowParameter = new AirFlowParameter(document, graph, root);
-            this.velocityCalculator = new VelocityCalculator(document, airFlowParameter);
+            this.velocityCalculator = new VelocityParameter(document, airFlowParameter);
             this.nodeAreaCalculator = new NodeAreaCalculator(elementRepository);
             this.lengthCalculator = new LengthCalculator(document);
             this.freeSizeParameter = new FreeSizeParameter(document);

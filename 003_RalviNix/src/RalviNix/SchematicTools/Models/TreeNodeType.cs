@@ -19,6 +19,8 @@ namespace RalviNix.SchematicTools.Models
         Flex,
         PipeAccessory,
         PlumbingFixture,
-        SystemExit
+        SystemExit,
+        Cluster,
+        LinearNode
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows;
+using ea;
 
 namespace RalviNix.SchematicTools.Models.Geometry
 {

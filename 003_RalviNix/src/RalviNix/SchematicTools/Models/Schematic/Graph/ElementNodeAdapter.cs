@@ -24,6 +24,7 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
             MaxChildrenDiameter = node.MaxChildrenDiameter;
             InsulationElements = new List<int>(node.InsulationElements);
             Branch = node.Branch;
+            PartType = node.PartType;
         }
 
         /// <summary>

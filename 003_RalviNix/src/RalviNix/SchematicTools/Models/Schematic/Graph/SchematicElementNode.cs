@@ -14,6 +14,7 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
         protected SchematicElementNode(Element element)
         {
             Element = element;
+            PartType = (element as FamilyInstance)?.MEPModel?.PartType ?? PartType.Undefined;
         }
 
         public static explicit operator SchematicElementNode(Element element) => new SchematicElementNode(element);
@@ -38,7 +39,7 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
         public IConnector InputConnector { get; set; }
         public double SubTreeDiameter { get; set; }
         public double MaxChildrenDiameter { get; set; }
-        public PartType PartType => (Element as FamilyInstance)?.MEPModel?.PartType ?? PartType.Undefined;
+        public PartType PartType { get; set; }
         public int NodeIndex { get; set; }
         public Location Location => Element.Location;
         public XYZ LocationPoint => Element.GetLocationPoint();

@@ -1,0 +1,1 @@
+global using GraphExtensions = App.Spreadsheets.GraphExtensions;

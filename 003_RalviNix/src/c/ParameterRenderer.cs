@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using RalviNix.SchematicTools.Managers;
+using RalviNix.SchematicTools.Models;
+using RalviNix.SchematicTools.Models.Schematic.Graph;
+using RalviNix.SchematicTools.Parameters;
+
+// ReSharper disable once CheckNamespace
+namespace c
+{
+    /// <summary>
+    /// Writes the shown parameters' values into the drafting view beside the schematic.
+    /// </summary>
+    internal class ParameterRenderer
+    {
+        private readonly DrawingContext _context;
+
+        public ParameterRenderer(DrawingContext context)
+        {
+            _context = context;
+        }
+
+        public void Draw(IEnumerable<IElementParameter> parameters, VisualSchematic visualSchematic, ElementGraph graph, ISchematicNode root, SchematicDrawOptions options)
+        {
+            foreach (var parameter in parameters)
+                _context.DrawParameter(parameter);
+            new ParameterViewManager(_context).RenderAll(parameters, visualSchematic, graph, root, options);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ElementFilter: a test on elements.
+namespace Autodesk.Revit.DB
+{
+    public abstract class ElementFilter
+    {
+        public abstract bool PassesFilter(Element element);
+    }
+}
