@@ -11,6 +11,8 @@ namespace Autodesk.Revit.DB
         FABRICATION_SERVICE_NAME = -1140128,
         FABRICATION_PRODUCT_DATA_PRODUCT = -1140960,
         FAMILY_CONTENT_PART_TYPE = -1114206,
+        RBS_SYSTEM_NAME_PARAM = -1140325,
+        RBS_SYSTEM_CLASSIFICATION_PARAM = -1140324,
         // Further members the add-ins name: distinct values standing in for Revit's.
         ANNOTATION_SYMBOL_ROTATES = -1100000,
         AUTO_ROTATE_TAGS = -1100001,

@@ -57,7 +57,8 @@ namespace Autodesk.Revit.DB
 
         public virtual BoundingBoxXYZ get_BoundingBox(View view) => BoundingBox;
 
-        public virtual GeometryElement get_Geometry(Options options) => Geometry;
+        /// <summary>The element's geometry: what the model gave it, else only its bounding box; null without either.</summary>
+        public virtual GeometryElement get_Geometry(Options options) => Geometry ?? (BoundingBox == null ? null : new GeometryElement(BoundingBox));
 
         private readonly Dictionary<Guid, Autodesk.Revit.DB.ExtensibleStorage.Entity> _entities = new Dictionary<Guid, Autodesk.Revit.DB.ExtensibleStorage.Entity>();
 

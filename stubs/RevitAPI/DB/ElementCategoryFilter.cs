@@ -11,6 +11,6 @@ namespace Autodesk.Revit.DB
             _categoryId = categoryId;
             _inverted = inverted;
         }
-        public override bool PassesElement(Element element) => (element.Category?.Id == _categoryId) != _inverted;
+        public override bool PassesFilter(Element element) => (element.Category?.Id == _categoryId) != _inverted;
     }
 }

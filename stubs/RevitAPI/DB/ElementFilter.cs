@@ -3,6 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public abstract class ElementFilter
     {
-        public abstract bool PassesElement(Element element);
+        public abstract bool PassesFilter(Element element);
     }
 }

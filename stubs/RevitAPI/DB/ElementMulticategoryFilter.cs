@@ -15,6 +15,6 @@ namespace Autodesk.Revit.DB
             _categoryIds = new HashSet<ElementId>(categoryIds);
             _inverted = inverted;
         }
-        public override bool PassesElement(Element element) => (element.Category != null && _categoryIds.Contains(element.Category.Id)) != _inverted;
+        public override bool PassesFilter(Element element) => (element.Category != null && _categoryIds.Contains(element.Category.Id)) != _inverted;
     }
 }

@@ -16,5 +16,12 @@ namespace Autodesk.Revit.DB
             Point = Point.Add(translation);
             return true;
         }
+
+        /// <summary>Turns the element about a vertical axis (the stand-in keeps the angle only).</summary>
+        public bool Rotate(Line axis, double angle)
+        {
+            Rotation += angle;
+            return true;
+        }
     }
 }

@@ -49,8 +49,6 @@ namespace Autodesk.Revit.DB
             _ => Convert.ToString(_value, System.Globalization.CultureInfo.InvariantCulture)
         };
 
-        public ForgeTypeId GetUnitTypeId() => Definition.GetDataType();
-
         public bool Set(double value) => SetValue(value, StorageType.Double);
         public bool Set(int value) => SetValue(value, StorageType.Integer);
         public bool Set(string value) => SetValue(value, StorageType.String);
@@ -71,6 +69,11 @@ namespace Autodesk.Revit.DB
                     return false;
             }
         }
+
+        /// <summary>Unit the value is shown in.</summary>
+        public ForgeTypeId DisplayUnit { get; set; } = UnitTypeId.General;
+
+        public ForgeTypeId GetUnitTypeId() => DisplayUnit;
 
         private bool SetValue(object value, StorageType type)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.TextNote: a text note.
+// Stand-in for Revit's Autodesk.Revit.DB.TextNote: a text note placed in a view.
 namespace Autodesk.Revit.DB
 {
     public class TextNote : TextElement
@@ -7,6 +7,6 @@ namespace Autodesk.Revit.DB
         public IList<Leader> Leaders { get; } = new List<Leader>();
         public IList<Leader> GetLeaders() => Leaders;
         public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, ElementId typeId) =>
-            document.Add(new TextNote { OwnerViewId = viewId, Coord = position, Text = text, TypeId = typeId });
+            document.Add(new TextNote { OwnerViewId = viewId, Coord = position, Text = text, Name = text, TypeId = typeId, Category = new Category(BuiltInCategory.OST_TextNotes) });
     }
 }
