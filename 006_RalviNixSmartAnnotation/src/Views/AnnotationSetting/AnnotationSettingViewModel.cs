@@ -189,11 +189,11 @@ namespace RalviNix.SmartAnnotation.Views.AnnotationSetting
         {
 
 
-            // Arranging only new tags maps to Selection mode; every other case maps to ActiveView.
+            // Arranging only new tags maps to OnlyNewTags; every other case maps to AllTags.
             Models.AnnotationSetting setting = new Models.AnnotationSetting
             {
                 Action = _annotationAction,
-                ArrangementMode = ArrangeOnlyNewTags ? ArrangementMode.Selection : ArrangementMode.ActiveView,
+                ArrangementMode = ArrangeOnlyNewTags ? ArrangementMode.OnlyNewTags : ArrangementMode.AllTags,
                 SettingTemplate = _selectedTemplate,
             };
 
