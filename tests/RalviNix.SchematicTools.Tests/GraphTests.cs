@@ -1,0 +1,46 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using RalviNix.SchematicTools.Models.Schematic.Graph;
+using SchematicLayout;
+using Xunit;
+
+namespace RalviNix.SchematicTools.Tests
+{
+    public class GraphTests
+    {
+        [Fact]
+        public void Duct_run_becomes_a_graph_with_levels_branches_and_a_layout()
+        {
+            var m = new DuctModel();
+            var main = m.Duct(new XYZ(0, 0, 10), new XYZ(10, 0, 10));
+            var tee = m.Fitting(BuiltInCategory.OST_DuctFitting, new XYZ(10, 0, 10), PartType.Tee, new XYZ(10, 0, 10), new XYZ(10, 0, 10), new XYZ(10, 0, 10));
+            var straight = m.Duct(new XYZ(10, 0, 10), new XYZ(20, 0, 10));
+            var side = m.Duct(new XYZ(10, 0, 10), new XYZ(10, 10, 10), 0.5);
+            var t1 = m.Terminal(new XYZ(20, 0, 10), 0.5);
+            var t2 = m.Terminal(new XYZ(10, 10, 10), 0.25);
+            var tc = tee.MEPModel.ConnectorManager.Connectors.Cast<Connector>().ToArray();
+            main.ConnectorManager.Connectors.Cast<Connector>().Last().ConnectTo(tc[0]);
+            straight.ConnectorManager.Connectors.Cast<Connector>().First().ConnectTo(tc[1]);
+            side.ConnectorManager.Connectors.Cast<Connector>().First().ConnectTo(tc[2]);
+            m.Connect(straight, t1);
+            m.Connect(side, t2);
+
+            var schematic = GraphFactories.CreateSchematic(m.Document, main.Id.IntegerValue, SchematicType.DuctSystem);
+            var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
+            var layout = new TreeSchematicLayout(schematic.Levels, 1.0).Create(graph, schematic.RootNode);
+
+            var byId = graph.Vertices.ToDictionary(n => n.Id);
+            Assert.Equal(new[] { main.Id, tee.Id, straight.Id, side.Id, t1.Id, t2.Id }.Select(id => id.IntegerValue).OrderBy(x => x), byId.Keys.OrderBy(x => x));
+            Assert.All(graph.Vertices, n => Assert.Equal("Level 1", n.Level.Name));
+            // The wider straight duct carries the main route; the side duct opens branch "1".
+            Assert.True(new Element[] { main, tee, straight, t1 }.All(e => byId[e.Id.IntegerValue].IsOnMainRoute && byId[e.Id.IntegerValue].Branch.Label == "Main"));
+            Assert.Equal("1", byId[side.Id.IntegerValue].Branch.Label);
+            Assert.Equal(Models.TreeNodeType.AirTerminal, byId[t2.Id.IntegerValue].NodeType);
+            // The main route is laid out on one line from the root; the branch leaves it.
+            var at = layout.NodeLocations.ToDictionary(p => p.Key.Id, p => p.Value);
+            Assert.Equal(new System.Windows.Point(0, 0), at[main.Id.IntegerValue]);
+            Assert.True(new Element[] { tee, straight, t1 }.All(e => at[e.Id.IntegerValue].Y == 0 && at[e.Id.IntegerValue].X > 0));
+            Assert.NotEqual(0, at[side.Id.IntegerValue].Y);
+        }
+    }
+}
