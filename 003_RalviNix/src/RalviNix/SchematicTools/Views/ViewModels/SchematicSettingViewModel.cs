@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using RalviNix.RevitBox.Mvvm;
 using RalviNix.SchematicTools.ExternalEvents;
 using RalviNix.SchematicTools.Models;
+using RalviNix.SchematicTools.Views;
 using RalviNix.SchematicTools.Views.ViewContext;
 using Numerics;
 
@@ -29,8 +30,14 @@ namespace RalviNix.SchematicTools.Views.ViewModels
             _context = context;
             _store = new SchematicExporter(document);
             _store.SubscribeChanged(OnStoreChanged);
+            ImportSymbolCommand = new RelayCommand<SchematicParameterViewModel>(row => ImportSymbol(row.Category.Category), row => row != null, new IssueHandler());
             Load();
         }
+
+        /// <summary>
+        /// Imports a symbol for the category of the chosen row (the window's Add button).
+        /// </summary>
+        public RelayCommand<SchematicParameterViewModel> ImportSymbolCommand { get; }
 
         public ObservableCollection<SchematicParameterViewModel> Parameters { get; } = new ObservableCollection<SchematicParameterViewModel>();
 
