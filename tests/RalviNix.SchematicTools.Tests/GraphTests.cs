@@ -35,6 +35,7 @@ namespace RalviNix.SchematicTools.Tests
             // The wider straight duct carries the main route; the side duct opens branch "1".
             Assert.True(new Element[] { main, tee, straight, t1 }.All(e => byId[e.Id.IntegerValue].IsOnMainRoute && byId[e.Id.IntegerValue].Branch.Label == "Main"));
             Assert.Equal("1", byId[side.Id.IntegerValue].Branch.Label);
+            Assert.Equal(1, schematic.MaxIndentation);
             Assert.Equal(Models.TreeNodeType.AirTerminal, byId[t2.Id.IntegerValue].NodeType);
             // The main route is laid out on one line from the root; the branch leaves it.
             var at = layout.NodeLocations.ToDictionary(p => p.Key.Id, p => p.Value);

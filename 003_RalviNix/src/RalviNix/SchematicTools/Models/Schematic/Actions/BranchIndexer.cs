@@ -27,6 +27,14 @@ namespace RalviNix.SchematicTools.Models.Schematic.Actions
             _visitedNodes = new HashSet<ISchematicNode>();
         }
 
+        /// <summary>
+        /// The observer is told the deepest branch level once the graph is indexed.
+        /// </summary>
+        public BranchIndexer(IIndentationObserver observer) : this()
+        {
+            _observer = observer;
+        }
+
         public AdjacencyGraph<ISchematicNode, ISchematicEdge> Execute(AdjacencyGraph<ISchematicNode, ISchematicEdge> graph)
         {
             _graph = graph;

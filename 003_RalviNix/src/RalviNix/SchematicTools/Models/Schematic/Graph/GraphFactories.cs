@@ -52,8 +52,14 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
                 new TeeBranchMarker(),
                 new LevelPropagator(root),
                 new RiserMarker(root),
-                new BranchIndexer(),
+                new BranchIndexer(schematic),
             });
+
+            // Branches deeper than the indentation shown are folded into the edges they hang from.
+            if (schematic.Indentation >= 0)
+            {
+                graph.RunActions(new List<IGraphActions> { new ChainCollapser(root, new IndentationFilter(schematic)) });
+            }
             return graph;
         }
 
