@@ -18,7 +18,7 @@ internal class MaxDistanceFilter : IDimensionFilter
     {
         // The distance limit only applies when dimensions are measured from elements; for other
         // source references every target passes.
-        if (dimensionSetting.SourceReference != SourceReference.Element) return true;
+        if (dimensionSetting.TargetReferenceHostType != AnnotationHostType.Element) return true;
         double maxDistanceFilter = dimensionSetting.MaxDistanceFilter;
         double distance = sourceReference.PerpendicularDistanceTo(targetReference, _view, targetReferenceLocation, dimensionDirection);
         // A tolerance of 0.001 lets a target at the maximum distance, give or take rounding, still

@@ -18,7 +18,7 @@ internal class MinDistanceFilter : IDimensionFilter
     {
         // The distance limit only applies when dimensions are measured from elements; for other
         // source references every target passes.
-        if (dimensionSetting.SourceReference != SourceReference.Element) return true;
+        if (dimensionSetting.TargetReferenceHostType != AnnotationHostType.Element) return true;
         double minDistanceFilter = dimensionSetting.MinDistanceFilter;
         double distance = sourceReference.PerpendicularDistanceTo(targetReference, _view, targetReferenceLocation, dimensionDirection);
         // A tolerance of 0.001 keeps targets at the minimum distance despite rounding; for

@@ -46,7 +46,7 @@ internal class RuleBasedElementFilter : IElementTagFilter
         var filter = LoadFilter(filterId);
         // If the saved filter cannot be loaded (deleted or not a parameter filter), elements are
         // allowed instead of all being rejected.
-        return filter == null || filter.PassesFilter(element);
+        return filter == null || filter.GetElementFilter()?.PassesFilter(element) != false;
     }
 
     /// <summary>

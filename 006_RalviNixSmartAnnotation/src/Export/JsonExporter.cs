@@ -25,6 +25,7 @@ using Document = Autodesk.Revit.DB.Document;
 using View = Autodesk.Revit.DB.View;
 using View3D = Autodesk.Revit.DB.View3D;
 using ViewType = Autodesk.Revit.DB.ViewType;
+using ElementTypeModel = RalviNix.SmartAnnotation.RevitJsonModels.ElementTypeModel;
 using DimensionModel = RalviNix.SmartAnnotation.RevitJsonModels.DimensionModel;
 using TagSettingModel = RalviNix.SmartAnnotation.RevitJsonModels.TagSettingModel;
 using RalviNix.SmartAnnotation.Repositories;

@@ -18,7 +18,7 @@ internal static class AnnotationJobLogExtensions
         logger.Verbose
         (
             "#{MethodName}({ElementId}) of type {TypeId} of category {CategoryName} - {Message}",
-            nameof(AnnotationJob.AnnotateElement),
+            "AnnotateElement",
             element.Id.GetIDValue(),
             element.GetTypeId().GetIDValue(),
             element.Category?.Name,

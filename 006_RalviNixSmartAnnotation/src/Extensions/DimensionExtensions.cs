@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Constant;
 using RalviNix.SmartAnnotation.Models;
+using RalviNix.SmartAnnotation.Properties;
 using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.Services;
 using System;

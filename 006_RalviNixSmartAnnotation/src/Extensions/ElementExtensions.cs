@@ -571,7 +571,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             return correctedTransform;
         }
 
-        public static Transform CalculateCurveTransform(Curve elementLocationCurve, View view)
+        public static Transform CalculateCurveTransform(this Curve elementLocationCurve, View view)
         {
             if (elementLocationCurve == null)
                 return null;

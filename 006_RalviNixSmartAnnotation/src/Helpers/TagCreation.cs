@@ -1,5 +1,6 @@
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Extensions;
 using System;
 
 namespace RalviNix.SmartAnnotation.Helpers
@@ -44,7 +45,7 @@ namespace RalviNix.SmartAnnotation.Helpers
             // Offsets are in internal feet: the elbow sits 5 ft along X and Y from the midpoint,
             // and the head sits 10 ft.
             XYZ _lElbow = midPoint + new XYZ(5, 5, 0);
-            tag.LeaderElbow = _lElbow;
+            tag.SetLeaderElbow(_lElbow);
 
             // Move Tag Position, spacing between tag head and Leader Elbow will remain same
             XYZ _htag = midPoint + new XYZ(10, 10, 0);

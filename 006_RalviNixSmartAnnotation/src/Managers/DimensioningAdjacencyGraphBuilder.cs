@@ -537,13 +537,13 @@ internal class DimensioningAdjacencyGraphBuilder
 
 
     /// <summary>
-    /// This method is not called in this class. For a face reference, a Front face maps to Below
+    /// This method is not called in this class. For a face reference, a Below face maps to Below
     /// and anything else to Above, and the placement setting is ignored.
     /// </summary>
     private ReferenceLocation CalculateSettingTargetLocation(IReference sourceReference, DimensionPlacement dimensionPlacement)
     {
         if (sourceReference is FaceReference faceReference)
-            return faceReference.FaceType == FaceReferenceType.Front ? ReferenceLocation.Below : ReferenceLocation.Above;
+            return faceReference.FaceType == FaceType.Below ? ReferenceLocation.Below : ReferenceLocation.Above;
         else if (dimensionPlacement == DimensionPlacement.Upper)
             return ReferenceLocation.Above;
         else if (dimensionPlacement == DimensionPlacement.Lower)

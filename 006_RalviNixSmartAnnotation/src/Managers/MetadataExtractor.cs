@@ -20,6 +20,8 @@ namespace RalviNix.SmartAnnotation.Managers
   using Models.SettingTemplate;
   using Repositories;
   using System.Diagnostics.CodeAnalysis;
+  using Models.ElementReference;
+  using TagSettingModel = Models.TagSettingModel;
   using Exceptions;
   using RevitJsonModels;
   using Services;

@@ -86,7 +86,7 @@ internal class VisibleElementsFilter : IVisibleElementsFilter
         && !element.IsAnnotation()
         && element is not SpatialElement
         && element is not AssemblyInstance
-        && element is not Structure.Truss)
+        && element is not Autodesk.Revit.DB.Structure.Truss)
         || element.Category.ToBuiltInCategory() == BuiltInCategory.OST_Sections)
         {
             return element.get_BoundingBox(_view) != null;

@@ -1,3 +1,4 @@
+using RalviNix.SmartAnnotation.Extensions;
 using System;
 using Autodesk.Revit.DB;
 

@@ -1,6 +1,7 @@
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models.SettingTemplate;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
+using Utility = RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -72,7 +73,7 @@ namespace RalviNix.SmartAnnotation.Models
         public WireShape WireShapeFilter { get; set; }
         public List<SystemTypeSelectModel> SystemTypes { get; set; }
         public List<SystemTypeSelectModel> FabricationSystemTypes { get; set; }
-        public ElementFilterModel ElementFilter { get; set; }
+        public SettingTemplate.ElementFilterModel ElementFilter { get; set; }
         /// <summary>
         /// Key of the form "Category::TagId", which also keeps the same tag distinct across
         /// categories.

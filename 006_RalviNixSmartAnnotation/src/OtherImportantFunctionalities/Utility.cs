@@ -181,7 +181,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 return connectorSize;
             }
 
-            public static List<Connector> GetPhysicalConnectors(Element element)
+            public static List<Connector> GetPhysicalConnectors(this Element element)
             {
                 ConnectorSet connectors = GetConnectors(element);
 
@@ -262,7 +262,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 return value == ElementDirection.RiserDropper;
             }
 
-            public static ElementDirection? GetElementDirection(Element element, View activeView)
+            public static ElementDirection? GetElementDirection(this Element element, View activeView)
             {
                 if (element == null)
                     return null;

@@ -169,7 +169,7 @@ public class ElementTypeRepository : IElementTypeRepository
             .Where(x => x.StyleType == DimensionStyleType.Linear);
 
         var familyTypes = dimensionTypes
-            .Select(x => new FamilyTypeModel(x.FamilyName, BuiltInCategory.OST_Dimensions, BuiltInCategory.OST_Dimensions.GetTitle())
+            .Select(x => new FamilyTypeModel(x.FamilyName, BuiltInCategory.OST_Dimensions, BuiltInCategory.OST_Dimensions.GetTitle(document))
             { Linked = document.IsLinked });
 
         return familyTypes.ToList();
@@ -277,7 +277,7 @@ public class ElementTypeRepository : IElementTypeRepository
         var linkedFabrications = GetLinkedDocumentsFabricationPartTypes(progressHandler);
         var types = elements.Union(fabrications).Union(linkedElements).Union(linkedFabrications).ToList();
 
-        return types;
+        return types.Cast<IElementType>().ToList();
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ using RalviNix.SmartAnnotation.Models.SettingTemplate;
 using RalviNix.SmartAnnotation.Properties;
 using RalviNix.SmartAnnotation.RevitJsonModels;
 using RalviNix.SmartAnnotation.Services;
+using SettingErrors = RalviNix.SmartAnnotation.Exceptions.SettingErrors;
 using RalviNix.SmartAnnotation.ViewModels;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -619,7 +620,7 @@ namespace RalviNix.SmartAnnotation.Repositories
                 string text = File.ReadAllText(importFile);
                 if (string.IsNullOrEmpty(text))
                 {
-                    _messageBoxService.Show(Resources.ImportSettingsBadFileError, Resources.ImportSettingsHeader, MessageBoxButton.OK, SettingErrors.ErrorLevel.Error);
+                    _messageBoxService.Show(Resources.ImportSettingsBadFileError, Resources.ImportSettingsHeader, "Ok", SettingErrors.ErrorLevel.Error);
                     return false;
                 }
                 JObject @object = JObject.Parse(text);
@@ -632,7 +633,7 @@ namespace RalviNix.SmartAnnotation.Repositories
                 if (text2 != SettingTemplateModel.LatestVesion && value != _documentId)
                 {
                     string message = Properties.General.ImportSettingsMigrateMessage;
-                    bool? flag = _messageBoxService.Show(message, Resources.ImportSettingsHeader, MessageBoxButton.YesNo, SettingErrors.ErrorLevel.Warning);
+                    bool? flag = _messageBoxService.Show(message, Resources.ImportSettingsHeader, "Yes", SettingErrors.ErrorLevel.Warning);
                     // A closed dialog gives null, which counts as No and cancels the import.
                     if (!flag.GetValueOrDefault())
                     {

@@ -14,6 +14,7 @@ using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
 using RalviNix.SmartAnnotation;
 using Newtonsoft.Json;
 using Serilog;
+using SmartArrangerException = RalviNix.SmartAnnotation.Exceptions.SmartArrangerException;
 
 namespace RalviNix.SmartAnnotation.Services
 {

@@ -33,7 +33,7 @@ namespace RalviNix.SmartAnnotation.Services
 
             // ToDictionary throws if two models report the same Category, so each category may
             // have only one model.
-            _elementReferences = models.ToDictionary(m => m.Category);
+            _elementReferences = models.ToDictionary(m => m.Category, m => (IElementReferenceModel)m);
             _view = view;
         }
 

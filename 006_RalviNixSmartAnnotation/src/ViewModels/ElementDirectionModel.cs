@@ -1,3 +1,4 @@
+using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Helpers;
 using RalviNix.SmartAnnotation.Models;
 using System;

@@ -14,5 +14,12 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>Tells the add-ins what a transaction changed (the host calls it).</summary>
         public void RaiseDocumentChanged(DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
         public string LoginUserId { get; set; } = string.Empty;
+
+        private readonly Autodesk.Revit.Creation.Application _create = new Autodesk.Revit.Creation.Application();
+
+        public Autodesk.Revit.Creation.Application Create => _create;
+        /// <summary>Reads the shared parameter file: "group" lines name groups, "param" lines name parameters (tab separated).</summary>
+        public Autodesk.Revit.DB.DefinitionFile OpenSharedParameterFile() =>
+            File.Exists(SharedParametersFilename) ? Autodesk.Revit.DB.DefinitionFile.Load(SharedParametersFilename) : null;
     }
 }

@@ -13,5 +13,13 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
         public BuiltInCategory BuiltInCategory { get; }
+
+        public CategoryType CategoryType { get; set; } = CategoryType.Model;
+        public bool IsTagCategory { get; set; }
+        public bool HasMaterialQuantities { get; set; }
+
+        public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories[categoryId];
+
+        public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories[(BuiltInCategory)categoryId.Value];
     }
 }

@@ -130,5 +130,17 @@ namespace Autodesk.Revit.DB
             }
             return resultArray.Size > 0 ? SetComparisonResult.Overlap : SetComparisonResult.Disjoint;
         }
+
+        public bool IsClosed => !IsBound || GetEndPoint(0).IsAlmostEqualTo(GetEndPoint(1));
+
+        public CurveIntersectResult Intersect(Curve curve, CurveIntersectResultOption option)
+        {
+            var result = Intersect(curve, out var array);
+            var overlaps = new List<CurveOverlapPoint>();
+            if (array != null)
+                foreach (IntersectionResult item in array)
+                    overlaps.Add(new CurveOverlapPoint(item.XYZPoint, item.Parameter, curve.Project(item.XYZPoint).Parameter));
+            return new CurveIntersectResult(result, overlaps);
+        }
     }
 }

@@ -13,5 +13,7 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId DataType { get; set; }
         public ForgeTypeId GetDataType() => DataType;
         public ForgeTypeId GetGroupTypeId() => new ForgeTypeId();
+
+        public bool IsValidObject => true;
     }
 }

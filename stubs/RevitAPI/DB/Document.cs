@@ -71,5 +71,34 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Failures the next committed transaction reports (set by the host or a test).</summary>
         public List<FailureMessageAccessor> PendingFailures { get; } = new List<FailureMessageAccessor>();
+
+        private Autodesk.Revit.Creation.Document _create;
+
+        public Autodesk.Revit.Creation.Document Create => _create ??= new Autodesk.Revit.Creation.Document(this);
+        public BindingMap ParameterBindings { get; } = new BindingMap();
+        public Settings Settings { get; } = new Settings();
+        public bool IsValidObject => true;
+        public ProjectLocation ActiveProjectLocation { get; set; } = new ProjectLocation();
+        public bool IsModelInCloud { get; set; }
+
+        /// <summary>Family documents by family (the host or a test sets them); EditFamily opens them.</summary>
+        public Dictionary<ElementId, Document> FamilyDocuments { get; } = new Dictionary<ElementId, Document>();
+
+        public Document EditFamily(Family family) =>
+            FamilyDocuments.TryGetValue(family.Id, out var document) ? document : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The family cannot be edited.");
+
+        public ModelPath GetCloudModelPath() => new ModelPath(PathName);
+
+        /// <summary>Loads a type from a family file into the document: here the type is made from the file name.</summary>
+        public bool LoadFamilySymbol(string filename, string name, out FamilySymbol symbol)
+        {
+            symbol = Elements.OfType<FamilySymbol>().FirstOrDefault(s => s.Name == name && s.FamilyName == Path.GetFileNameWithoutExtension(filename));
+            if (symbol != null)
+                return false;
+            if (!File.Exists(filename))
+                return false;
+            symbol = Add(new FamilySymbol { Name = name, FamilyName = Path.GetFileNameWithoutExtension(filename) });
+            return true;
+        }
     }
 }

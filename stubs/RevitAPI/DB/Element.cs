@@ -67,5 +67,21 @@ namespace Autodesk.Revit.DB
         public void SetEntity(Autodesk.Revit.DB.ExtensibleStorage.Entity entity) => _entities[entity.Schema.GUID] = entity;
 
         public bool DeleteEntity(Autodesk.Revit.DB.ExtensibleStorage.Schema schema) => _entities.Remove(schema.GUID);
+
+        /// <summary>Geometry objects by stable reference (host and tests build models with it).</summary>
+        public Dictionary<string, GeometryObject> ReferencedGeometry { get; } = new Dictionary<string, GeometryObject>();
+
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
+            ReferencedGeometry.TryGetValue(reference.ConvertToStableRepresentation(Document), out var geometry) ? geometry : null;
+
+        public List<Subelement> Subelements { get; } = new List<Subelement>();
+
+        public IList<Subelement> GetSubelements() => Subelements;
+
+        /// <summary>Types the element may take besides those of its own category (host and tests set them).</summary>
+        public List<ElementId> ValidTypeIds { get; } = new List<ElementId>();
+
+        public bool IsValidType(ElementId typeId) =>
+            ValidTypeIds.Contains(typeId) || (Document?.GetElement(typeId)?.Category?.Id is ElementId categoryId && categoryId == Category?.Id);
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Revit's Autodesk.Revit.DB.ElementBinding: how a parameter is bound to categories.
 namespace Autodesk.Revit.DB
 {
-    public class ElementBinding
+    public class ElementBinding : Binding
     {
         public CategorySet Categories { get; set; } = new CategorySet();
     }

@@ -4,5 +4,9 @@ namespace Autodesk.Revit.DB
     public abstract class ElementFilter
     {
         public abstract bool PassesElement(Element element);
+
+        public bool PassesFilter(Element element) => PassesElement(element);
+
+        public bool PassesFilter(Document document, ElementId elementId) => PassesElement(document.GetElement(elementId));
     }
 }

@@ -10,5 +10,13 @@ namespace Autodesk.Revit.DB
         public IList<FabricationDimensionDefinition> GetDimensions() => DimensionValues.Keys.ToList();
         public double GetDimensionValue(FabricationDimensionDefinition dimension) => DimensionValues.TryGetValue(dimension, out var value) ? value : 0;
         public bool IsAHanger() => Category?.BuiltInCategory == BuiltInCategory.OST_FabricationHangers;
+
+        public XYZ Origin { get; set; } = XYZ.Zero;
+        public Transform Transform { get; set; } = Transform.Identity;
+        public double LiningThickness { get; set; }
+        public double InsulationThickness { get; set; }
+        public bool HasLining => LiningThickness > 0;
+        public bool HasInsulation => InsulationThickness > 0;
+        public Transform GetTransform() => Transform;
     }
 }

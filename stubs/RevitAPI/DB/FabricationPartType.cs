@@ -3,11 +3,11 @@ namespace Autodesk.Revit.DB
 {
     public class FabricationPartType : ElementType
     {
-        public static ElementId Lookup(Document document, FabricationService service, int paletteIndex, int buttonIndex, int conditionIndex)
+        public static ElementId Lookup(Document document, FabricationServiceButton button, int condition)
         {
-            return document.Elements.OfType<FabricationPartType>().FirstOrDefault(t => t.Service == service && t.ButtonIndex == buttonIndex)?.Id ?? ElementId.InvalidElementId;
+            return document.Elements.OfType<FabricationPartType>().FirstOrDefault(t => t.Button == button && t.Condition == condition)?.Id ?? ElementId.InvalidElementId;
         }
-        public FabricationService Service { get; set; }
-        public int ButtonIndex { get; set; }
+        public FabricationServiceButton Button { get; set; }
+        public int Condition { get; set; }
     }
 }

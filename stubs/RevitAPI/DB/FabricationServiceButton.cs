@@ -10,5 +10,8 @@ namespace Autodesk.Revit.DB
         }
         public string Name { get; }
         public int ConditionCount { get; }
+
+        public List<string> ConditionNames { get; } = new List<string>();
+        public string GetConditionName(int condition) => condition < ConditionNames.Count ? ConditionNames[condition] : string.Empty;
     }
 }

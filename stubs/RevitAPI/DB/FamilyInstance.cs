@@ -21,5 +21,10 @@ namespace Autodesk.Revit.DB
             transform.BasisZ = HandOrientation.CrossProduct(FacingOrientation);
             return transform;
         }
+
+        public Dictionary<FamilyInstanceReferenceType, List<Reference>> ReferencesByType { get; } = new Dictionary<FamilyInstanceReferenceType, List<Reference>>();
+        public Transform GetTotalTransform() => GetTransform();
+        public IList<Reference> GetReferences(FamilyInstanceReferenceType referenceType) =>
+            ReferencesByType.TryGetValue(referenceType, out var references) ? references : new List<Reference>();
     }
 }

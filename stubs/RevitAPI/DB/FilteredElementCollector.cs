@@ -43,5 +43,14 @@ namespace Autodesk.Revit.DB
         public int GetElementCount() => _elements.Count();
         public IEnumerator<Element> GetEnumerator() => _elements.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>Elements of a linked model that show in a view of the host.</summary>
+        public FilteredElementCollector(Document hostDocument, ElementId viewId, ElementId linkId)
+        {
+            var link = hostDocument.GetElement(linkId) as RevitLinkInstance;
+            _elements = link?.GetLinkDocument()?.Elements.Where(e => !(e is View) && !e.ViewSpecific).ToList() ?? new List<Element>();
+        }
+
+        public FilteredElementCollector OfCategories(ICollection<BuiltInCategory> categories) => Where(e => e.Category != null && categories.Contains(e.Category.BuiltInCategory));
     }
 }

@@ -12,5 +12,7 @@ namespace Autodesk.Revit.DB
         public double Accuracy { get; set; } = 0.01;
         public bool UseDefault { get; set; }
         public ForgeTypeId GetUnitTypeId() => UnitTypeId;
+
+        public ForgeTypeId DisplayUnits => UnitTypeId;
     }
 }

@@ -10,5 +10,7 @@ namespace Autodesk.Revit.DB
         }
 
         public BuiltInParameter BuiltInParameter { get; }
+
+        public ElementId Id => new ElementId(BuiltInParameter);
     }
 }

@@ -4,5 +4,7 @@ namespace Autodesk.Revit.DB
     public class MEPSystem : Element
     {
         public ElementSet Elements { get; } = new ElementSet();
+
+        public ConnectorManager ConnectorManager { get; } = new ConnectorManager();
     }
 }

@@ -52,5 +52,7 @@ namespace Autodesk.Revit.DB
             _value = value;
             return true;
         }
+
+        public bool ClearValue() => SetValue(null);
     }
 }

@@ -5,5 +5,8 @@ namespace Autodesk.Revit.DB
     {
         public List<ElementId> CategoryIds { get; } = new List<ElementId>();
         public ICollection<ElementId> GetCategories() => CategoryIds;
+
+        public ElementFilter ElementFilter { get; set; }
+        public ElementFilter GetElementFilter() => ElementFilter;
     }
 }

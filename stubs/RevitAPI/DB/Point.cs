@@ -9,5 +9,7 @@ namespace Autodesk.Revit.DB
         }
         public XYZ Coord { get; }
         public static Point Create(XYZ coord) => new Point(coord);
+
+        public Reference Reference { get; set; }
     }
 }

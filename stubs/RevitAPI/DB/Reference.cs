@@ -24,7 +24,8 @@ namespace Autodesk.Revit.DB
         public static Reference ParseFromStableRepresentation(Document document, string representation)
         {
             var parts = representation.Split(':');
-            var reference = new Reference(null) { ElementId = new ElementId(long.Parse(parts[0])), StableRepresentation = representation };
+            var id = long.TryParse(parts[0], out var value) ? new ElementId(value) : document.GetElement(parts[0])?.Id ?? ElementId.InvalidElementId;
+            var reference = new Reference(null) { ElementId = id, StableRepresentation = representation };
             var link = representation.IndexOf("RVTLINK/", StringComparison.Ordinal);
             if (link >= 0)
                 reference.LinkedElementId = new ElementId(long.Parse(representation.Substring(link + 8).Split(':')[0]));

@@ -6,5 +6,8 @@ namespace Autodesk.Revit.DB
         public Guid GuidValue { get; set; }
         public InternalDefinition Definition { get; set; }
         public InternalDefinition GetDefinition() => Definition;
+
+        public bool HideWhenNoValue { get; set; }
+        public bool ShouldHideWhenNoValue() => HideWhenNoValue;
     }
 }

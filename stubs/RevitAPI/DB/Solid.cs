@@ -7,5 +7,8 @@ namespace Autodesk.Revit.DB
         public EdgeArray Edges { get; } = new EdgeArray();
         public double Volume { get; set; }
         public double SurfaceArea { get; set; }
+
+        public BoundingBoxXYZ BoundingBox { get; set; } = new BoundingBoxXYZ();
+        public BoundingBoxXYZ GetBoundingBox() => BoundingBox;
     }
 }

@@ -5,5 +5,8 @@ namespace Autodesk.Revit.DB
     {
         public double Area { get; set; }
         public string Number { get; set; } = string.Empty;
+
+        public List<IList<BoundarySegment>> BoundarySegments { get; } = new List<IList<BoundarySegment>>();
+        public IList<IList<BoundarySegment>> GetBoundarySegments(SpatialElementBoundaryOptions options) => BoundarySegments;
     }
 }

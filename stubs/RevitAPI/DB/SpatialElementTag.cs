@@ -10,5 +10,10 @@ namespace Autodesk.Revit.DB
         public SpatialElementTagOrientation TagOrientation { get; set; }
         public bool IsOrphaned { get; set; }
         public bool IsTaggingLink { get; set; }
+
+        public double RotationAngle { get; set; }
+        public View View => Document?.GetElement(OwnerViewId) as View;
+        public string TagText { get; set; } = string.Empty;
+        public bool HasElbow { get; set; }
     }
 }

@@ -4,5 +4,8 @@ namespace Autodesk.Revit.DB
     public class SpotDimension : Dimension
     {
 
+
+        public XYZ LeaderShoulderPosition { get; set; } = XYZ.Zero;
+        public bool LeaderHasShoulder { get; set; }
     }
 }

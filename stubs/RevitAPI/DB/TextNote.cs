@@ -8,5 +8,13 @@ namespace Autodesk.Revit.DB
         public IList<Leader> GetLeaders() => Leaders;
         public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, ElementId typeId) =>
             document.Add(new TextNote { OwnerViewId = viewId, Coord = position, Text = text, TypeId = typeId });
+
+        public FormattedText FormattedText { get; set; }
+        public FormattedText GetFormattedText() => FormattedText ?? new FormattedText(Text);
+        public void SetFormattedText(FormattedText formattedText)
+        {
+            FormattedText = formattedText;
+            Text = formattedText.GetPlainText();
+        }
     }
 }

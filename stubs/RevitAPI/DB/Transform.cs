@@ -74,5 +74,12 @@ namespace Autodesk.Revit.DB
             rotation.Origin = origin.Subtract(rotation.OfVector(origin));
             return rotation;
         }
+
+        public double Scale => BasisX.GetLength();
+
+        public XYZ get_Basis(int dimension) => dimension == 0 ? BasisX : dimension == 1 ? BasisY : BasisZ;
+
+        public Transform ScaleBasisAndOrigin(double scale) =>
+            new Transform(Origin.Multiply(scale), BasisX.Multiply(scale), BasisY.Multiply(scale), BasisZ.Multiply(scale));
     }
 }

@@ -33,5 +33,7 @@ namespace Autodesk.Revit.DB
         public static UV operator *(UV a, double value) => a.Multiply(value);
 
         public override string ToString() => $"({U:0.000000000}, {V:0.000000000})";
+
+        public bool IsAlmostEqualTo(UV source, double tolerance) => DistanceTo(source) <= tolerance;
     }
 }

@@ -30,5 +30,13 @@ namespace Autodesk.Revit.DB
         }
 
         public void DisableTemporaryViewMode(TemporaryViewMode mode) => IsolatedIds.Clear();
+
+        public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;
+        public string Title => $"{ViewType}: {Name}";
+        public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();
+        public ElementId GetPrimaryViewId() => PrimaryViewId;
+        public ViewCropRegionShapeManager GetCropRegionShapeManager() => new ViewCropRegionShapeManager(this);
+        public bool IsTemporaryViewPropertiesModeEnabled() => false;
+        public bool IsTemporaryHideIsolateActive() => IsolatedIds.Count > 0;
     }
 }

@@ -10,5 +10,22 @@ namespace Autodesk.Revit.UI
         public event EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
 
         public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
+
+        public List<string> PostedCommands { get; } = new List<string>();
+
+        public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId.Name);
+
+        /// <summary>Opens a model: here the documents the host registered, by path.</summary>
+        public Dictionary<string, UIDocument> OpenableDocuments { get; } = new Dictionary<string, UIDocument>();
+
+        public UIDocument OpenAndActivateDocument(Autodesk.Revit.DB.ModelPath modelPath, Autodesk.Revit.DB.OpenOptions openOptions, bool detachAndPrompt)
+        {
+            if (!OpenableDocuments.TryGetValue(modelPath.Path, out var document))
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException($"The model {modelPath.Path} cannot be opened.");
+            ActiveUIDocument = document;
+            return document;
+        }
+
+        public UIDocument OpenAndActivateDocument(string fileName) => OpenAndActivateDocument(new Autodesk.Revit.DB.ModelPath(fileName), new Autodesk.Revit.DB.OpenOptions(), false);
     }
 }

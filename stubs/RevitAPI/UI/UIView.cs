@@ -20,5 +20,7 @@ namespace Autodesk.Revit.UI
             Corner1 = viewCorner1;
             Corner2 = viewCorner2;
         }
+
+        public void ZoomToFit() { }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Models;
 
 namespace RalviNix.SmartAnnotation.Algorithms.ConvexHull
 {
@@ -12,9 +13,9 @@ namespace RalviNix.SmartAnnotation.Algorithms.ConvexHull
     {
         public class PlaneProjector
         {
-            private readonly Plane _plane;
+            private readonly ViewPlane _plane;
 
-            public PlaneProjector(Plane plane)
+            public PlaneProjector(ViewPlane plane)
             {
                 _plane = plane;
             }

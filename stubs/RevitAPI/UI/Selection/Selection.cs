@@ -25,5 +25,7 @@ namespace Autodesk.Revit.UI.Selection
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
         public XYZ PickPoint(string statusPrompt) => PickedPoint ?? throw new Autodesk.Revit.Exceptions.OperationCanceledException("The user cancelled the pick.");
+
+        public XYZ PickPoint() => PickPoint(string.Empty);
     }
 }

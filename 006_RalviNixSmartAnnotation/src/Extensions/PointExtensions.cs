@@ -3,7 +3,7 @@ namespace RalviNix.SmartAnnotation.Extensions
     /// <summary>
     /// Comparisons of lengths and angles within a tolerance.
     /// </summary>
-    public static class DoubleExtensions
+    public static class PointExtensions
     {
         public static bool IsAlmostEqual(this double first, double second, double tolerance = 0.001)
         {

@@ -1,0 +1,9 @@
+// Stand-in for Revit's Autodesk.Revit.DB.SpatialElementBoundaryOptions: options of reading a boundary.
+namespace Autodesk.Revit.DB
+{
+    public class SpatialElementBoundaryOptions
+    {
+        public SpatialElementBoundaryLocation SpatialElementBoundaryLocation { get; set; }
+        public bool StoreFreeBoundaryFaces { get; set; }
+    }
+}

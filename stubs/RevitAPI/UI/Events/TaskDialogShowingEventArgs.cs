@@ -1,0 +1,13 @@
+// Stand-in for Revit's Autodesk.Revit.UI.Events.TaskDialogShowingEventArgs: a task dialog the host is about to show.
+namespace Autodesk.Revit.UI.Events
+{
+    public class TaskDialogShowingEventArgs : DialogBoxShowingEventArgs
+    {
+        public TaskDialogShowingEventArgs(string dialogId, string message) : base(dialogId)
+        {
+            Message = message;
+        }
+
+        public string Message { get; }
+    }
+}
