@@ -32,6 +32,11 @@ namespace RalviNix.SmartAnnotation.Helpers
             return new BoundingBoxPaddingModel(padding.Top, padding.Right, padding.Bottom, padding.Left);
         }
 
+        public static List<XYZ> ToModel(List<XYZModel> points)
+        {
+            return points.Select(ToXYZ).ToList();
+        }
+
         public static XYZ ToXYZ(this XYZModel point)
         {
             return new XYZ(point.X, point.Y, point.Z);

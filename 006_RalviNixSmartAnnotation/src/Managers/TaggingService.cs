@@ -749,7 +749,7 @@ namespace RalviNix.SmartAnnotation.Managers
                 {
                     ElementId = elementId,
                     RefPoint = placementPosition,
-                    SpotDisplayElevation = tagSetting.SpotDisplayElevation ?? false,
+                    SpotDisplayElevation = tagSetting.SpotDisplayElevation ?? SpotDisplayElevationOption.ActualElevation,
                     SpotRelativeLevel = ElementExtensions.CreateElementId(tagSetting.SpotRelativeLevel)
                 };
                 newTag = _tagBuilder.CreateNewSpotElevationTag(spotTagModel, tagType);

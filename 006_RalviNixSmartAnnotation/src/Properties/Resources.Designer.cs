@@ -3460,5 +3460,11 @@ namespace RalviNix.SmartAnnotation.Properties {
                 return ResourceManager.GetString("CollectingDataFromSelectedLines", resourceCulture);
             }
         }
+
+        public static string InvalidLengthValueMessage {
+            get {
+                return ResourceManager.GetString("InvalidLengthValueMessage", resourceCulture);
+            }
+        }
     }
 }

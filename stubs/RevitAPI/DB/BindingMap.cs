@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
         }
         public bool Remove(Definition key) => _bindings.Remove(key);
         public bool Contains(Definition key) => _bindings.ContainsKey(key);
-        public Binding get_Item(Definition key) => _bindings.TryGetValue(key, out var binding) ? binding : null;
+        public Binding this[Definition key] => _bindings.TryGetValue(key, out var binding) ? binding : null;
         public DefinitionBindingMapIterator ForwardIterator() => new DefinitionBindingMapIterator(_bindings.ToList());
     }
 }

@@ -5,7 +5,7 @@ using RalviNix.SmartAnnotation.Exceptions;
 using RalviNix.SmartAnnotation.Export;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models;
-using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
+using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.GeometryExtensions;
 using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.RevitJsonModels;
 using RalviNix.SmartAnnotation.Services;
