@@ -4,5 +4,7 @@ namespace Autodesk.Revit.DB
     public abstract class ElementFilter
     {
         public abstract bool PassesFilter(Element element);
+
+        public bool PassesFilter(Document document, ElementId elementId) => PassesFilter(document.GetElement(elementId));
     }
 }

@@ -9,7 +9,10 @@ namespace Autodesk.Revit.DB
         {
             if (document.GetElement(elementId) == null)
                 throw new Exceptions.ArgumentException("The element is not in the document.");
-            return document.Elements.OfType<InsulationLiningBase>().Where(i => i.HostElementId == elementId).Select(i => i.Id).ToList();
+            return document.Elements.OfType<InsulationLiningBase>().Where(i => i.HostElementId == elementId).Where(i => !(i is Mechanical.DuctLining)).Select(i => i.Id).ToList();
         }
+        public double Thickness { get; set; }
+        public static ICollection<ElementId> GetLiningIds(Document document, ElementId hostElementId) =>
+            document.Elements.OfType<Autodesk.Revit.DB.Mechanical.DuctLining>().Where(e => e.HostElementId == hostElementId).Select(e => e.Id).ToList<ElementId>();
     }
 }

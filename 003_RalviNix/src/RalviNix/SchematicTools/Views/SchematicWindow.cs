@@ -7,6 +7,7 @@ using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Parameters;
 using App.Spreadsheets;
 using Autodesk.Revit.DB;
+using Binding = System.Windows.Data.Binding;
 using Autodesk.Revit.UI;
 using RalviNix.SchematicTools.ExternalEvents;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
