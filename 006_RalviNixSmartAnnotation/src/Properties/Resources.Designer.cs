@@ -2669,12 +2669,6 @@ namespace RalviNix.SmartAnnotation.Properties {
             }
         }
         
-        public static string ArrangeTemplates {
-            get {
-                return ResourceManager.GetString("ArrangeTemplates", resourceCulture);
-            }
-        }
-        
         public static string AssemblyTagsTitle {
             get {
                 return ResourceManager.GetString("AssemblyTagsTitle", resourceCulture);

@@ -34,7 +34,7 @@ namespace RalviNix.SmartAnnotation.Views
         private bool ValidateFileName()
         {
             if (IO.IsFileNameValid(FileName)) return true;
-            MessageBox.Show(Resources.InvalidFileNameMessage, Resources.InvalidFileNameTitle, MessageBoxButton.OK);
+            MessageBox.Show(Properties.Resources.InvalidFileNameMessage, Properties.Resources.InvalidFileNameTitle, MessageBoxButton.OK);
             return false;
         }
 
