@@ -27,5 +27,8 @@ namespace Autodesk.Revit.UI
         }
 
         public UIDocument OpenAndActivateDocument(string fileName) => OpenAndActivateDocument(new Autodesk.Revit.DB.ModelPath(fileName), new Autodesk.Revit.DB.OpenOptions(), false);
+
+        /// <summary>The handle of Revit's main window; the stand-in host has none.</summary>
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
     }
 }
