@@ -21,5 +21,12 @@ namespace Autodesk.Revit.DB
         public bool IsTap { get; set; }
         public bool IsATap() => IsTap;
         public XYZ Origin { get; set; } = XYZ.Zero;
+
+        public Transform Transform { get; set; } = Transform.Identity;
+        public double LiningThickness { get; set; }
+        public double InsulationThickness { get; set; }
+        public bool HasLining => LiningThickness > 0;
+        public bool HasInsulation => InsulationThickness > 0;
+        public Transform GetTransform() => Transform;
     }
 }

@@ -84,5 +84,7 @@ namespace Autodesk.Revit.DB
             Element?.Document?.Modified.Add(Element.Id);
             return true;
         }
+
+        public bool ClearValue() => SetValue(null, StorageType);
     }
 }

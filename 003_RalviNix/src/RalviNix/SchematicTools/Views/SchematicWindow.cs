@@ -11,6 +11,7 @@ using Autodesk.Revit.UI;
 using RalviNix.SchematicTools.ExternalEvents;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Views.Controls;
+using Binding = System.Windows.Data.Binding;
 
 namespace RalviNix.SchematicTools.Views
 {
