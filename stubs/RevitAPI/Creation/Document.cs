@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.Creation.Document: creation calls add elements to the document.
+// Stand-in for Revit's Autodesk.Revit.Creation.Document: creation calls add the elements they make to the document.
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Creation

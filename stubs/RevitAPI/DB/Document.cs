@@ -58,7 +58,6 @@ namespace Autodesk.Revit.DB
         public Autodesk.Revit.ApplicationServices.Application Application { get; set; }
         public ProjectInfo ProjectInformation { get; set; }
         public Units Units { get; set; } = new Units(UnitSystem.Metric);
-        public Creation.Document Create => new Creation.Document(this);
         /// <summary>Families the stand-in "loads" by file name: path to the family it adds.</summary>
         public Dictionary<string, Func<Family>> FamilyFiles { get; } = new Dictionary<string, Func<Family>>(StringComparer.OrdinalIgnoreCase);
         public List<ImageExportOptions> ExportedImages { get; } = new List<ImageExportOptions>();
@@ -102,6 +101,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Failures the next committed transaction reports (set by the host or a test).</summary>
         public List<FailureMessageAccessor> PendingFailures { get; } = new List<FailureMessageAccessor>();
 
+        private Autodesk.Revit.Creation.Document _create;
+
+        public Autodesk.Revit.Creation.Document Create => _create ??= new Autodesk.Revit.Creation.Document(this);
         public BindingMap ParameterBindings { get; } = new BindingMap();
         public Settings Settings { get; } = new Settings();
         public bool IsValidObject => true;

@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.ViewFamily.
+// Stand-in for Revit's Autodesk.Revit.DB.ViewFamily: the members the add-ins name.
 namespace Autodesk.Revit.DB
 {
     public enum ViewFamily
