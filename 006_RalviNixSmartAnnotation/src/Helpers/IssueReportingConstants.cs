@@ -5,6 +5,6 @@ namespace RalviNix.SmartAnnotation.Helpers
         /// <summary>
         /// Route of the issue report, appended to the ApiUrl setting.
         /// </summary>
-        public const string LogAPI = "issue/report";
+        public const string LogAPI = "api/issue";
     }
 }
