@@ -78,7 +78,8 @@ namespace RevitHost
         /// </summary>
         public Result Run(string commandName, Document document, string availabilityClassName = null)
         {
-            var uiDocument = new UIDocument(document) { Application = Application };
+            // A UIDocument the caller set up on this document (its selection) is kept.
+            var uiDocument = Application.ActiveUIDocument?.Document == document ? Application.ActiveUIDocument : new UIDocument(document) { Application = Application };
             Application.ActiveUIDocument = uiDocument;
             var commandType = FindType(commandName);
             var button = Ui.Panels.SelectMany(p => p.GetItems()).OfType<PushButton>().FirstOrDefault(b => b.ClassName == commandType.FullName);
