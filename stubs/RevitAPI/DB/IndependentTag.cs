@@ -31,7 +31,8 @@ namespace Autodesk.Revit.DB
         {
             var tag = document.Add(new IndependentTag { TypeId = symbolId, OwnerViewId = ownerViewId, HasLeader = addLeader, TagOrientation = tagOrientation, TagHeadPosition = pnt });
             var tagged = document.GetElement(referenceToTag.ElementId);
-            tag.Category = tagged?.Category;
+            // The tag's category is the tag category of the tagged element's (OST_PipeCurves: OST_PipeTags), else the element's.
+            tag.Category = tagged?.Category != null && Enum.TryParse(tagged.Category.BuiltInCategory.ToString().Replace("Curves", string.Empty) + "Tags", out BuiltInCategory tagCategory) ? new Category(tagCategory) : tagged?.Category;
             tag.TaggedReferences.Add(referenceToTag);
             tag.TaggedIds.Add(referenceToTag.LinkedElementId != ElementId.InvalidElementId
                 ? new LinkElementId(referenceToTag.ElementId, referenceToTag.LinkedElementId)

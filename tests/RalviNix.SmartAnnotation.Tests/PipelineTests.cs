@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Newtonsoft.Json.Linq;
+using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
+using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
+using RalviNix.SmartAnnotation.Services;
+using Serilog;
+using Xunit;
+
+namespace RalviNix.SmartAnnotation.Tests
+{
+    /// <summary>
+    /// The lite pipeline beneath the points where it first reads a hidden string table
+    /// (TaggingService's progress title, AnnotationArranger's transaction names, JsonModel's defaults).
+    /// </summary>
+    public class PipelineTests
+    {
+        [Fact]
+        public void Tags_are_created_for_the_elements_of_a_run()
+        {
+            var model = new PipeModel();
+            var a = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var b = model.Pipe(new XYZ(10, 0, 0), new XYZ(20, 0, 0));
+
+            // GraphRunBuilder and TagBuilder.AddNewTag first read ElementTypeRepository.MechanicalElementsList, whose
+            // DimensionReferenceModel reads ja.wn: the elements are tagged beneath, through TagBuilder's element branch.
+            var builder = new TagBuilder(model.View, model.Document, Log.Logger);
+            var addElementTag = typeof(TagBuilder).GetMethod("AddElementTag", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(Element), typeof(ElementId), typeof(TagOrientation), typeof(XYZ), typeof(FamilySymbol) }, null);
+            var tags = new[] { a, b }.Select(e => (IndependentTag)addElementTag.Invoke(builder, new object[] { e, ElementId.InvalidElementId, TagOrientation.Horizontal, XYZ.Zero, model.TagType })).ToList();
+
+            Assert.Equal(new[] { a.Id, b.Id }, tags.Select(t => t.GetTaggedLocalElementIds().Single()));
+            Assert.All(tags, t => Assert.Equal(model.TagType.Id, t.GetTypeId()));
+        }
+
+        private static JObject Point(double x, double y) => new JObject { ["X"] = x, ["Y"] = y, ["Z"] = 0.0 };
+
+        /// <summary>A request written where MetadataExtractor writes it and gzipped as it does (GeneralMethods.CompressFile).</summary>
+        private static string WriteRequest(JObject request)
+        {
+            var path = Path.Combine(Path.GetTempPath(), "sano-test-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(path, request.ToString());
+            GeneralMethods.CompressFile(path);
+            return path + ".gz";
+        }
+
+        [Fact]
+        public void A_failing_inference_run_is_reported_with_its_exit_code()
+        {
+            var request = WriteRequest(new JObject { ["Version"] = "1" });
+
+            var error = Assert.ThrowsAny<Exception>(() => new SanoInferenceService().RunInferenceAsync(request, CancellationToken.None).GetAwaiter().GetResult());
+
+            Assert.EndsWith("1", error.Message);
+            Assert.Contains("Elements", error.InnerException.Message);
+        }
+
+        [Fact]
+        public void The_inference_program_answers_the_request_in_the_form_the_arranger_reads()
+        {
+            var model = new PipeModel();
+            var a = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var b = model.Pipe(new XYZ(0, 4, 0), new XYZ(10, 4, 0));
+            JObject Reference(Element e, double y) => new JObject { ["ElementId"] = e.Id.ToString(), ["Reference"] = new Reference(e).ConvertToStableRepresentation(model.Document), ["Origin"] = Point(5, y) };
+            // JsonModel's constructor reads App.Resources.StringResources: the request JsonExporter would write is given here.
+            var dimension = new JObject { ["SourceReferences"] = new JArray(Reference(a, 0)), ["TargetReference"] = Reference(b, 4), ["Origin"] = Point(3, 0), ["Direction"] = Point(0, 1), ["TextPosition"] = Point(3, 2) };
+            var request = WriteRequest(new JObject { ["Elements"] = new JArray(), ["DimensionSets"] = new JArray(new JObject { ["Dimensions"] = new JArray(dimension) }) });
+
+            // SanoInferenceService starts the program placed in InferenceModels; its reader (ArrangementResultConverter)
+            // stops at its hidden key, so the answer is read beneath it, as the converter reads a dimension.
+            Record.Exception(() => new SanoInferenceService().RunInferenceAsync(request, CancellationToken.None).GetAwaiter().GetResult());
+            var answer = JObject.Parse(File.ReadAllText(request.Replace(".json.gz", ".json.output.json")));
+            var result = answer["result"].Single().ToObject<DimensionResult>();
+
+            Assert.Equal(new[] { a.Id.ToString(), b.Id.ToString() }, result.References.Select(r => r.ElementId));
+            Assert.Equal(new[] { 0.0, 4.0 }, result.References.Select(r => r.Origin.Y));
+            Assert.Equal(2.0, result.TextLocation.Y);
+        }
+    }
+}
