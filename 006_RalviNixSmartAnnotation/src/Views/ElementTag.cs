@@ -6,6 +6,7 @@ using System.Windows.Media;
 using RalviNix.SmartAnnotation.Exceptions.SettingErrors;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.ViewModels;
+using TagPropertiesViewModel = RalviNix.SmartAnnotation.ViewModels.TagPropertiesViewModel;
 
 namespace RalviNix.SmartAnnotation.Views
 {

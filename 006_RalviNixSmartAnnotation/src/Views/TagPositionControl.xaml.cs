@@ -30,6 +30,7 @@ using ElementCategoryModel = RalviNix.SmartAnnotation.Models.ElementCategoryMode
 using ElementDirectionModel = RalviNix.SmartAnnotation.ViewModels.ElementDirectionModel;
 using ElementFilterModel = RalviNix.SmartAnnotation.ViewModels.ElementFilterModel;
 using TagSettingModel = RalviNix.SmartAnnotation.Models.TagSettingModel;
+using TagPropertiesViewModel = RalviNix.SmartAnnotation.ViewModels.TagPropertiesViewModel;
 using Panel = System.Windows.Controls.Panel;
 using TextBox = System.Windows.Controls.TextBox;
 using MenuItem = System.Windows.Controls.MenuItem;
