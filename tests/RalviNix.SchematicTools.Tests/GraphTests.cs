@@ -9,9 +9,43 @@ namespace RalviNix.SchematicTools.Tests
     public class GraphTests
     {
         [Fact]
-        public void Duct_run_becomes_a_graph_with_levels_branches_and_a_layout()
+        public void Air_flow_sums_the_terminals_downstream_and_velocity_is_flow_over_area()
         {
             var m = new DuctModel();
+            var (main, tee, straight, side, t1, t2) = TeeRun(m);
+            var schematic = GraphFactories.CreateSchematic(m.Document, main.Id.IntegerValue, SchematicType.DuctSystem);
+            var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
+            var node = graph.Vertices.ToDictionary(n => n.Id);
+            var airFlow = new ExportProperties.AirFlowParameter(m.Document, graph, schematic.RootNode);
+
+            Assert.Equal(0.75, airFlow.GetFlow(node[tee.Id.IntegerValue]), 9);
+            Assert.Equal(0.25, airFlow.GetFlow(node[side.Id.IntegerValue]), 9);
+            // The side duct's inlet is round, Ø 0.5 ft: 0.25 ft³/s over π·0.25² ft².
+            Assert.Equal(0.25 / (System.Math.PI * 0.0625), new ExportProperties.VelocityParameter(m.Document, airFlow).GetVelocity(node[side.Id.IntegerValue]).Value, 9);
+        }
+
+        [Fact]
+        public void Elements_take_the_level_at_or_below_them_and_a_riser_marks_the_transition()
+        {
+            var m = new DuctModel();
+            m.Document.Add(new Level { Name = "Level 2", Elevation = 10 });
+            var low = m.Duct(new XYZ(0, 0, 5), new XYZ(10, 0, 5));
+            var riser = m.Duct(new XYZ(10, 0, 5), new XYZ(10, 0, 15));
+            var high = m.Duct(new XYZ(10, 0, 15), new XYZ(20, 0, 15));
+            m.Connect(low, riser);
+            m.Connect(riser, high);
+
+            var schematic = GraphFactories.CreateSchematic(m.Document, low.Id.IntegerValue, SchematicType.DuctSystem);
+            var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
+            var node = graph.Vertices.ToDictionary(n => n.Id);
+
+            // The riser enters at 5 ft, so it stands on Level 1; the duct at 15 ft on Level 2.
+            Assert.Equal(new[] { "Level 1", "Level 1", "Level 2" }, new Element[] { low, riser, high }.Select(e => node[e.Id.IntegerValue].Level.Name));
+            Assert.True(node[riser.Id.IntegerValue].IsLevelTransition && node[high.Id.IntegerValue].IsLevelTransition);
+        }
+
+        private static (Element, Element, Element, Element, Element, Element) TeeRun(DuctModel m)
+        {
             var main = m.Duct(new XYZ(0, 0, 10), new XYZ(10, 0, 10));
             var tee = m.Fitting(BuiltInCategory.OST_DuctFitting, new XYZ(10, 0, 10), PartType.Tee, new XYZ(10, 0, 10), new XYZ(10, 0, 10), new XYZ(10, 0, 10));
             var straight = m.Duct(new XYZ(10, 0, 10), new XYZ(20, 0, 10));
@@ -24,7 +58,14 @@ namespace RalviNix.SchematicTools.Tests
             side.ConnectorManager.Connectors.Cast<Connector>().First().ConnectTo(tc[2]);
             m.Connect(straight, t1);
             m.Connect(side, t2);
+            return (main, tee, straight, side, t1, t2);
+        }
 
+        [Fact]
+        public void Duct_run_becomes_a_graph_with_levels_branches_and_a_layout()
+        {
+            var m = new DuctModel();
+            var (main, tee, straight, side, t1, t2) = TeeRun(m);
             var schematic = GraphFactories.CreateSchematic(m.Document, main.Id.IntegerValue, SchematicType.DuctSystem);
             var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
             var layout = new TreeSchematicLayout(schematic.Levels, 1.0).Create(graph, schematic.RootNode);
