@@ -11,7 +11,9 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
 {
     /// <summary>
     /// Builds a schematic from its root element: the model of what is drawn, and the element graph
-    /// walked through the system's connectors with the graph actions applied.
+    /// walked through the system's connectors with the graph actions applied, each after the ones
+    /// whose results it reads (levels, indices, node types, directions, subtree sizes, main route
+    /// and edges, level transitions, risers, branches).
     /// </summary>
     public static class GraphFactories
     {
@@ -47,9 +49,9 @@ namespace RalviNix.SchematicTools.Models.Schematic.Graph
                 new NodeIndexer(root),
                 new NodeTypeClassifier(document, root),
                 new DirectionPropagator(document, root),
-                new MainEdgeMarker(),
-                new MainRouteMarker(root),
                 new TeeBranchMarker(),
+                new MainRouteMarker(root),
+                new MainEdgeMarker(),
                 new LevelPropagator(root),
                 new RiserMarker(root),
                 new BranchIndexer(schematic),
