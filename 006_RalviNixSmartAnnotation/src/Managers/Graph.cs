@@ -22,6 +22,7 @@ using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility.Tag;
 using Element = Autodesk.Revit.DB.Element;
 using Line = Autodesk.Revit.DB.Line;
 using SettingsTemplate = RalviNix.SmartAnnotation.Controls.SettingsTemplate;
+using ElementAlignment = RalviNix.SmartAnnotation.Models.ElementRotation.Alignments;
 
 namespace RalviNix.SmartAnnotation.Managers
 {

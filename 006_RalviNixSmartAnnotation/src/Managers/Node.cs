@@ -4,6 +4,7 @@ using RalviNix.SmartAnnotation.RevitJsonModels;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Diagnostics;
+using ElementAlignment = RalviNix.SmartAnnotation.Models.ElementRotation.Alignments;
 
 namespace RalviNix.SmartAnnotation.Managers
 {

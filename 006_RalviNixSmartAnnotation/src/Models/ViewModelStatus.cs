@@ -5,12 +5,14 @@ namespace RalviNix.SmartAnnotation.Models
     /// </summary>
     public enum ViewModelStatus
     {
+        Default = 0,
         Processing = 1,
         Queued = 2,
         ProcessingOnServer = 3,
         ReadyToApply = 4,
         Failed = 5,
         Error = 6,
-        Warning = 7
+        Warning = 7,
+        NotStarted = 8
     }
 }

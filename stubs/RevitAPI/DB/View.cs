@@ -38,5 +38,7 @@ namespace Autodesk.Revit.DB
         public ViewCropRegionShapeManager GetCropRegionShapeManager() => new ViewCropRegionShapeManager(this);
         public bool IsTemporaryViewPropertiesModeEnabled() => false;
         public bool IsTemporaryHideIsolateActive() => IsolatedIds.Count > 0;
+
+        public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
     }
 }
