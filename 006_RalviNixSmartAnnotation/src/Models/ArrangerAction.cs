@@ -3,17 +3,13 @@ using System.ComponentModel;
 namespace RalviNix.SmartAnnotation.Models
 {
     /// <summary>
-    /// What the cloud arrangement does for one view (legacy view selection window).
+    /// What the cloud arrangement does with a view's tags; Initial means no action is chosen yet.
     /// </summary>
     public enum ArrangerAction
     {
-        [Description("")]
-        Initial,
-        [Description("Update")]
-        Update,
-        [Description("Arrange only new tags")]
-        ArrangeOnlyNewTags,
-        [Description("Arrange existing and new tags")]
-        ArrangeBothExistingAndNewTags,
+        [Description("Select an action")] Initial,
+        [Description("Arrange new tags")] ArrangeOnlyNewTags,
+        [Description("Arrange new and existing tags")] ArrangeBothExistingAndNewTags,
+        [Description("Update arranged tags")] Update
     }
 }
