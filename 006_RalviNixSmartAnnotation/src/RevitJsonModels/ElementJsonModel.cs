@@ -71,4 +71,10 @@ public class ElementJsonModel
     public int RunIndex { get; set; } = -1;
     public XYZModel CustomPreferredLocation { get; set; }
     public bool IsOldAnnotation { get; set; }
+
+    /// <summary>
+    /// Curves of the element for the cloud arrangement (SmartArrangerManager), written only when set.
+    /// </summary>
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+    public GeometryModel Geometry { get; set; }
 }

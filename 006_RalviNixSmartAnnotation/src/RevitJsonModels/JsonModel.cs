@@ -78,4 +78,19 @@ public class JsonModel
 
     [JsonIgnore]
     public bool ContainsDimensions { get; set; }
+
+    // Fields of the cloud arrangement's request (SmartArrangerManager), written only when set.
+    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    public string LoginUserId { get; set; }
+
+    public List<DimensionJsonModel> Dimensions { get; set; } = new List<DimensionJsonModel>();
+
+    public List<TextNoteJsonModel> TextNotes { get; set; } = new List<TextNoteJsonModel>();
+
+    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    public CropRegionSettingModel ArrangeTemplate { get; set; }
+
+    public bool ShouldSerializeDimensions() => Dimensions?.Count > 0;
+
+    public bool ShouldSerializeTextNotes() => TextNotes?.Count > 0;
 }
