@@ -33,6 +33,17 @@ namespace RalviNix.SmartAnnotation.Tests
         }
 
         [Fact]
+        public void RemoveTags_with_nothing_selected_and_the_pick_cancelled_deletes_nothing()
+        {
+            var model = new PipeModel();
+            var tag = model.Tag(model.Pipe(XYZ.Zero, new XYZ(10, 0, 0)), "DN50");
+
+            Assert.Equal(Result.Cancelled, Run<RemoveTagsCommand>(model));
+
+            Assert.NotNull(model.Document.GetElement(tag.Id));
+        }
+
+        [Fact]
         public void RemoveNullTags_deletes_empty_and_zero_tags()
         {
             var model = new PipeModel();
