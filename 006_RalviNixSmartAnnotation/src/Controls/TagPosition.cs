@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows;
+using RalviNix.SmartAnnotation.Models;
 
 namespace RalviNix.SmartAnnotation.Controls
 {
