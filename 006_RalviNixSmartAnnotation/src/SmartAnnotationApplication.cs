@@ -15,6 +15,7 @@ namespace RalviNix.SmartAnnotation
     using System.IO;
     using System.Linq;
     using System.Reflection;
+    using Path = System.IO.Path;
 
     /// <summary>
     /// Revit entry point of Smart Annotation: the log, the ribbon in the places the resource

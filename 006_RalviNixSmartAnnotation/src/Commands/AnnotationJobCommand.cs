@@ -21,10 +21,15 @@ namespace RalviNix.SmartAnnotation.Commands
         {
             try
             {
-                using (var progressWindow = new ProgressbarWindow(commandData.Application))
+                var progressWindow = new ProgressbarWindow(commandData.Application);
+                try
                 {
                     var service = new LiteTaggingService(commandData.Application, progressWindow);
                     service.TagAndArrange(commandData.Application.ActiveUIDocument.ActiveView, Action);
+                }
+                finally
+                {
+                    progressWindow.CloseWindow();
                 }
                 return Result.Succeeded;
             }

@@ -90,7 +90,7 @@ namespace RalviNix.SmartAnnotation.Views
             SaveSetting();
             if (_selectedTemplateId != null)
             {
-                MessageBox.Show(Strings.ArrangeTemplateSetting_OnApply_SelectTemplate, Strings.ArrangeTemplateSetting_OnApply_SelectTemplateTitle);
+                MessageBox.Show(Properties.Strings.ArrangeTemplateSetting_OnApply_SelectTemplate, Properties.Strings.ArrangeTemplateSetting_OnApply_SelectTemplateTitle);
             }
             btnApply.IsEnabled = false;
         }

@@ -5,6 +5,7 @@ using System.Windows;
 using Autodesk.Revit.DB;
 using ModernWpf.Controls;
 using RalviNix.SmartAnnotation.Exceptions;
+using SettingErrors = RalviNix.SmartAnnotation.Exceptions.SettingErrors;
 using RalviNix.SmartAnnotation.Filters;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Properties;

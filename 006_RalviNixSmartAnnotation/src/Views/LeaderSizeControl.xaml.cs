@@ -18,7 +18,7 @@ namespace RalviNix.SmartAnnotation.Views
         public void SetBindings(UnitConvertService unitConvertService)
         {
             // Min shoulder length binding
-            var shoulderBinding = new Binding(nameof(ViewModels.LeaderSettingViewModel.MinLeaderShoulderLength))
+            var shoulderBinding = new Binding(nameof(ViewModels.SettingTemplateViewModel.MinLeaderShoulderLength))
             {
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.LostFocus,
@@ -31,7 +31,7 @@ namespace RalviNix.SmartAnnotation.Views
             this.TextBoxMinShoulderLength.SetBinding(TextBox.TextProperty, shoulderBinding);
 
             // Min elbow length
-            var elbowBinding = new Binding(nameof(ViewModels.LeaderSettingViewModel.MinLeaderElbowLength))
+            var elbowBinding = new Binding(nameof(ViewModels.SettingTemplateViewModel.MinLeaderElbowLength))
             {
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.LostFocus,

@@ -675,7 +675,7 @@ namespace RalviNix.SmartAnnotation.Views
                     TagElementsInAssociatedLevelOnly = propertyVm.TagElementsInAssociatedLevelOnly == true,
                     MinLengthToIgnore = propertyVm.MinLengthToIgnore ?? 0,
                     MinSizeToIgnore = propertyVm.MinSizeToIgnore ?? 0,
-                    TagLeaderMode = propertyVm.TagLeaderMode ?? false,
+                    TagLeaderMode = propertyVm.TagLeaderMode ?? Models.TagLeaderMode.Auto,
                     TagRotation = propertyVm.GetRotationSetting(),
                     ElementCategoryId = (int)ElementInfo.ElementCategory,
                     ElementCategory = _categoryModel.CategoryName,

@@ -205,7 +205,7 @@ namespace RalviNix.SmartAnnotation.Views
         public List<int> GetSelectedElementTypes()
         {
             // Every item must be an ElementTypeModel, or the cast throws InvalidCastException.
-            return SelectedElementTypes.Select(c => ((ElementTypeModel)c).Id).ToList();
+            return SelectedElementTypes.Select(c => (int)((ElementTypeModel)c).Id).ToList();
         }
 
         public List<string> GetMaskFamilyTypes()

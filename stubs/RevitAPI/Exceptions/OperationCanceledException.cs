@@ -1,7 +1,7 @@
 // Stand-in for Revit's Autodesk.Revit.Exceptions.OperationCanceledException: an error the host throws.
 namespace Autodesk.Revit.Exceptions
 {
-    public class OperationCanceledException : System.OperationCanceledException
+    public class OperationCanceledException : ApplicationException
     {
         public OperationCanceledException() { }
 

@@ -9,6 +9,7 @@ using RalviNix.SmartAnnotation.Validation;
 using RalviNix.SmartAnnotation.ViewModels;
 using RelayCommand = RalviNix.RevitBox.Mvvm.RelayCommand;
 using IRelayCommand = RalviNix.RevitBox.Mvvm.Interfaces.IRelayCommand;
+using ValidationResult = RalviNix.SmartAnnotation.Validation.ValidationResult;
 using System;
 using System.Collections.Generic;
 using System.Linq;
