@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
 using Newtonsoft.Json.Linq;
 using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
 using RalviNix.SmartAnnotation.Services;
@@ -36,6 +38,24 @@ namespace RalviNix.SmartAnnotation.Tests
 
             Assert.Equal(new[] { a.Id, b.Id }, tags.Select(t => t.GetTaggedLocalElementIds().Single()));
             Assert.All(tags, t => Assert.Equal(model.TagType.Id, t.GetTypeId()));
+        }
+
+        [Fact]
+        public void A_dimension_is_created_between_two_elements_of_a_run()
+        {
+            var model = new PipeModel();
+            var a = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var b = model.Pipe(new XYZ(0, 4, 0), new XYZ(10, 4, 0));
+            // DimensionBuilder's constructor makes an ElementReferencesService, which lists every type of the add-in
+            // (WPF types do not load under Mono) and whose reference models read ja.wn: the builder is used without it.
+            var builder = (DimensionBuilder)FormatterServices.GetUninitializedObject(typeof(DimensionBuilder));
+            foreach (var (field, value) in new (string, object)[] { ("_document", model.Document), ("_view", model.View), ("_logger", Log.Logger) })
+                typeof(DimensionBuilder).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(builder, value);
+
+            var dimension = builder.CreateDimension(new ElementReference(new Reference(a), a), new ElementReference(new Reference(b), b), 0, XYZ.BasisY);
+
+            Assert.Equal(model.View.Id, dimension.OwnerViewId);
+            Assert.Equal(new[] { a.Id, b.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
         }
 
         private static JObject Point(double x, double y) => new JObject { ["X"] = x, ["Y"] = y, ["Z"] = 0.0 };
