@@ -84,6 +84,36 @@ namespace RalviNix.SmartAnnotation.Models
             }
         }
 
+        /// <summary>
+        /// A default model holding the tag positions of the first storage format (a bare list of
+        /// positions); null gives the default model without tags. What the old positions name only
+        /// by id (element types, families, systems) is not carried over.
+        /// </summary>
+        public static SettingTemplateModel InstanceDefaultModel(List<Controls.TagPosition> oldPositions)
+        {
+            var model = DefaultModel;
+            foreach (var position in oldPositions ?? new List<Controls.TagPosition>())
+            {
+                model.TagSettings.Add(new TagSettingModel
+                {
+                    TagId = position.TagId,
+                    TagTitle = position.TagTitle,
+                    AbsolutePosition = position.AbsolutePosition,
+                    HelperPointId = position.HelperPointId,
+                    RemoveTagOptions = position.RemoveTagOptions,
+                    AlternateDistance = position.AlternateDistance,
+                    AlternateParameters = position.AlternateParameters,
+                    MinLengthToIgnore = position.MinLengthToIgnore,
+                    TagRotation = position.TagRotation,
+                    ElementCategoryId = position.ElementCategoryId,
+                    DirectionFilter = position.DirectionFilter,
+                    MinSizeToIgnore = position.MinSizeToIgnore,
+                    ElementFilter = position.ElementFilterId > 0 ? new SettingTemplate.ElementFilterModel(position.ElementFilterId, null) : null,
+                });
+            }
+            return model;
+        }
+
         public static IList<LeaderTypes> DefaultLeaderTypes()
         {
             return new List<LeaderTypes> { LeaderTypes.RIGHT_LEFT_90DEGREE };
