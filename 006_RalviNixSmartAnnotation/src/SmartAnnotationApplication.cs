@@ -128,8 +128,23 @@ namespace RalviNix.SmartAnnotation
                 ToolTip = toolTip
             };
             if (image != null)
-                data.LargeImage = OtherImportantFunctionalities.Utility.Images.Convert(image);
+            {
+                // If an icon fails to load, the button is left without an image instead of
+                // stopping ribbon creation.
+                try
+                {
+                    SetLargeImage(data, image);
+                }
+                catch (Exception)
+                {
+                }
+            }
             return (PushButton)panel.AddItem(data);
+        }
+
+        private static void SetLargeImage(PushButtonData data, Bitmap image)
+        {
+            data.LargeImage = OtherImportantFunctionalities.Utility.Images.Convert(image);
         }
     }
 }
