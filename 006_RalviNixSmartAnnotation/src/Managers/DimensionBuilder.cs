@@ -259,7 +259,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
         /// <summary>
         /// Parses a string representation of a Revit LinkElementId back into a LinkElementId object.
-        /// Handles formats like "123" (host element) or "124_456" (two element ids).
+        /// Handles formats like "123" (host element) or "124:456" (two element ids), as ElementExtensions.ToUniqueId writes them.
         /// </summary>
         /// <param name="input">The input string.</param>
         /// <returns>A LinkElementId object, or null if the format is invalid.</returns>
@@ -267,9 +267,9 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             if (string.IsNullOrWhiteSpace(input)) return null;
 
-            // "124_456" splits into two ids for a LinkElementId, and "123" gives a single host id.
-            // Any other shape, including extra underscores, returns null.
-            string[] parts = input.Split('_');
+            // "124:456" splits into two ids for a LinkElementId, and "123" gives a single host id.
+            // Any other shape, including extra colons, returns null.
+            string[] parts = input.Split(':');
 
             // Check if both parts are valid integers
             if (parts.Length == 2 && int.TryParse(parts[0], out int firstId) && int.TryParse(parts[1], out int secondId))
