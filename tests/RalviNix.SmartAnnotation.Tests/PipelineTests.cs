@@ -48,14 +48,31 @@ namespace RalviNix.SmartAnnotation.Tests
             var b = model.Pipe(new XYZ(0, 4, 0), new XYZ(10, 4, 0));
             // DimensionBuilder's constructor makes an ElementReferencesService, which lists every type of the add-in
             // (WPF types do not load under Mono) and whose reference models read ja.wn: the builder is used without it.
-            var builder = (DimensionBuilder)FormatterServices.GetUninitializedObject(typeof(DimensionBuilder));
-            foreach (var (field, value) in new (string, object)[] { ("_document", model.Document), ("_view", model.View), ("_logger", Log.Logger) })
-                typeof(DimensionBuilder).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(builder, value);
+            var builder = Without<DimensionBuilder>(("_document", model.Document), ("_view", model.View), ("_logger", Log.Logger));
 
             var dimension = builder.CreateDimension(new ElementReference(new Reference(a), a), new ElementReference(new Reference(b), b), 0, XYZ.BasisY);
 
             Assert.Equal(model.View.Id, dimension.OwnerViewId);
             Assert.Equal(new[] { a.Id, b.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+        }
+
+        /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
+        private static T Without<T>(params (string Field, object Value)[] fields)
+        {
+            var instance = (T)FormatterServices.GetUninitializedObject(typeof(T));
+            foreach (var (field, value) in fields)
+                typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, value);
+            return instance;
+        }
+
+        /// <summary>
+        /// SanoInferenceService starts the program placed in InferenceModels; its reader (ArrangementResultConverter)
+        /// stops at its hidden key, so the answer's items are read beneath it, as the converter reads them.
+        /// </summary>
+        private static JToken[] Answer(string request)
+        {
+            Record.Exception(() => new SanoInferenceService().RunInferenceAsync(request, CancellationToken.None).GetAwaiter().GetResult());
+            return JObject.Parse(File.ReadAllText(request.Replace(".json.gz", ".json.output.json")))["result"].ToArray();
         }
 
         private static JObject Point(double x, double y) => new JObject { ["X"] = x, ["Y"] = y, ["Z"] = 0.0 };
@@ -91,11 +108,7 @@ namespace RalviNix.SmartAnnotation.Tests
             var dimension = new JObject { ["SourceReferences"] = new JArray(Reference(a, 0)), ["TargetReference"] = Reference(b, 4), ["Origin"] = Point(3, 0), ["Direction"] = Point(0, 1), ["TextPosition"] = Point(3, 2) };
             var request = WriteRequest(new JObject { ["Elements"] = new JArray(), ["DimensionSets"] = new JArray(new JObject { ["Dimensions"] = new JArray(dimension) }) });
 
-            // SanoInferenceService starts the program placed in InferenceModels; its reader (ArrangementResultConverter)
-            // stops at its hidden key, so the answer is read beneath it, as the converter reads a dimension.
-            Record.Exception(() => new SanoInferenceService().RunInferenceAsync(request, CancellationToken.None).GetAwaiter().GetResult());
-            var answer = JObject.Parse(File.ReadAllText(request.Replace(".json.gz", ".json.output.json")));
-            var result = answer["result"].Single().ToObject<DimensionResult>();
+            var result = Answer(request).Single().ToObject<DimensionResult>();
 
             Assert.Equal(new[] { a.Id.ToString(), b.Id.ToString() }, result.References.Select(r => r.ElementId));
             Assert.Equal(new[] { 0.0, 4.0 }, result.References.Select(r => r.Origin.Y));
