@@ -7,31 +7,31 @@ namespace RalviNix.SmartAnnotation.Services
 {
     /// <summary>
     /// Checks one fabrication parameter mapping against the project: whether its service and
-    /// dimension are already mapped, whether its parameter is already used (for another dimension
-    /// or outside fabrication), whether the parameter's data type fits the dimension, and which
-    /// categories the mapping's service covers. Every lookup may be null, which skips its check.
+    /// dimension are already mapped, whether its parameter is already used (outside fabrication or
+    /// for another dimension), whether the parameter's data type fits the dimension, and which
+    /// categories the mapping's service covers. A null collection means nothing to check against.
     /// </summary>
     public class FabricationParameterRuleEngine
     {
-        private readonly ISet<string>? _existingInProject;
-        private readonly IDictionary<string, string>? _existingParameterNameToDimension;
-        private readonly ISet<string>? _nonFabricationBoundParameterNames;
-        private readonly IDictionary<string, List<BuiltInCategory>>? _serviceCategoryLookup;
-        private readonly IDictionary<string, FabricationDimensionUnitType>? _sharedFileParameterUnitTypes;
-        private readonly IDictionary<string, FabricationDimensionUnitType>? _dimensionUnitTypes;
+        private readonly ICollection<string> _existingKeys;
+        private readonly IDictionary<string, string> _parameterNameToDimension;
+        private readonly ISet<string> _nonFabricationBoundParameterNames;
+        private readonly IDictionary<string, List<BuiltInCategory>> _serviceCategoryLookup;
+        private readonly IDictionary<string, FabricationDimensionUnitType> _sharedFileParameterUnitTypes;
+        private readonly IDictionary<string, FabricationDimensionUnitType> _dimensionUnitTypes;
 
-        /// <param name="existingInProject">Mappings already in the project, keyed service + separator + dimension.</param>
-        /// <param name="existingParameterNameToDimension">The dimension each mapped parameter already stands for.</param>
+        /// <param name="existingKeys">Mapped service and dimension pairs, keyed as the setting view model keys them.</param>
+        /// <param name="parameterNameToDimension">The dimension each mapped parameter name is bound to.</param>
         public FabricationParameterRuleEngine(
-            ISet<string>? existingInProject,
-            IDictionary<string, string>? existingParameterNameToDimension,
-            ISet<string>? nonFabricationBoundParameterNames,
-            IDictionary<string, List<BuiltInCategory>>? serviceCategoryLookup,
-            IDictionary<string, FabricationDimensionUnitType>? sharedFileParameterUnitTypes,
-            IDictionary<string, FabricationDimensionUnitType>? dimensionUnitTypes)
+            ICollection<string> existingKeys,
+            IDictionary<string, string> parameterNameToDimension,
+            ISet<string> nonFabricationBoundParameterNames,
+            IDictionary<string, List<BuiltInCategory>> serviceCategoryLookup,
+            IDictionary<string, FabricationDimensionUnitType> sharedFileParameterUnitTypes,
+            IDictionary<string, FabricationDimensionUnitType> dimensionUnitTypes)
         {
-            _existingInProject = existingInProject;
-            _existingParameterNameToDimension = existingParameterNameToDimension;
+            _existingKeys = existingKeys;
+            _parameterNameToDimension = parameterNameToDimension;
             _nonFabricationBoundParameterNames = nonFabricationBoundParameterNames;
             _serviceCategoryLookup = serviceCategoryLookup;
             _sharedFileParameterUnitTypes = sharedFileParameterUnitTypes;
@@ -40,14 +40,15 @@ namespace RalviNix.SmartAnnotation.Services
 
         public FabricationParameterRuleResult Evaluate(FabricationSharedParameterModel model)
         {
-            var duplicate = _existingInProject?.Contains(model.Service + ws.FE + model.Dimension) ?? false;
+            var isDuplicateDimension = _existingKeys?.Contains(model.Service + ws.FE + model.Dimension) ?? false;
 
-            string? conflictingDimension = null;
-            var usedForOtherDimension = model.ParameterName != null
-                                        && _existingParameterNameToDimension != null
-                                        && _existingParameterNameToDimension.TryGetValue(model.ParameterName, out conflictingDimension)
-                                        && conflictingDimension != model.Dimension;
-            var alreadyUsed = usedForOtherDimension
+            string conflictingDimension = null;
+            if (model.ParameterName != null && _parameterNameToDimension != null
+                && _parameterNameToDimension.TryGetValue(model.ParameterName, out var boundDimension)
+                && boundDimension != model.Dimension)
+                conflictingDimension = boundDimension;
+
+            var alreadyUsed = conflictingDimension != null
                               || (model.ParameterName != null && (_nonFabricationBoundParameterNames?.Contains(model.ParameterName) ?? false));
 
             var incompatible = model.ParameterName != null && model.Dimension != null
@@ -56,16 +57,17 @@ namespace RalviNix.SmartAnnotation.Services
                                && _dimensionUnitTypes.TryGetValue(model.Dimension, out var dimensionUnitType)
                                && parameterUnitType != dimensionUnitType;
 
-            List<BuiltInCategory>? categories = null;
-            var serviceFound = model.Service != null && (_serviceCategoryLookup?.TryGetValue(model.Service, out categories) ?? false);
-            return new FabricationParameterRuleResult(duplicate, alreadyUsed, usedForOtherDimension ? conflictingDimension : null,
-                incompatible, serviceFound, categories?.ToList() ?? new List<BuiltInCategory>());
+            List<BuiltInCategory> categories = null;
+            var serviceFound = model.Service != null && _serviceCategoryLookup != null
+                               && _serviceCategoryLookup.TryGetValue(model.Service, out categories);
+            return new FabricationParameterRuleResult(isDuplicateDimension, alreadyUsed, conflictingDimension, incompatible, serviceFound,
+                categories?.ToList() ?? new List<BuiltInCategory>());
         }
     }
 
     public class FabricationParameterRuleResult
     {
-        public FabricationParameterRuleResult(bool isDuplicateDimension, bool isAlreadyUsedParameter, string? conflictingDimension,
+        public FabricationParameterRuleResult(bool isDuplicateDimension, bool isAlreadyUsedParameter, string conflictingDimension,
             bool isIncompatibleDataType, bool isServiceFound, List<BuiltInCategory> availableCategories)
         {
             IsDuplicateDimension = isDuplicateDimension;
@@ -78,11 +80,8 @@ namespace RalviNix.SmartAnnotation.Services
 
         public bool IsDuplicateDimension { get; }
         public bool IsAlreadyUsedParameter { get; }
-
-        /// <summary>
-        /// The dimension the parameter already stands for, when that is why it is already used.
-        /// </summary>
-        public string? ConflictingDimension { get; }
+        /// <summary>The dimension the parameter is already bound to, when that is what makes it used.</summary>
+        public string ConflictingDimension { get; }
         public bool IsIncompatibleDataType { get; }
         public bool IsServiceFound { get; }
         public List<BuiltInCategory> AvailableCategories { get; }
