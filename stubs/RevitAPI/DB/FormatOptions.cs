@@ -13,5 +13,7 @@ namespace Autodesk.Revit.DB
         public bool UseDefault { get; set; }
         public ForgeTypeId GetUnitTypeId() => UnitTypeId;
         public ForgeTypeId GetSymbolTypeId() => new ForgeTypeId();
+
+        public ForgeTypeId DisplayUnits => UnitTypeId;
     }
 }

@@ -9,6 +9,6 @@ namespace Autodesk.Revit.DB
         {
             _filters = filters;
         }
-        public override bool PassesFilter(Element element) => _filters.All(f => f.PassesFilter(element));
+        public override bool PassesElement(Element element) => _filters.All(f => f.PassesFilter(element));
     }
 }

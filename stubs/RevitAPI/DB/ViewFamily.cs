@@ -6,8 +6,10 @@ namespace Autodesk.Revit.DB
         Invalid = 0,
         ThreeDimensional = 102,
         FloorPlan = 109,
+        CeilingPlan = 110,
         Section = 113,
-        Drafting = 108,
         Detail = 114,
+        Elevation = 115,
+        Drafting = 116
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Autodesk.Revit.DB;
+using Binding = System.Windows.Data.Binding;
 
 namespace RalviNix.SchematicTools.Views.ValueFormat
 {
