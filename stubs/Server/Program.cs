@@ -7,7 +7,7 @@ namespace Server
 {
     /// <summary>
     /// Usage: Server.exe PORT [FOLDER]. POST api/usage (licence) always refuses; POST api/issue stores the
-    /// body as FOLDER/issue-N.json; POST api/update answers update.json ("{base}" = this server's address);
+    /// body as FOLDER/issue-N.json; POST api/update and GET api/update/VERSION answer update.json ("{base}" = this server's address);
     /// GET files/NAME serves FOLDER/NAME. FOLDER defaults to the current folder.
     /// </summary>
     internal static class Program
@@ -32,7 +32,7 @@ namespace Server
                     answer = "{\"message\":\"Login failed\",\"trial_days\":0}";
                 else if (path == "api/issue")
                     File.WriteAllText(Path.Combine(folder, $"issue-{Directory.GetFiles(folder, "issue-*.json").Length + 1}.json"), body);
-                else if (path == "api/update")
+                else if (path == "api/update" || path.StartsWith("api/update/"))
                     answer = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update.json")).Replace("{base}", prefix);
                 else if (path.StartsWith("files/") && File.Exists(Path.Combine(folder, Path.GetFileName(path))))
                     answer = File.ReadAllText(Path.Combine(folder, Path.GetFileName(path)));

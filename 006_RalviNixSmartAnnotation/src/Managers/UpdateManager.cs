@@ -99,7 +99,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
             if (Version.TryParse(updateInfo.update_info.next_version, out Version serverVersion))
             {
-                return serverVersion > RevitVersion.GetPluginVersion();
+                return serverVersion > Version.Parse(RevitVersion.GetPluginVersion());
             }
             return false;
         }
