@@ -8,26 +8,29 @@ namespace RalviNix.SmartAnnotation.Helpers
     public static class EditFamilyHelpers
     {
         /// <summary>
-        /// The element types of the given categories in the document.
+        /// The element types of the document in any of the categories.
         /// </summary>
-        public static List<ElementTypeModel> GetTypesInCategory(Document document, BuiltInCategory[] categories)
+        public static List<ElementTypeModel> GetTypesInCategory(Document document, IEnumerable<BuiltInCategory> categories)
         {
+            var filter = new ElementMulticategoryFilter(categories.ToList());
             return new FilteredElementCollector(document)
-                .WherePasses(new ElementMulticategoryFilter(categories))
                 .WhereElementIsElementType()
+                .WherePasses(filter)
                 .Cast<ElementType>()
                 .Select(t => new ElementTypeModel(t))
                 .ToList();
         }
 
         /// <summary>
-        /// The elements (not types) of the given categories in the document.
+        /// The elements (not types) of the document in any of the categories.
         /// </summary>
-        public static IEnumerable<Element> GetElementsInCategory(Document document, BuiltInCategory[] categories)
+        public static IEnumerable<Element> GetElementsInCategory(Document document, IEnumerable<BuiltInCategory> categories)
         {
+            var filter = new ElementMulticategoryFilter(categories.ToList());
             return new FilteredElementCollector(document)
-                .WherePasses(new ElementMulticategoryFilter(categories))
-                .WhereElementIsNotElementType();
+                .WhereElementIsNotElementType()
+                .WherePasses(filter)
+                .ToElements();
         }
     }
 }

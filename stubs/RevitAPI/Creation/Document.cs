@@ -1,16 +1,26 @@
-// Stand-in for Revit's Autodesk.Revit.Creation.Document: creation calls add elements to the document.
+// Stand-in for Revit's Autodesk.Revit.Creation.Document: creation calls add the elements they make to the document.
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Creation
 {
     public class Document
     {
-        private readonly Autodesk.Revit.DB.Document _document;
+        private readonly DB.Document _document;
 
-        public Document(Autodesk.Revit.DB.Document document)
+        public Document(DB.Document document)
         {
             _document = document;
         }
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, View specView)
+        {
+            var instance = new FamilyInstance { Symbol = symbol, TypeId = symbol?.Id ?? ElementId.InvalidElementId, Name = symbol?.Name, Category = symbol?.Category, Location = new LocationPoint(location), OwnerViewId = specView?.Id };
+            instance.AddParameter(new Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String));
+            return _document.Add(instance);
+        }
+
+        public DetailCurve NewDetailCurve(View view, Curve curve) =>
+            _document.Add(new DetailCurve { GeometryCurve = curve, Location = new LocationCurve(curve), OwnerViewId = view.Id, Category = new Category(BuiltInCategory.OST_Lines) });
 
         public Dimension NewDimension(View view, Line line, ReferenceArray references) => NewDimension(view, line, references, null);
 
@@ -26,16 +36,6 @@ namespace Autodesk.Revit.Creation
                 dimension.TextPosition = dimension.Origin;
             }
             return _document.Add(dimension);
-        }
-
-        public DetailCurve NewDetailCurve(View view, Curve geometryCurve) =>
-            _document.Add(new DetailCurve { OwnerViewId = view.Id, GeometryCurve = geometryCurve, Location = new LocationCurve(geometryCurve), Category = new Category(BuiltInCategory.OST_Lines) });
-
-        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, View view)
-        {
-            var instance = new FamilyInstance { Symbol = symbol, Name = symbol?.Name, TypeId = symbol?.Id ?? ElementId.InvalidElementId, OwnerViewId = view?.Id, Location = new LocationPoint(location), Category = symbol?.Category };
-            instance.AddParameter(new Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String));
-            return _document.Add(instance);
         }
 
         public Autodesk.Revit.DB.Mechanical.SpaceTag NewSpaceTag(Autodesk.Revit.DB.Mechanical.Space space, UV point, View view) =>

@@ -10,6 +10,6 @@ namespace Autodesk.Revit.DB
             _type = type;
             _inverted = inverted;
         }
-        public override bool PassesElement(Element element) => _type.IsInstanceOfType(element) != _inverted;
+        public override bool PassesFilter(Element element) => _type.IsInstanceOfType(element) != _inverted;
     }
 }

@@ -10,6 +10,6 @@ namespace Autodesk.Revit.DB
             _types = types;
             _inverted = inverted;
         }
-        public override bool PassesElement(Element element) => _types.Any(t => t.IsInstanceOfType(element)) != _inverted;
+        public override bool PassesFilter(Element element) => _types.Any(t => t.IsInstanceOfType(element)) != _inverted;
     }
 }

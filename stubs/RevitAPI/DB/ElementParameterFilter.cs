@@ -11,6 +11,6 @@ namespace Autodesk.Revit.DB
             _rules = rules;
             _inverted = inverted;
         }
-        public override bool PassesElement(Element element) => _rules.All(r => r.Passes(element)) != _inverted;
+        public override bool PassesFilter(Element element) => _rules.All(r => r.Passes(element)) != _inverted;
     }
 }

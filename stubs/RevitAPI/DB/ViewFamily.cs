@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.ViewFamily.
+// Stand-in for Revit's Autodesk.Revit.DB.ViewFamily: the members the add-ins name.
 namespace Autodesk.Revit.DB
 {
     public enum ViewFamily
@@ -8,8 +8,8 @@ namespace Autodesk.Revit.DB
         FloorPlan = 109,
         CeilingPlan = 110,
         Section = 113,
+        Drafting = 108,
         Detail = 114,
         Elevation = 115,
-        Drafting = 116
     }
 }

@@ -11,8 +11,6 @@ namespace Autodesk.Revit.UI
 
         public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
 
-        /// <summary>The handle of Revit's main window; the stand-in host has none.</summary>
-        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
         public List<string> PostedCommands { get; } = new List<string>();
 
         public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId.Name);
@@ -29,5 +27,8 @@ namespace Autodesk.Revit.UI
         }
 
         public UIDocument OpenAndActivateDocument(string fileName) => OpenAndActivateDocument(new Autodesk.Revit.DB.ModelPath(fileName), new Autodesk.Revit.DB.OpenOptions(), false);
+
+        /// <summary>The handle of Revit's main window; the stand-in host has none.</summary>
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
     }
 }
