@@ -1,0 +1,49 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
+using Xunit;
+
+namespace RalviNix.SmartAnnotation.Tests.Settings
+{
+    public class DeveloperToolsTests
+    {
+        private static (RevitHost.Host, Document) Model()
+        {
+            var host = new RevitHost.Host(typeof(CapitalTexts).Assembly.Location);
+            return (host, RevitHost.Program.CreateDocument());
+        }
+
+        [Fact]
+        public void CapitalTexts_sets_every_note_to_capitals()
+        {
+            var (host, document) = Model();
+            var note = TextNote.Create(document, document.ActiveView.Id, XYZ.Zero, "duct riser", ElementId.InvalidElementId);
+
+            Assert.Equal(Result.Succeeded, host.Run(typeof(CapitalTexts).FullName, document));
+
+            Assert.Equal(FormatStatus.All, note.GetFormattedText().GetAllCapsStatus());
+            Assert.Equal(Result.Failed, host.Run(typeof(CapitalTexts).FullName, document));
+        }
+
+        [Fact]
+        public void CreateElementTag_tags_the_picked_wall()
+        {
+            var (host, document) = Model();
+            var wallType = document.Add(new WallType { Name = "Generic" });
+            wallType.AddParameter(new Parameter("Tag Key Schedule", StorageType.String));
+            var wall = document.Add(new Wall { WallType = wallType, Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) });
+            var uiDocument = new UIDocument(document) { Application = host.Application };
+            uiDocument.Selection.PickedReferences.Add(new Reference(wall));
+            host.Application.ActiveUIDocument = uiDocument;
+            string message = null;
+            var result = new CreateElementTag().Execute(new ExternalCommandData { Application = host.Application }, ref message, new ElementSet());
+
+            Assert.Equal(Result.Succeeded, result);
+            var tag = document.Elements.OfType<IndependentTag>().Single();
+            Assert.Equal(wall.Id, tag.GetTaggedLocalElementIds().Single());
+            Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(15, 10, 0)));
+            Assert.Equal("Walls", wallType.LookupParameter("Tag Key Schedule").AsString());
+        }
+    }
+}
