@@ -104,7 +104,8 @@ namespace Autodesk.Revit.DB
         private Autodesk.Revit.Creation.Document _create;
 
         public Autodesk.Revit.Creation.Document Create => _create ??= new Autodesk.Revit.Creation.Document(this);
-        public BindingMap ParameterBindings { get; } = new BindingMap();
+        private BindingMap _parameterBindings;
+        public BindingMap ParameterBindings => _parameterBindings ??= new BindingMap { Document = this };
         public Settings Settings { get; } = new Settings();
         public bool IsValidObject => true;
         public ProjectLocation ActiveProjectLocation { get; set; } = new ProjectLocation();

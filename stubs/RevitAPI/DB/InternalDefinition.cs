@@ -11,6 +11,9 @@ namespace Autodesk.Revit.DB
 
         public BuiltInParameter BuiltInParameter { get; }
 
-        public ElementId Id => new ElementId(BuiltInParameter);
+        public ElementId Id => SharedId ?? new ElementId(BuiltInParameter);
+
+        /// <summary>The id of the SharedParameterElement a shared parameter's definition belongs to.</summary>
+        public ElementId SharedId { get; set; }
     }
 }

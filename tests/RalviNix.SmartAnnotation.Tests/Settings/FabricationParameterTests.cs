@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.Models;
+using RalviNix.SmartAnnotation.Repositories;
+using RalviNix.SmartAnnotation.Services;
+using Xunit;
+
+namespace RalviNix.SmartAnnotation.Tests.Settings
+{
+    public class FabricationParameterTests
+    {
+        [Fact]
+        public void A_parameter_mapped_to_a_service_dimension_is_created_and_filled_on_the_part()
+        {
+            var document = TemplateTests.Project();
+            var part = document.Add(new FabricationPart { Category = new Category(BuiltInCategory.OST_FabricationDuctwork) });
+            part.AddParameter(new Parameter(BuiltInParameter.ELEM_TYPE_PARAM, StorageType.String)).Set("Rect Duct");
+            part.DimensionValues[new FabricationDimensionDefinition("Width", FabricationDimensionUnitType.LinearUnits)] = 1.5;
+            var application = new Autodesk.Revit.ApplicationServices.Application { SharedParametersFilename = Path.GetTempFileName() };
+            var storage = new SettingsStorage(document);
+            storage.CacheFabricationServices([new FabricationGroupModel("Ductwork") { Services = { new FabricationServiceButtonModel { Title = "Duct", Conditions = ["Rect Duct"] } } }]);
+            var service = new FabricationPartService(document, application);
+
+            var model = FabricationSharedParameterModel.Create("SNO_Duct_Width", "Duct", "Width");
+            model.Category = BuiltInCategory.OST_FabricationDuctwork;
+            model.UnitType = FabricationDimensionUnitType.LinearUnits;
+            service.CreateNewParameter(model);
+            new FabricationParameterUpdater(document, service, storage).UpdateAllElementsParameters(CancellationToken.None);
+
+            var created = service.GetSharedParameters().Single();
+            Assert.Equal(("Duct", "Width"), (created.Service, created.Dimension));
+            Assert.Equal(1.5, part.get_Parameter(created.Guid).AsDouble());
+        }
+    }
+}
