@@ -6,33 +6,35 @@ using RalviNix.SmartAnnotation.Models;
 namespace RalviNix.SmartAnnotation.Services
 {
     /// <summary>
-    /// Checks one fabrication parameter mapping against the project: whether its parameter is
-    /// already used outside fabrication, whether the parameter's data type fits the dimension, and
-    /// which categories the mapping's service covers.
+    /// Checks one fabrication parameter mapping against the project: whether its service dimension
+    /// is mapped already, whether its parameter is already used (outside fabrication or for another
+    /// dimension), whether the parameter's data type fits the dimension, and which categories the
+    /// mapping's service covers. Every lookup may be null.
     /// </summary>
     public class FabricationParameterRuleEngine
     {
-        private readonly ICollection<string> _reservedParameterNames;
-        private readonly ICollection<string> _reservedServices;
+        private readonly ICollection<string> _existingKeys;
+        private readonly IDictionary<string, string> _parameterNameToDimension;
         private readonly ISet<string> _nonFabricationBoundParameterNames;
         private readonly IDictionary<string, List<BuiltInCategory>> _serviceCategoryLookup;
         private readonly IDictionary<string, FabricationDimensionUnitType> _sharedFileParameterUnitTypes;
         private readonly IDictionary<string, FabricationDimensionUnitType> _dimensionUnitTypes;
 
         /// <summary>
-        /// The first two collections (either may be null) name further parameters and services
-        /// that count as already used.
+        /// existingKeys are the service and dimension pairs mapped already (joined as the
+        /// view model's GetExistingKeys joins them); parameterNameToDimension maps each mapped
+        /// parameter to its dimension.
         /// </summary>
         public FabricationParameterRuleEngine(
-            ICollection<string> reservedParameterNames,
-            ICollection<string> reservedServices,
+            ICollection<string> existingKeys,
+            IDictionary<string, string> parameterNameToDimension,
             ISet<string> nonFabricationBoundParameterNames,
             IDictionary<string, List<BuiltInCategory>> serviceCategoryLookup,
             IDictionary<string, FabricationDimensionUnitType> sharedFileParameterUnitTypes,
             IDictionary<string, FabricationDimensionUnitType> dimensionUnitTypes)
         {
-            _reservedParameterNames = reservedParameterNames;
-            _reservedServices = reservedServices;
+            _existingKeys = existingKeys;
+            _parameterNameToDimension = parameterNameToDimension;
             _nonFabricationBoundParameterNames = nonFabricationBoundParameterNames;
             _serviceCategoryLookup = serviceCategoryLookup;
             _sharedFileParameterUnitTypes = sharedFileParameterUnitTypes;
@@ -41,24 +43,33 @@ namespace RalviNix.SmartAnnotation.Services
 
         public FabricationParameterRuleResult Evaluate(FabricationSharedParameterModel model)
         {
-            var alreadyUsed = _nonFabricationBoundParameterNames.Contains(model.ParameterName)
-                              || (_reservedParameterNames?.Contains(model.ParameterName) ?? false)
-                              || (_reservedServices?.Contains(model.Service) ?? false);
+            var duplicate = _existingKeys?.Contains(model.Service + ws.FE + model.Dimension) ?? false;
 
-            var incompatible = _sharedFileParameterUnitTypes.TryGetValue(model.ParameterName, out var parameterUnitType)
-                               && _dimensionUnitTypes.TryGetValue(model.Dimension, out var dimensionUnitType)
+            string conflictingDimension = null;
+            var usedForOtherDimension = _parameterNameToDimension != null
+                                        && _parameterNameToDimension.TryGetValue(model.ParameterName, out conflictingDimension)
+                                        && conflictingDimension != model.Dimension;
+            var alreadyUsed = (_nonFabricationBoundParameterNames?.Contains(model.ParameterName) ?? false) || usedForOtherDimension;
+
+            var parameterUnitType = default(FabricationDimensionUnitType);
+            var dimensionUnitType = default(FabricationDimensionUnitType);
+            var incompatible = (_sharedFileParameterUnitTypes?.TryGetValue(model.ParameterName, out parameterUnitType) ?? false)
+                               && (_dimensionUnitTypes?.TryGetValue(model.Dimension, out dimensionUnitType) ?? false)
                                && parameterUnitType != dimensionUnitType;
 
-            var serviceFound = _serviceCategoryLookup.TryGetValue(model.Service, out var categories);
+            List<BuiltInCategory> categories = null;
+            var serviceFound = _serviceCategoryLookup?.TryGetValue(model.Service, out categories) ?? false;
             return new FabricationParameterRuleResult(alreadyUsed, incompatible, serviceFound,
-                categories?.ToList() ?? new List<BuiltInCategory>());
+                categories?.ToList() ?? new List<BuiltInCategory>(), duplicate, usedForOtherDimension ? conflictingDimension : null);
         }
     }
 
     public class FabricationParameterRuleResult
     {
-        public FabricationParameterRuleResult(bool isAlreadyUsedParameter, bool isIncompatibleDataType, bool isServiceFound, List<BuiltInCategory> availableCategories)
+        public FabricationParameterRuleResult(bool isAlreadyUsedParameter, bool isIncompatibleDataType, bool isServiceFound, List<BuiltInCategory> availableCategories, bool isDuplicateDimension = false, string conflictingDimension = null)
         {
+            IsDuplicateDimension = isDuplicateDimension;
+            ConflictingDimension = conflictingDimension;
             IsAlreadyUsedParameter = isAlreadyUsedParameter;
             IsIncompatibleDataType = isIncompatibleDataType;
             IsServiceFound = isServiceFound;
@@ -69,5 +80,7 @@ namespace RalviNix.SmartAnnotation.Services
         public bool IsIncompatibleDataType { get; }
         public bool IsServiceFound { get; }
         public List<BuiltInCategory> AvailableCategories { get; }
+        public bool IsDuplicateDimension { get; }
+        public string ConflictingDimension { get; }
     }
 }
