@@ -6,10 +6,10 @@ using RalviNix.SmartAnnotation.Models;
 namespace RalviNix.SmartAnnotation.Services
 {
     /// <summary>
-    /// Checks one fabrication parameter mapping against the project: whether its service dimension
-    /// is mapped already, whether its parameter is already used (outside fabrication or for another
-    /// dimension), whether the parameter's data type fits the dimension, and which categories the
-    /// mapping's service covers. Every lookup may be null.
+    /// Checks one fabrication parameter mapping against the project: whether its service and
+    /// dimension are already mapped, whether its parameter is already used (outside fabrication or
+    /// for another dimension), whether the parameter's data type fits the dimension, and which
+    /// categories the mapping's service covers. A null collection means nothing to check against.
     /// </summary>
     public class FabricationParameterRuleEngine
     {
@@ -20,11 +20,8 @@ namespace RalviNix.SmartAnnotation.Services
         private readonly IDictionary<string, FabricationDimensionUnitType> _sharedFileParameterUnitTypes;
         private readonly IDictionary<string, FabricationDimensionUnitType> _dimensionUnitTypes;
 
-        /// <summary>
-        /// existingKeys are the service and dimension pairs mapped already (joined as the
-        /// view model's GetExistingKeys joins them); parameterNameToDimension maps each mapped
-        /// parameter to its dimension.
-        /// </summary>
+        /// <param name="existingKeys">Mapped service and dimension pairs, keyed as the setting view model keys them.</param>
+        /// <param name="parameterNameToDimension">The dimension each mapped parameter name is bound to.</param>
         public FabricationParameterRuleEngine(
             ICollection<string> existingKeys,
             IDictionary<string, string> parameterNameToDimension,
@@ -43,44 +40,50 @@ namespace RalviNix.SmartAnnotation.Services
 
         public FabricationParameterRuleResult Evaluate(FabricationSharedParameterModel model)
         {
-            var duplicate = _existingKeys?.Contains(model.Service + ws.FE + model.Dimension) ?? false;
+            var isDuplicateDimension = _existingKeys?.Contains(model.Service + ws.FE + model.Dimension) ?? false;
 
             string conflictingDimension = null;
-            var usedForOtherDimension = _parameterNameToDimension != null
-                                        && _parameterNameToDimension.TryGetValue(model.ParameterName, out conflictingDimension)
-                                        && conflictingDimension != model.Dimension;
-            var alreadyUsed = (_nonFabricationBoundParameterNames?.Contains(model.ParameterName) ?? false) || usedForOtherDimension;
+            if (model.ParameterName != null && _parameterNameToDimension != null
+                && _parameterNameToDimension.TryGetValue(model.ParameterName, out var boundDimension)
+                && boundDimension != model.Dimension)
+                conflictingDimension = boundDimension;
 
-            var parameterUnitType = default(FabricationDimensionUnitType);
-            var dimensionUnitType = default(FabricationDimensionUnitType);
-            var incompatible = (_sharedFileParameterUnitTypes?.TryGetValue(model.ParameterName, out parameterUnitType) ?? false)
-                               && (_dimensionUnitTypes?.TryGetValue(model.Dimension, out dimensionUnitType) ?? false)
+            var alreadyUsed = conflictingDimension != null
+                              || (model.ParameterName != null && (_nonFabricationBoundParameterNames?.Contains(model.ParameterName) ?? false));
+
+            var incompatible = model.ParameterName != null && model.Dimension != null
+                               && _sharedFileParameterUnitTypes != null && _dimensionUnitTypes != null
+                               && _sharedFileParameterUnitTypes.TryGetValue(model.ParameterName, out var parameterUnitType)
+                               && _dimensionUnitTypes.TryGetValue(model.Dimension, out var dimensionUnitType)
                                && parameterUnitType != dimensionUnitType;
 
             List<BuiltInCategory> categories = null;
-            var serviceFound = _serviceCategoryLookup?.TryGetValue(model.Service, out categories) ?? false;
-            return new FabricationParameterRuleResult(alreadyUsed, incompatible, serviceFound,
-                categories?.ToList() ?? new List<BuiltInCategory>(), duplicate, usedForOtherDimension ? conflictingDimension : null);
+            var serviceFound = model.Service != null && _serviceCategoryLookup != null
+                               && _serviceCategoryLookup.TryGetValue(model.Service, out categories);
+            return new FabricationParameterRuleResult(isDuplicateDimension, alreadyUsed, conflictingDimension, incompatible, serviceFound,
+                categories?.ToList() ?? new List<BuiltInCategory>());
         }
     }
 
     public class FabricationParameterRuleResult
     {
-        public FabricationParameterRuleResult(bool isAlreadyUsedParameter, bool isIncompatibleDataType, bool isServiceFound, List<BuiltInCategory> availableCategories, bool isDuplicateDimension = false, string conflictingDimension = null)
+        public FabricationParameterRuleResult(bool isDuplicateDimension, bool isAlreadyUsedParameter, string conflictingDimension,
+            bool isIncompatibleDataType, bool isServiceFound, List<BuiltInCategory> availableCategories)
         {
             IsDuplicateDimension = isDuplicateDimension;
-            ConflictingDimension = conflictingDimension;
             IsAlreadyUsedParameter = isAlreadyUsedParameter;
+            ConflictingDimension = conflictingDimension;
             IsIncompatibleDataType = isIncompatibleDataType;
             IsServiceFound = isServiceFound;
             AvailableCategories = availableCategories;
         }
 
+        public bool IsDuplicateDimension { get; }
         public bool IsAlreadyUsedParameter { get; }
+        /// <summary>The dimension the parameter is already bound to, when that is what makes it used.</summary>
+        public string ConflictingDimension { get; }
         public bool IsIncompatibleDataType { get; }
         public bool IsServiceFound { get; }
         public List<BuiltInCategory> AvailableCategories { get; }
-        public bool IsDuplicateDimension { get; }
-        public string ConflictingDimension { get; }
     }
 }
