@@ -114,6 +114,10 @@ namespace RalviNix.SmartAnnotation
             AddButton(settingPanel, CommandNamespace + "ShowLogsCommand", Resources.ShowLogsButtonTitle);
             AddButton(settingPanel, CommandNamespace + "AboutCommand", Resources.AboutButtonTitle, Resources.AboutTooltip);
 
+            var batchPanel = application.CreateRibbonPanel(tab, Resources.BatchAnnotationPanelTitle);
+            AddButton(batchPanel, CommandNamespace + "AddBatchJobCommand", Resources.AddBatchJobCommandTitle, Resources.AddBatchJobCommandTooptip);
+            AddButton(batchPanel, CommandNamespace + "BatchJobQueueCommand", Resources.BatchJobQueueCommandTitle, Resources.BatchJobQueueCommandTooltip);
+
             var developerPanel = application.CreateRibbonPanel(tab, Resources.DeveloperToolsPanelTitle);
             AddButton(developerPanel, DeveloperCommandNamespace + "CapitalTexts", "Capital Texts");
             AddButton(developerPanel, DeveloperCommandNamespace + "CreateElementTag", "Create Element Tag");

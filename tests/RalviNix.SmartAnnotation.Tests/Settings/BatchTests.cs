@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.UI;
+using RalviNix.SmartAnnotation.Commands;
+using RalviNix.SmartAnnotation.Models;
+using RalviNix.SmartAnnotation.Properties;
+using RalviNix.SmartAnnotation.Services;
+using RalviNix.SmartAnnotation.ViewModels;
+using Xunit;
+
+namespace RalviNix.SmartAnnotation.Tests.Settings
+{
+    /// <summary>
+    /// AddBatchJob reads the project's templates through SettingsTemplateRepository, which stops at ja.wn, so the test
+    /// queues its job itself; the lite pipeline the job is handed to stops under Mono (a type it loads needs WPF).
+    /// </summary>
+    public class BatchTests
+    {
+        [Fact]
+        public void A_queued_job_stays_queued_until_it_has_run_and_an_empty_queue_says_so()
+        {
+            var host = new RevitHost.Host(typeof(BatchJobQueueCommand).Assembly.Location);
+            var document = TemplateTests.Project();
+            var template = new SettingTemplateModel { Name = "Ducts", TagSettings = new List<TagSettingModel>() };
+            var job = new AnnotationJobRequestViewModel(document.ActiveView, [template], template, AnnotationJobAction.Arrange, ArrangementMode.AllTags);
+            BatchJobQueue.Jobs.Add(job);
+
+            Assert.Equal(Result.Failed, host.Run(typeof(BatchJobQueueCommand).FullName, document));
+            Assert.Same(job, BatchJobQueue.Jobs.Single());
+
+            BatchJobQueue.Jobs.Clear();
+            Assert.Equal(Result.Succeeded, host.Run(typeof(BatchJobQueueCommand).FullName, document));
+            Assert.Contains(TaskDialog.Shown.ToList(), s => s.EndsWith(Resources.NoBatchAnnotationJobMessage));
+        }
+    }
+}
