@@ -1,8 +1,8 @@
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Autodesk.Revit.DB;
-using RalviNix.SmartAnnotation.Managers;
+using Autodesk.Revit.DB.Events;
+using RalviNix.SmartAnnotation.ExternalEvents;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.Services;
@@ -13,7 +13,7 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
     public class FabricationParameterTests
     {
         [Fact]
-        public void A_parameter_mapped_to_a_service_dimension_is_created_and_filled_on_the_part()
+        public void A_parameter_mapped_to_a_service_dimension_is_created_and_filled_when_the_part_changes()
         {
             var document = TemplateTests.Project();
             var part = document.Add(new FabricationPart { Category = new Category(BuiltInCategory.OST_FabricationDuctwork) });
@@ -28,7 +28,11 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             model.Category = BuiltInCategory.OST_FabricationDuctwork;
             model.UnitType = FabricationDimensionUnitType.LinearUnits;
             service.CreateNewParameter(model);
-            new FabricationParameterUpdater(document, service, storage).UpdateAllElementsParameters(CancellationToken.None);
+            // A change to the part reaches the updater through the DocumentChanged handler's external event.
+            var host = new RevitHost.Host(typeof(FabricationPartService).Assembly.Location);
+            host.Application.ActiveUIDocument = new Autodesk.Revit.UI.UIDocument(document) { Application = host.Application };
+            using (var handler = new FabricationPartUpdateEventHandler())
+                handler.Raise(new DocumentChangedEventArgs(document, [], [part.Id], []));
 
             var created = service.GetSharedParameters().Single();
             Assert.Equal(("Duct", "Width"), (created.Service, created.Dimension));
