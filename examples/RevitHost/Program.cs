@@ -48,6 +48,13 @@ namespace RevitHost
         public Host(string addinPath)
         {
             _assembly = Assembly.LoadFrom(Path.GetFullPath(addinPath));
+            // As Revit does, an add-in's dependencies are looked for beside the add-in, whatever version is asked.
+            var addinFolder = Path.GetDirectoryName(_assembly.Location);
+            AppDomain.CurrentDomain.AssemblyResolve += (_, args) =>
+            {
+                var file = Path.Combine(addinFolder, new AssemblyName(args.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
             Ui = new UIControlledApplication();
             Application = new UIApplication { Application = new Autodesk.Revit.ApplicationServices.Application { LoginUserId = "host-user", Username = "host" } };
             ExternalEvent.Application = Application;

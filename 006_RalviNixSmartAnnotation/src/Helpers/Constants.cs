@@ -8,16 +8,16 @@ namespace RalviNix.SmartAnnotation.Helpers
         public const string SettingFileFormat = "Config File (*.config)|*.config";
         public const string PulginName = "sano";
         /// <summary>
-        /// Every read creates the folder if it is missing. USERPROFILE and HOMEPATH are read from
-        /// user-level variables. If both are empty, Path.Combine throws on null.
+        /// Every read creates the folder if it is missing. USERPROFILE, else HOMEPATH, is read from the
+        /// process environment. If both are empty, Path.Combine throws on null.
         /// </summary>
         public static string TempFolderPath
         {
             get
             {
-                var variable = Environment.GetEnvironmentVariable("USERPROFILE", EnvironmentVariableTarget.User);
+                var variable = Environment.GetEnvironmentVariable("USERPROFILE");
                 if (string.IsNullOrEmpty(variable))
-                    variable = Environment.GetEnvironmentVariable("HOMEPATH", EnvironmentVariableTarget.User);
+                    variable = Environment.GetEnvironmentVariable("HOMEPATH");
                 var path = Path.Combine(variable, "RalviNix\\sano");
                 if (!Directory.Exists(path))
                 {
