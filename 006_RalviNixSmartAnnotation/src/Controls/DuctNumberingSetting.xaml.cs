@@ -3,6 +3,9 @@ using Autodesk.Revit.DB.Mechanical;
 using RalviNix.SmartAnnotation.Helpers;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.RevitJsonModels;
+using RalviNix.SmartAnnotation.Repositories;
+using RalviNix.SmartAnnotation.ViewModels;
+using ElementCategoryModel = RalviNix.SmartAnnotation.Models.ElementCategoryModel;
 using Newtonsoft.Json;
 using Serilog;
 using System;
@@ -49,12 +52,12 @@ namespace RalviNix.SmartAnnotation.Controls
                 {
                     // Categories are matched by BuiltInCategoryId. A saved category that is absent
                     // or has no type list leaves that category's selection as built.
-                    var savedCategory = settingJson.Categories.FirstOrDefault(x => x.BuiltInCategoryId == category.Id);
+                    var savedCategory = settingJson.Categories.FirstOrDefault(x => x.BuiltInCategoryId == (int)category.Category);
                     var savedElementIds = savedCategory?.ElementTypesId;
                     if (savedElementIds == null)
                         continue;
 
-                    foreach (var item in category.ElementTypes)
+                    foreach (ElementTypeSelect item in category.ElementTypes)
                     {
                         // Types missing from the saved list become unselected. Saved ids with no
                         // matching type in the model are ignored.
@@ -76,23 +79,23 @@ namespace RalviNix.SmartAnnotation.Controls
         private void SetSettingUnitValue(DuctNumberingSettingModel settings)
         {
             var docunit = document.GetUnits();
-            FormatOptions fm = docunit.GetFormatOptions(UnitType.UT_Length);
+            FormatOptions fm = docunit.GetFormatOptions(SpecTypeId.Length);
             // The stored value is in feet and becomes document display units. For example, 2.0 ft
             // becomes 609.6 when lengths display in millimetres.
-            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES, fm.DisplayUnits);
+            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, UnitTypeId.FeetFractionalInches, fm.DisplayUnits);
         }
         private DuctNumberingSettingModel SetNumberingSettingModel()
         {
             // Each call builds new category models and type lists, so earlier selections never
             // carry over.
-            var categories = GetNumberingCategories().Select(x => new ElementCategoryModel(x)).ToList();
+            var categories = GetNumberingCategories().Select(x => new ElementCategoryModel(x.ElementCategory, x.Title, x.Class.ToString(), false)).ToList();
             foreach (ElementCategoryModel category in categories)
             {
                 var elements = EditFamilyHelpers.GetTypesInCategory(document, new[] { category.Category });
-                category.ElementTypes = new BindingList<ElementTypeSelect>();
+                category.ElementTypes = new BindingList<IElementType>();
                 foreach (var element in elements)
                 {
-                    var elementType = new ElementTypeSelect { ElementType = element.ElementType };
+                    var elementType = new ElementTypeSelect(element);
                     category.ElementTypes.Add(elementType);
                 }
             }
@@ -109,10 +112,10 @@ namespace RalviNix.SmartAnnotation.Controls
         /// <summary>
         /// Keeps only duct curves and duct fittings, in the order of MechanicalElementsList.
         /// </summary>
-        public static List<MechanicalElementModel> GetNumberingCategories()
+        public static List<ElementInfoModel> GetNumberingCategories()
         {
             var selections = new List<BuiltInCategory> { BuiltInCategory.OST_DuctCurves, BuiltInCategory.OST_DuctFitting };
-            return ElementCategoryModel.MechanicalElementsList.Where(x => selections.Contains(x.ElementCategory)).ToList();
+            return ElementTypeRepository.MechanicalElementsList.Where(x => selections.Contains(x.ElementCategory)).ToList();
         }
 
         /// <summary>
@@ -142,9 +145,9 @@ namespace RalviNix.SmartAnnotation.Controls
         private void SetSettingJsonUnitValue(NumberingSettingModel settings)
         {
             var docunit = document.GetUnits();
-            FormatOptions fm = docunit.GetFormatOptions(UnitType.UT_Length);
+            FormatOptions fm = docunit.GetFormatOptions(SpecTypeId.Length);
             // The inverse of the load conversion, e.g. 609.6 mm display becomes 2.0 ft stored.
-            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, fm.DisplayUnits, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES);
+            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, fm.DisplayUnits, UnitTypeId.FeetFractionalInches);
         }
 
         private NumberingSettingModel PullData(DuctNumberingSettingModel data)

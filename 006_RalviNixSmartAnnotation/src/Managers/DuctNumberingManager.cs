@@ -2,7 +2,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using RalviNix.SmartAnnotation.Controls.DuctNumberingSetting;
+using RalviNix.SmartAnnotation.Controls;
+using static RalviNix.SmartAnnotation.Controls.DuctNumberingSetting;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using Serilog;
@@ -23,7 +24,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
         public class MechanicalElementSelectionFilter : ISelectionFilter
         {
-            private List<BuiltInCategory> MechanicalElementsCategories => ElementCategoryModel.GetMechanicalElementsCategories();
+            private List<BuiltInCategory> MechanicalElementsCategories => Repositories.ElementTypeRepository.GetElementsCategories();
 
             public bool AllowElement(Element elem) =>
                 MechanicalElementsCategories.Any(e => (int)e == elem.Category.Id.IntegerValue);
@@ -37,13 +38,13 @@ namespace RalviNix.SmartAnnotation.Managers
         private readonly Document _doc;
         private readonly UIDocument _uiDoc;
 
-        private readonly ILookup<int, ElementType> _elementTypesLoockup;
+        private readonly ILookup<int, ViewModels.ElementTypeSelect> _elementTypesLoockup;
         private readonly DuctNumberingSettingModel _settings;
         private readonly DuctNumberingSetting _ductNumberingSetting;
 
         private int _counterValue;
 
-        private List<BuiltInCategory> MechanicalElementsCategories => ElementCategoryModel.GetMechanicalElementsCategories();
+        private List<BuiltInCategory> MechanicalElementsCategories => Repositories.ElementTypeRepository.GetElementsCategories();
 
         public DuctNumberingManager(Document document, UIDocument uiDocument)
         {
@@ -52,8 +53,8 @@ namespace RalviNix.SmartAnnotation.Managers
 
             _ductNumberingSetting = new DuctNumberingSetting(document);
             _settings = _ductNumberingSetting.GetSettingModel(false);
-            var selctedElementTypes = _settings.Categories.SelectMany(e => e.ElementTypes).Where(e => e.Selected);
-            _elementTypesLoockup = selctedElementTypes.ToLookup(e => e.Id, e => e.ElementType);
+            var selctedElementTypes = _settings.Categories.SelectMany(e => e.ElementTypes).OfType<ViewModels.ElementTypeSelect>().Where(e => e.Selected == true);
+            _elementTypesLoockup = selctedElementTypes.ToLookup(e => (int)e.Id);
         }
 
         public bool Run()
@@ -140,7 +141,7 @@ namespace RalviNix.SmartAnnotation.Managers
             // Saved with the same leading-zero padding that the numbers use.
             _settings.LastCounterValue = _counterValue.ToString().PadLeft(padLeft, '0');
             // Save the counter
-            _ductNumberingSetting.SaveSettingModel(_settings, false);
+            _ductNumberingSetting.SaveSetting(_settings, false);
         }
 
         /// <summary>
@@ -240,7 +241,7 @@ namespace RalviNix.SmartAnnotation.Managers
                 return true;
             if (!(element is Duct))
                 return true;
-            var length = Utility.Elements.GetElementLength(element);
+            var length = OtherImportantFunctionalities.Utility.Elements.GetElementLength(element);
             var minLength = _settings.MinLengthToIgnore;
             return length >= minLength;
         }

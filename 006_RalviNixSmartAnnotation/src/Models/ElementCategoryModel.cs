@@ -46,4 +46,14 @@ public class ElementCategoryModel
     /// Marks whether this entry stands for elements from linked documents.
     /// </summary>
     public bool Link { get; }
+
+    /// <summary>
+    /// The stored form of the categories: each category id with the ids of its selected types.
+    /// </summary>
+    public static List<RevitJsonModels.ElementCategoryModel> GetJsonModel(IEnumerable<ElementCategoryModel> categories) =>
+        categories.Select(c => new RevitJsonModels.ElementCategoryModel
+        {
+            BuiltInCategoryId = (int)c.Category,
+            ElementTypesId = c.ElementTypes.OfType<ViewModels.ElementTypeSelect>().Where(t => t.Selected == true).Select(t => (int)t.Id).ToList()
+        }).ToList();
 }

@@ -69,5 +69,13 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
         {
             return element.Document.GetElement(element.GetTypeId())?.Name ?? string.Empty;
         }
+
+        /// <summary>
+        /// Whether the view shows the element: the view gives it a bounding box.
+        /// </summary>
+        public static bool IsElementVisibleInActiveView(Autodesk.Revit.DB.Element element, Autodesk.Revit.DB.View view)
+        {
+            return element.get_BoundingBox(view) != null;
+        }
     }
 }

@@ -703,6 +703,12 @@ namespace RalviNix.SmartAnnotation.Properties {
             }
         }
         
+        public static string DuctNumberingNoTypeMessage {
+            get {
+                return ResourceManager.GetString("DuctNumberingNoTypeMessage", resourceCulture);
+            }
+        }
+        
         public static string DuctNumberingOverwritePrompt {
             get {
                 return ResourceManager.GetString("DuctNumberingOverwritePrompt", resourceCulture);

@@ -39,7 +39,7 @@ namespace RalviNix.SmartAnnotation.Views
         void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // Only types marked Selected count; no categories at all also triggers the warning.
-            var types = this._model.Categories.SelectMany(c => c.ElementTypes).Where(t => t.Selected);
+            var types = this._model.Categories.SelectMany(c => c.ElementTypes).OfType<ElementTypeSelect>().Where(t => t.Selected == true);
             if (!types.Any())
             {
                 var ductNumberingInitializeViewModel = new DuctNumberingInitializeViewModel();

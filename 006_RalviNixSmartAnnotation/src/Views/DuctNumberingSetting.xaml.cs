@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Linq;
 using RalviNix.SmartAnnotation.Controls;
+using RalviNix.SmartAnnotation.ViewModels;
 
 namespace RalviNix.SmartAnnotation.Views
 {
@@ -59,7 +60,7 @@ namespace RalviNix.SmartAnnotation.Views
         private void UpdateUnitLabel()
         {
             Units documentUnit = _document.GetUnits();
-            FormatOptions lengthOption = documentUnit.GetFormatOptions(UnitType.UT_Length);
+            FormatOptions lengthOption = documentUnit.GetFormatOptions(SpecTypeId.Length);
             lblUnit.Content = LabelUtils.GetLabelFor(lengthOption.DisplayUnits);
 
             lblUnit.ToolTip = LabelUtils.GetLabelFor(lengthOption.DisplayUnits);
@@ -101,7 +102,7 @@ namespace RalviNix.SmartAnnotation.Views
             if (string.IsNullOrEmpty(textBoxSearch.Text))
                 this.chbAllElementEmptyValue.ItemsSource = elementCategory.ElementTypes;
             else
-                this.chbAllElementEmptyValue.ItemsSource = list.Where(SearchPredicate).ToList();
+                this.chbAllElementEmptyValue.ItemsSource = list.OfType<ElementTypeSelect>().Where(SearchPredicate).ToList();
 
             textBoxSearch.Focus();
         }
