@@ -4,6 +4,8 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Helpers;
 using RalviNix.SmartAnnotation.Models;
+using RalviNix.SmartAnnotation.Repositories;
+using RalviNix.SmartAnnotation.ViewModels;
 
 namespace RalviNix.SmartAnnotation.Controls
 {
@@ -22,21 +24,18 @@ namespace RalviNix.SmartAnnotation.Controls
         /// </summary>
         public List<ElementCategoryModel> GetFamilyTypes()
         {
-            var categories = ElementCategoryModel.MechanicalElementsList
-                .Select(c => new ElementCategoryModel(c)).ToList();
+            var categories = ElementTypeRepository.MechanicalElementsList
+                .Select(c => new ElementCategoryModel(c.ElementCategory, c.Title, c.Class.ToString(), false)).ToList();
 
             foreach (var category in categories)
             {
                 var elementTypes = EditFamilyHelpers.GetTypesInCategory(_document, new[] { category.Category });
 
-                category.ElementTypes = new BindingList<ElementTypeSelect>();
+                category.ElementTypes = new BindingList<IElementType>();
 
                 foreach (var elementType in elementTypes)
                 {
-                    var selectElementType = new ElementTypeSelect
-                    {
-                        ElementType = elementType.ElementType
-                    };
+                    var selectElementType = new ElementTypeSelect(elementType);
                     category.ElementTypes.Add(selectElementType);
                 }
             }
@@ -48,7 +47,7 @@ namespace RalviNix.SmartAnnotation.Controls
                 category.FamilyTypes = new BindingList<FamilyTypeModel>();
 
                 // Types sharing a family name collapse to one family entry per category.
-                var famTypes = category.ElementTypes.Select(c => c.ElementType.FamilyName).Distinct();
+                var famTypes = category.ElementTypes.Select(c => c.FamilyName).Distinct();
 
                 foreach (var famType in famTypes)
                 {

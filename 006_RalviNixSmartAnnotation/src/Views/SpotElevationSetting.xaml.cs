@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Models;
+using RalviNix.SmartAnnotation.ViewModels;
 using Binding = System.Windows.Data.Binding;
 
 namespace RalviNix.SmartAnnotation.Views
@@ -28,7 +29,7 @@ namespace RalviNix.SmartAnnotation.Views
         void CaptionLabels()
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
+            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
             // This is the same unit the distance value is converted to and from.
             distanceRuleUnitLabel.Content = LabelUtils.GetLabelFor(formatOptions.DisplayUnits);
             distanceRuleUnitLabel.ToolTip = LabelUtils.GetLabelFor(formatOptions.DisplayUnits);
@@ -45,8 +46,8 @@ namespace RalviNix.SmartAnnotation.Views
             // Runs before DataContext is set, so the text box shows display units; the caller's
             // model is changed in place.
             Adjust(setting);
-            var model = _arrangerSetting.CreateModel(setting.SelectedFamilyTypes);
-            elementTree.BindFamilyTypes(model);
+            var model = _arrangerSetting.CreateModel(setting.SelectedFamilyTypes.Where(f => f.Selected == true).Select(f => f.Name).ToList());
+            elementTree.BindFamilyTypes(model.Select(f => new FamilyTypeSelectViewModel(f.Name, f.Category, null) { Selected = f.Selected }));
             DataContext = setting;
         }
 
@@ -62,7 +63,7 @@ namespace RalviNix.SmartAnnotation.Views
                 DistanceRule = model.DistanceRule,
                 DistanceRuleValue = model.DistanceRule ? model.DistanceRuleValue : 0,
                 RouteRule = model.RouteRule,
-                SelectedFamilyTypes = elementTree.GetSelecetdFamilyTypesList(),
+                SelectedFamilyTypes = elementTree.GetSelectedFamilyTypesList().Where(f => f.Selected).Select(f => f.Name).ToList(),
             };
             // Values copied from the model are still in display units until converted here.
             Adjust(setting);
@@ -72,19 +73,19 @@ namespace RalviNix.SmartAnnotation.Views
         void Adjust(SpotElevationSettingModel model)
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
+            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
             // Stored distances are in feet and are shown in the document's length display units,
             // e.g. 1 ft shows as 304.8 when the display unit is millimetres.
-            model.DistanceRuleValue = UnitUtils.Convert(model.DistanceRuleValue, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES, formatOptions.DisplayUnits);
+            model.DistanceRuleValue = UnitUtils.Convert(model.DistanceRuleValue, UnitTypeId.FeetFractionalInches, formatOptions.DisplayUnits);
         }
 
         void Adjust(RalviNix.SmartAnnotation.Controls.SpotElevationSetting setting)
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
+            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
             // Reverses the other Adjust, from display units back to feet, e.g. 304.8 mm saves as
             // 1.
-            setting.DistanceRuleValue = UnitUtils.Convert(setting.DistanceRuleValue, formatOptions.DisplayUnits, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES);
+            setting.DistanceRuleValue = UnitUtils.Convert(setting.DistanceRuleValue, formatOptions.DisplayUnits, UnitTypeId.FeetFractionalInches);
         }
 
         void Button_Click(object sender, RoutedEventArgs e)
