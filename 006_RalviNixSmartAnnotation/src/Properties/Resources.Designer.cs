@@ -3460,5 +3460,21 @@ namespace RalviNix.SmartAnnotation.Properties {
                 return ResourceManager.GetString("InvalidLengthValueMessage", resourceCulture);
             }
         }
+        
+        public static System.Drawing.Bitmap ArrangeTemplate {
+            get {
+                object obj = ResourceManager.GetObject("ArrangeTemplate", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   The catalog of arrange templates.
+        /// </summary>
+        public static System.Collections.Generic.IList<RalviNix.SmartAnnotation.Models.ArrangeTemplateModel> ArrangeTemplates {
+            get {
+                return RalviNix.SmartAnnotation.Models.ArrangeTemplateConstants.ArrangeTemplates;
+            }
+        }
     }
 }
