@@ -15,13 +15,14 @@ using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
 using RalviNix.SmartAnnotation.Properties;
+using RalviNix.SmartAnnotation.Repositories;
 using RalviNix.SmartAnnotation.Views;
 using Serilog;
 using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility.Elements;
 using static RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility.Tag;
 using Element = Autodesk.Revit.DB.Element;
 using Line = Autodesk.Revit.DB.Line;
-using SettingsTemplate = RalviNix.SmartAnnotation.Controls.SettingsTemplate;
+using SettingsTemplate = RalviNix.SmartAnnotation.Repositories.SettingsTemplateRepository;
 using ElementAlignment = RalviNix.SmartAnnotation.Models.ElementRotation.Alignments;
 
 namespace RalviNix.SmartAnnotation.Managers
@@ -57,7 +58,7 @@ namespace RalviNix.SmartAnnotation.Managers
         /// </summary>
         private List<Node> _trimmedNodes;
 
-        private List<BuiltInCategory> MechanicalElementsCategories => ElementCategoryModel.GetMechanicalElementsCategories();
+        private List<BuiltInCategory> MechanicalElementsCategories => ElementTypeRepository.GetElementsCategories();
 
         public HashSet<ElementId> SelectedElements => _selectedElements;
 
@@ -66,7 +67,7 @@ namespace RalviNix.SmartAnnotation.Managers
         private IActionProgressHandler _progressHandler;
 
         private ElementAlignment? _prevAlignment;
-        private Utility.ElementDirection.DuplicateTagLocationChecker _duplicateTagLocationChecker;
+        private DuplicateTagLocationChecker _duplicateTagLocationChecker;
 
         public Graph(Document document, UIDocument uiDocument, IActionProgressHandler progressHandler = null)
         {
@@ -130,7 +131,7 @@ namespace RalviNix.SmartAnnotation.Managers
         /// </summary>
         private void FilterOldTags()
         {
-            var mechanicalTagsCategories = ElementCategoryModel.GetMechanicalTagsCategories();
+            var mechanicalTagsCategories = ElementTypeRepository.GetTagsCategories();
             var filter = new ElementMulticategoryFilter(mechanicalTagsCategories);
 
             var independentTags = new FilteredElementCollector(_document, ActiveViewId)
@@ -252,7 +253,7 @@ namespace RalviNix.SmartAnnotation.Managers
             // Elements without physical connectors become nodes with no edges and are still
             // tagged.
             var node = new Node(element.Id) {Alignment = GetElementAlignment(element)};
-            node.Connectors = GetPhysicalConnectors(element);
+            node.Connectors = element.GetPhysicalConnectors();
             if(node.Connectors == null)
                 return node;
 
@@ -324,7 +325,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
         private ElementAlignment GetElementAlignment(FabricationPart fabricationPart)
         {
-            var connectorPair = GetPhysicalConnectors(fabricationPart);
+            var connectorPair = fabricationPart.GetPhysicalConnectors();
 
             // Exactly two connectors give the direction from their positions. Any other count uses
             // the part's transform.
@@ -695,7 +696,7 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             var ids = new List<ElementId>();
             var category = (BuiltInCategory) element.Category.Id.IntegerValue;
-            var mechanicalElement = ElementCategoryModel.MechanicalElementsLookup[category];
+            var mechanicalElement = ElementTypeRepository.MechanicalElementsLookup[category];
 
             if (mechanicalElement.LiningModel != null)
             {
@@ -738,7 +739,7 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             var independentTagsByLocationDictionary = new Dictionary<int, List<PlacedTag>>();
             _prevAlignment = null;
-            _duplicateTagLocationChecker = new Utility.ElementDirection.DuplicateTagLocationChecker();
+            _duplicateTagLocationChecker = new DuplicateTagLocationChecker();
 
             foreach (var node in nodes)
             {
@@ -921,13 +922,13 @@ namespace RalviNix.SmartAnnotation.Managers
             // there is none, null is returned and the tag is skipped.
             var elementCategory = (BuiltInCategory) ((Element) familySymbol).Category.Id.IntegerValue;
             
-            if (ElementCategoryModel.LiningTagsCategories.Contains(elementCategory))
+            if (ElementTypeRepository.LiningTagsCategories.Contains(elementCategory))
             {
                 var liningElement = GetLining(element);
                 return CreateIndependentTag(liningElement, tagOrientation, point, familySymbol);
             }
 
-            if (ElementCategoryModel.InsulationTagCategories.Contains(elementCategory))
+            if (ElementTypeRepository.InsulationTagCategories.Contains(elementCategory))
             {
                 var insulationElement = GetInsulation(element);
                 return CreateIndependentTag(insulationElement, tagOrientation, point, familySymbol);
@@ -1105,7 +1106,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
             if (availableNodes.Any() == false) availableNodes = _allNodes.Where(n => _processedElements.Contains(n.ElementId.IntegerValue) == false).ToList();
 
-            var location = GetElementLocation(element);
+            var location = Extensions.ElementExtensions.GetElementLocationPoint(element);
 
             if (element == null || location == null)
             {
@@ -1124,7 +1125,7 @@ namespace RalviNix.SmartAnnotation.Managers
             foreach (var n in availableNodes)
             {
                 var ele = _document.GetElement(n.ElementId);
-                var l = GetElementLocation(ele);
+                var l = Extensions.ElementExtensions.GetElementLocationPoint(ele);
                 // Nodes without a location get MaxValue and, with the strict comparison, are never
                 // chosen. Null is returned when no node has a location.
                 var distance = l == null ? double.MaxValue : location.DistanceTo(l);
@@ -1156,7 +1157,7 @@ namespace RalviNix.SmartAnnotation.Managers
                 var selection = uiDocument.Selection;
 
                 var selectedElementIds = selection.GetElementIds();
-                var filter = new ValidElementFilter(false);
+                var filter = new ValidElementFilter(_document, false);
 
                 if (!selectedElementIds.Any())
                 {

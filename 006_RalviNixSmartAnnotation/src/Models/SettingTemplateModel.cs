@@ -55,6 +55,21 @@ namespace RalviNix.SmartAnnotation.Models
         [CompareIgnore]
         public bool ContainsTagSettings => TagSettings?.Any() ?? false;
 
+        /// <summary>
+        /// Settings of the legacy tagging graph (Managers.Graph), held in memory only.
+        /// </summary>
+        [JsonIgnore]
+        [CompareIgnore]
+        public List<Controls.TagSymbol> TagSymbols { get; set; } = new List<Controls.TagSymbol>();
+
+        [JsonIgnore]
+        [CompareIgnore]
+        public ViewModels.SpotElevationSettingModel SpotElevationSettingModel { get; set; } = ViewModels.SpotElevationSettingModel.Default;
+
+        [JsonIgnore]
+        [CompareIgnore]
+        public Controls.SpotElevationSetting SpotElevationSetting { get; set; } = new Controls.SpotElevationSetting { SelectedFamilyTypes = new List<string>() };
+
         public SettingTemplateModel()
         {
             FamiliesToAvoid = new List<FamilyTypeSelectModel>();

@@ -60,5 +60,6 @@ namespace Autodesk.Revit.DB
         WALL_ATTR_WIDTH_PARAM = -1100043,
         WALL_BASE_OFFSET = -1100044,
         WALL_TOP_ANGLE = -1100045,
+        VIEWER_SCALE_DISPLAY_UNITS = -1100046,
     }
 }

@@ -84,5 +84,7 @@ namespace Autodesk.Revit.DB
 
         public bool IsValidType(ElementId typeId) =>
             ValidTypeIds.Contains(typeId) || (Document?.GetElement(typeId)?.Category?.Id is ElementId categoryId && categoryId == Category?.Id);
+
+        public bool IsHidden(View view) => view.IsTemporaryHideIsolateActive() && !view.IsolatedIds.Contains(Id);
     }
 }

@@ -42,5 +42,6 @@ namespace Autodesk.Revit.DB
         public static IndependentTag Create(Document document, ElementId ownerViewId, Reference referenceToTag, bool addLeader, TagMode tagMode, TagOrientation tagOrientation, XYZ pnt) =>
             Create(document, ElementId.InvalidElementId, ownerViewId, referenceToTag, addLeader, tagOrientation, pnt);
 
+        public ElementId TaggedLocalElementId => GetTaggedLocalElementIds().FirstOrDefault() ?? ElementId.InvalidElementId;
     }
 }
