@@ -1,3 +1,4 @@
+extern alias RevitJson;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
@@ -8,10 +9,8 @@ using Serilog;
 using Newtonsoft.Json;
 using RalviNix.Authentication.Controllers;
 using RalviNix.Authentication.Model;
-using RalviNix.Authentication.Enums;
 using RalviNix.Authentication.Infrastructure;
 using RalviNix.Authentication.Services;
-using RalviNix.SmartAnnotation.BoundingBox;
 using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Exceptions;
 using RalviNix.SmartAnnotation.Export;
@@ -36,8 +35,20 @@ using System.Threading;
 using System.Threading.Tasks;
 using ConfigurationManager = System.Configuration.ConfigurationManager;
 using ArrangeTag = RalviNix.SmartAnnotation.Controls.TagSymbol;
+using UIApplication = Autodesk.Revit.UI.UIApplication;
+using AnnotationCropModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.AnnotationCropModel;
+using ConnectorModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ConnectorModel;
+using ElementJsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ElementJsonModel;
+using ElementTypeModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ElementTypeModel;
+using JsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.JsonModel;
+using LineModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.LineModel;
+using LocationPointModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.LocationPointModel;
+using SplineModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.SplineModel;
+using TagSettingModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.TagSettingModel;
+using TextNoteJsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.TextNoteJsonModel;
+using ViewDirectionModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ViewDirectionModel;
+using TaskState = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels.TaskState;
 using RalviNix.SmartAnnotation.Managers;
-using RalviNix.SmartAnnotation.Views.Tabs;
 using RalviNix.SmartAnnotation;
 
 namespace RalviNix.SmartAnnotation.Managers
@@ -53,7 +64,7 @@ namespace RalviNix.SmartAnnotation.Managers
         private readonly View _activeView;
         private readonly UIDocument _uiDoc;
         private readonly ArrangeTagStorage _tagFamilyStorage;
-        private readonly TagSettingsStorage _tagSettingTempFolderStorage;
+        private readonly TagSettingsTempFolderStorage _tagSettingTempFolderStorage;
         private string _localFolderPath;
         private string _dxfFileName;
         private string _jsonFileName;
@@ -116,13 +127,13 @@ namespace RalviNix.SmartAnnotation.Managers
             _activeView = document.ActiveView;
             _uiDoc = uiApplication.ActiveUIDocument;
             _tagFamilyStorage = new ArrangeTagStorage(_doc, null);
-            _tagSettingTempFolderStorage = new TagSettingsStorage(_doc);
+            _tagSettingTempFolderStorage = new TagSettingsTempFolderStorage(_doc);
             _actionProgress = actionProgress;
             _lastTagsPropertiesComparedJsonString = new Dictionary<string, ElementJsonModel>();
             _lockSlim = new ReaderWriterLockSlim();
             _userId = uiApplication.Application.LoginUserId ?? string.Empty;
             _username = uiApplication.Application.Username ?? string.Empty;
-            _accountController = new AccountController(Plugin.ApplicationData.Client, _userId,_username );
+            _accountController = new AccountController(Constants.PulginName, _userId,_username );
             InitializeParameters();
             InitializeHttpClient();
         }
@@ -220,7 +231,7 @@ namespace RalviNix.SmartAnnotation.Managers
             // A set larger than the MaxElements setting is rejected before any file is written.
             if (selectedElements.Count > maxElements)
             {
-                throw new MaxElementExceedException();
+                throw new MaxElementExceedException(maxElements, selectedElements.Count);
             }
 
             Selection selectedUiElements = _uiDoc.Selection;
@@ -245,7 +256,7 @@ namespace RalviNix.SmartAnnotation.Managers
             // The setting must hold a value bool.Parse accepts, or this throws.
             bool runTestCaseMode = bool.Parse(appConfig.AppSettings.Settings[Configuration.OfflineTestMode].Value);
             RegeneratedTagsResult result = null;
-            if (runTestCaseMode)
+            if (!runTestCaseMode)
             {
                 result = ExecuteInOnlineMode();
             }
@@ -264,7 +275,7 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             try
             {
-                var validElementFilter = new ValidElementFilter(true);
+                var validElementFilter = new ValidElementFilter(_doc, true);
                 ICollection<ElementId> selectedElementIds = selection.GetElementIds();
                 // If nothing is preselected, the user picks the elements. Otherwise the
                 // preselection goes through the same filter, and elements it rejects are dropped
@@ -472,7 +483,7 @@ namespace RalviNix.SmartAnnotation.Managers
             if (familyPair == null) return;
 
             // Category 0 is used when the tag category is not in the mechanical list.
-            BuiltInCategory? elementCategory = ElementCategoryModel.MechanicalElementsList
+            BuiltInCategory? elementCategory = Repositories.ElementTypeRepository.MechanicalElementsList
                 .FirstOrDefault(m => (int)m.TagCategory == tag.Category.Id.IntegerValue)
                 ?.ElementCategory;
             var tagPosition = new TagPosition
@@ -857,7 +868,7 @@ namespace RalviNix.SmartAnnotation.Managers
 
         private void SetTagRevitProperties(IndependentTag tag, ElementJsonModel elementJsonModel)
         {
-            elementJsonModel.TagText = tag.GetTagText();
+            elementJsonModel.TagText = Tag.GetTagText(tag);
             elementJsonModel.ParentId = GetParentIdOfTag(tag);
             TagSymbolInfo domTak = _tagFamilyStorage.DocumentTagFamilySymbolList.FirstOrDefault(t => t.TagId == tag.GetTypeId().IntegerValue);
             elementJsonModel.TagRotateWithComponent = domTak?.RotateWithComponent ?? false;
@@ -979,8 +990,8 @@ namespace RalviNix.SmartAnnotation.Managers
             LocationPointModel lastTagLocationPoint, LocationPointModel currentTagLocationPoint)
         {
             if (lastTagBoundingBoxPoints == null || !lastTagBoundingBoxPoints.Any()) return new List<XYZModel>();
-            IEnumerable<XYZ> lastXyz = lastTagBoundingBoxPoints.Select(p => p.ToModel());
-            XYZ ln = currentTagLocationPoint.Point.ToModel() - lastTagLocationPoint.Point.ToModel();
+            IEnumerable<XYZ> lastXyz = lastTagBoundingBoxPoints.Select(p => p.ToXYZ());
+            XYZ ln = currentTagLocationPoint.Point.ToXYZ() - lastTagLocationPoint.Point.ToXYZ();
             Transform trn = Transform.CreateTranslation(ln);
             lastXyz = lastXyz.Select(p => trn.OfPoint(p));
             return ModelConverters.ToModel(lastXyz.ToList());
@@ -1147,7 +1158,7 @@ namespace RalviNix.SmartAnnotation.Managers
             using (var doc = new TagSettingsTempFolderStorage(_doc))
             {
                 SettingTemplateModel model = doc.GetInfo();
-                List<string> list = model.MaskFamilyTypes;
+                List<string> list = model.FamiliesToAvoid?.Where(f => f.Selected).Select(f => f.Name).ToList();
                 // A missing list gives an empty one.
                 return list ?? new List<string>();
             }
@@ -1397,6 +1408,8 @@ namespace RalviNix.SmartAnnotation.Managers
             // A token is fetched for every submission and sent with the user id and name as form
             // fields.
             AuthenticationResponse currentUserToken = _accountController.GetToken();
+            // A refused or missing licence gives no token: the request stops here with the subscription warning.
+            if (currentUserToken == null) throw new InvalidSubscriptionException();
             request.Add(new StringContent(_userId), Constants.UserIdParameterKey);
             request.Add(new StringContent(_username), Constants.UserNameParameterKey);
             request.Add(new StringContent(currentUserToken?.plugin_name), Constants.PluginNameParameterKey);

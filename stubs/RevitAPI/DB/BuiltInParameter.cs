@@ -61,5 +61,7 @@ namespace Autodesk.Revit.DB
         WALL_BASE_OFFSET = -1100044,
         WALL_TOP_ANGLE = -1100045,
         VIEWER_SCALE_DISPLAY_UNITS = -1100046,
+        VIEWER_CROP_REGION = -1100047,
+        VIEW_TYPE = -1100048,
     }
 }

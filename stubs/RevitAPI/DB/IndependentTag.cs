@@ -43,5 +43,9 @@ namespace Autodesk.Revit.DB
             Create(document, ElementId.InvalidElementId, ownerViewId, referenceToTag, addLeader, tagOrientation, pnt);
 
         public ElementId TaggedLocalElementId => GetTaggedLocalElementIds().FirstOrDefault() ?? ElementId.InvalidElementId;
+        public LinkElementId TaggedElementId => TaggedIds.FirstOrDefault();
+        public XYZ LeaderEnd { get => TaggedReferences.Count > 0 ? GetLeaderEnd(TaggedReferences[0]) : TagHeadPosition; set { if (TaggedReferences.Count > 0) SetLeaderEnd(TaggedReferences[0], value); } }
+        public XYZ LeaderElbow { get => GetLeaderElbow(); set { if (TaggedReferences.Count > 0) SetLeaderElbow(TaggedReferences[0], value); } }
+        public XYZ GetLeaderElbow() => TaggedReferences.Count > 0 ? GetLeaderElbow(TaggedReferences[0]) : TagHeadPosition;
     }
 }
