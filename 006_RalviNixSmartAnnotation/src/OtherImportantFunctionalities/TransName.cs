@@ -14,7 +14,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
 
     internal static class TransNameExtensions
     {
-        public static string GetDescription(this TransName name)
+        public static string GetDescription(this System.Enum name)
         {
             return name.GetEnumDescription();
         }

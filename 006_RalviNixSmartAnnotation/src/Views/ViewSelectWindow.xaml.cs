@@ -336,7 +336,7 @@ public partial class ViewSelectWindow : Window
 
     private void SelectMechanicalElementsOfView(RevitViewModel viewModel)
     {
-        var selectedElements = ElementCategoryModel.GetMechanicalElementsCategories();
+        var selectedElements = Repositories.ElementTypeRepository.GetElementsCategories();
 
         var multiCategoryFilter = new ElementMulticategoryFilter(selectedElements);
 
@@ -585,7 +585,7 @@ public partial class ViewSelectWindow : Window
         }
         else return;
 
-       Utility.UI.ShowBalloonTip(Properties.Resources.SmartAnnotationHeader, message, null);
+       UiUtility.ShowBalloonTip(Properties.Resources.SmartAnnotationHeader, message, null);
     }
 
     private static bool IsTimeout(ProcessQueueItemModel queueItem)
@@ -649,7 +649,7 @@ public partial class ViewSelectWindow : Window
         var cb = (CheckBox)e.OriginalSource;
         if (cb == null) return;
 
-        var row = cb.FindAncestor<DataGridRow>();
+        var row = VisualTreeHelpers.FindAncestor<DataGridRow>(cb);
         // Column index 2 is the Action combo box column.
         var cell = row.GetCellByColumnIndex(dgViewsList, 2);
         var cmb = cell.FindVisualChild<ComboBox>();
