@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
 using Newtonsoft.Json.Linq;
+using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
@@ -54,6 +55,20 @@ namespace RalviNix.SmartAnnotation.Tests
 
             Assert.Equal(model.View.Id, dimension.OwnerViewId);
             Assert.Equal(new[] { a.Id, b.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+        }
+
+        [Fact]
+        public void A_tag_is_moved_by_the_offset_the_inference_program_answers()
+        {
+            var model = new PipeModel();
+            var tag = model.Tag(model.Pipe(XYZ.Zero, new XYZ(10, 0, 0)), "DN15");
+            var result = new JObject { ["Type"] = "Tag", ["ElementId"] = tag.Id.Value, ["IsDifference"] = true, ["Dx"] = 2.0, ["Dy"] = -1.0, ["Dz"] = 0.0 }.ToObject<TagArrangementResult>();
+            // MoveTags names its transaction from ja.wn and SetTagLeader reads ElementTypeRepository (ja.wn): the result
+            // is applied beneath them, by the method that moves the tag; the constructor is left out as above.
+            var arranger = Without<AnnotationArranger>(("_document", model.Document), ("_activeView", model.View), ("_logger", Log.Logger));
+            typeof(AnnotationArranger).GetMethod("MoveTagToPreferredLocation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arranger, new object[] { result, tag.ProxyTag() });
+
+            Assert.Equal(new[] { 7.0, -1.0 }, new[] { tag.TagHeadPosition.X, tag.TagHeadPosition.Y });
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>

@@ -47,5 +47,18 @@ namespace Autodesk.Revit.DB
         public XYZ LeaderEnd { get => TaggedReferences.Count > 0 ? GetLeaderEnd(TaggedReferences[0]) : TagHeadPosition; set { if (TaggedReferences.Count > 0) SetLeaderEnd(TaggedReferences[0], value); } }
         public XYZ LeaderElbow { get => GetLeaderElbow(); set { if (TaggedReferences.Count > 0) SetLeaderElbow(TaggedReferences[0], value); } }
         public XYZ GetLeaderElbow() => TaggedReferences.Count > 0 ? GetLeaderElbow(TaggedReferences[0]) : TagHeadPosition;
+
+        /// <summary>A tag stands at its head: moving its location moves the head.</summary>
+        public override Location Location { get => new HeadLocation(this); set { } }
+        private class HeadLocation : Location
+        {
+            private readonly IndependentTag _tag;
+            public HeadLocation(IndependentTag tag) => _tag = tag;
+            public override bool Move(XYZ translation)
+            {
+                _tag.TagHeadPosition = _tag.TagHeadPosition.Add(translation);
+                return true;
+            }
+        }
     }
 }
