@@ -25,10 +25,10 @@ namespace RalviNix.SmartAnnotation.RevitJsonModels
             BoundingBoxPoints = elementModel.BoundingBoxPoints?.ToList();
         }
 
-        public int ElementId { get; set; }
+        public string ElementId { get; set; }
         public string FamilyName { get; set; }
         public string TypeName { get; set; }
-        public int TypeId { get; set; }
+        public long TypeId { get; set; }
         public string CategoryName { get; set; }
         public bool Pinned { get; set; }
         public List<XYZModel> BoundingBoxPoints { get; set; }

@@ -12,11 +12,6 @@ namespace RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels
         Timeout = 5,
         Failed = 6,
         Expired = 7,
-        Not_Found = 8,
-        FAILED = Failed,
-        COMPLETED = 9,
-        BLOCKED = 10,
-        WARNING = 11,
-        CRASHED = 12
+        Not_Found = 8
     }
 }

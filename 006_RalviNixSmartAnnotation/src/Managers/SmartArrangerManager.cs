@@ -1,4 +1,3 @@
-extern alias RevitJson;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
@@ -35,19 +34,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using ConfigurationManager = System.Configuration.ConfigurationManager;
 using ArrangeTag = RalviNix.SmartAnnotation.Controls.TagSymbol;
+using TagSettingModel = RalviNix.SmartAnnotation.RevitJsonModels.TagSettingModel;
+using ElementTypeModel = RalviNix.SmartAnnotation.RevitJsonModels.ElementTypeModel;
 using UIApplication = Autodesk.Revit.UI.UIApplication;
-using AnnotationCropModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.AnnotationCropModel;
-using ConnectorModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ConnectorModel;
-using ElementJsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ElementJsonModel;
-using ElementTypeModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ElementTypeModel;
-using JsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.JsonModel;
-using LineModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.LineModel;
-using LocationPointModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.LocationPointModel;
-using SplineModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.SplineModel;
-using TagSettingModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.TagSettingModel;
-using TextNoteJsonModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.TextNoteJsonModel;
-using ViewDirectionModel = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ViewDirectionModel;
-using TaskState = RevitJson::RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels.TaskState;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation;
 
@@ -846,7 +835,7 @@ namespace RalviNix.SmartAnnotation.Managers
             var connectorModel = new ConnectorModel
             {
                 Origin = ModelConverters.ToModel(connector.Origin),
-                AllRefs = new List<int>()
+                AllRefs = new List<string>()
             };
             foreach (Connector refConnector in connector.AllRefs)
             {
@@ -860,7 +849,7 @@ namespace RalviNix.SmartAnnotation.Managers
                 {
                     continue;
                 }
-                connectorModel.AllRefs.Add(refConnector.Owner.Id.IntegerValue);
+                connectorModel.AllRefs.Add(refConnector.Owner.Id.IntegerValue.ToString());
             }
 
             return connectorModel;
@@ -869,7 +858,7 @@ namespace RalviNix.SmartAnnotation.Managers
         private void SetTagRevitProperties(IndependentTag tag, ElementJsonModel elementJsonModel)
         {
             elementJsonModel.TagText = Tag.GetTagText(tag);
-            elementJsonModel.ParentId = GetParentIdOfTag(tag);
+            elementJsonModel.ParentId = GetParentIdOfTag(tag)?.ToString();
             TagSymbolInfo domTak = _tagFamilyStorage.DocumentTagFamilySymbolList.FirstOrDefault(t => t.TagId == tag.GetTypeId().IntegerValue);
             elementJsonModel.TagRotateWithComponent = domTak?.RotateWithComponent ?? false;
             elementJsonModel.LocationPoint = new LocationPointModel(tag.TagHeadPosition.X, tag.TagHeadPosition.Y, tag.TagHeadPosition.Z);
@@ -1032,7 +1021,7 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             if (element == null) return;
 
-            elementJson.ElementId = element.Id.IntegerValue;
+            elementJson.ElementId = element.Id.IntegerValue.ToString();
             elementJson.UniqueId = element.UniqueId;
             elementJson.Type = element.GetType().ToString();
             elementJson.FamilyName = GeneralMethods.GetFamilyName(element);
