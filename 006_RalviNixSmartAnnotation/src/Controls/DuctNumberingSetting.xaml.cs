@@ -79,10 +79,10 @@ namespace RalviNix.SmartAnnotation.Controls
         private void SetSettingUnitValue(DuctNumberingSettingModel settings)
         {
             var docunit = document.GetUnits();
-            FormatOptions fm = docunit.GetFormatOptions(SpecTypeId.Length);
+            FormatOptions fm = docunit.GetFormatOptions(UnitType.UT_Length);
             // The stored value is in feet and becomes document display units. For example, 2.0 ft
             // becomes 609.6 when lengths display in millimetres.
-            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, UnitTypeId.FeetFractionalInches, fm.DisplayUnits);
+            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES, fm.DisplayUnits);
         }
         private DuctNumberingSettingModel SetNumberingSettingModel()
         {
@@ -145,9 +145,9 @@ namespace RalviNix.SmartAnnotation.Controls
         private void SetSettingJsonUnitValue(NumberingSettingModel settings)
         {
             var docunit = document.GetUnits();
-            FormatOptions fm = docunit.GetFormatOptions(SpecTypeId.Length);
+            FormatOptions fm = docunit.GetFormatOptions(UnitType.UT_Length);
             // The inverse of the load conversion, e.g. 609.6 mm display becomes 2.0 ft stored.
-            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, fm.DisplayUnits, UnitTypeId.FeetFractionalInches);
+            settings.MinLengthToIgnore = UnitUtils.Convert(settings.MinLengthToIgnore, fm.DisplayUnits, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES);
         }
 
         private NumberingSettingModel PullData(DuctNumberingSettingModel data)

@@ -60,7 +60,7 @@ namespace RalviNix.SmartAnnotation.Views
         private void UpdateUnitLabel()
         {
             Units documentUnit = _document.GetUnits();
-            FormatOptions lengthOption = documentUnit.GetFormatOptions(SpecTypeId.Length);
+            FormatOptions lengthOption = documentUnit.GetFormatOptions(UnitType.UT_Length);
             lblUnit.Content = LabelUtils.GetLabelFor(lengthOption.DisplayUnits);
 
             lblUnit.ToolTip = LabelUtils.GetLabelFor(lengthOption.DisplayUnits);

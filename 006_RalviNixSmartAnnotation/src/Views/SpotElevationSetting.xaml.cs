@@ -29,7 +29,7 @@ namespace RalviNix.SmartAnnotation.Views
         void CaptionLabels()
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
+            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
             // This is the same unit the distance value is converted to and from.
             distanceRuleUnitLabel.Content = LabelUtils.GetLabelFor(formatOptions.DisplayUnits);
             distanceRuleUnitLabel.ToolTip = LabelUtils.GetLabelFor(formatOptions.DisplayUnits);
@@ -73,19 +73,19 @@ namespace RalviNix.SmartAnnotation.Views
         void Adjust(SpotElevationSettingModel model)
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
+            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
             // Stored distances are in feet and are shown in the document's length display units,
             // e.g. 1 ft shows as 304.8 when the display unit is millimetres.
-            model.DistanceRuleValue = UnitUtils.Convert(model.DistanceRuleValue, UnitTypeId.FeetFractionalInches, formatOptions.DisplayUnits);
+            model.DistanceRuleValue = UnitUtils.Convert(model.DistanceRuleValue, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES, formatOptions.DisplayUnits);
         }
 
         void Adjust(RalviNix.SmartAnnotation.Controls.SpotElevationSetting setting)
         {
             var units = _document.GetUnits();
-            var formatOptions = units.GetFormatOptions(SpecTypeId.Length);
+            var formatOptions = units.GetFormatOptions(UnitType.UT_Length);
             // Reverses the other Adjust, from display units back to feet, e.g. 304.8 mm saves as
             // 1.
-            setting.DistanceRuleValue = UnitUtils.Convert(setting.DistanceRuleValue, formatOptions.DisplayUnits, UnitTypeId.FeetFractionalInches);
+            setting.DistanceRuleValue = UnitUtils.Convert(setting.DistanceRuleValue, formatOptions.DisplayUnits, DisplayUnitType.DUT_FEET_FRACTIONAL_INCHES);
         }
 
         void Button_Click(object sender, RoutedEventArgs e)

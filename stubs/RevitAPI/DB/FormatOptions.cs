@@ -14,6 +14,6 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId GetUnitTypeId() => UnitTypeId;
         public ForgeTypeId GetSymbolTypeId() => new ForgeTypeId();
 
-        public ForgeTypeId DisplayUnits => UnitTypeId;
+        public DisplayUnitType DisplayUnits => UnitTypeId.ToDisplayUnitType();
     }
 }

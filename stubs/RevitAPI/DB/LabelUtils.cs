@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB
         public static string GetLabelForUnit(ForgeTypeId unitTypeId) => unitTypeId?.TypeId ?? string.Empty;
         public static string GetLabelForSpec(ForgeTypeId specTypeId) => specTypeId?.TypeId ?? string.Empty;
         public static string GetLabelFor(ForgeTypeId typeId) => typeId?.TypeId ?? string.Empty;
+        public static string GetLabelFor(DisplayUnitType displayUnit) => displayUnit.ToUnitTypeId().TypeId;
         public static string GetSymbol(ForgeTypeId unitTypeId)
         {
             var id = unitTypeId?.TypeId ?? string.Empty;

@@ -41,6 +41,8 @@ namespace Autodesk.Revit.DB
 
         public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) => ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
 
+        public static double Convert(double value, DisplayUnitType currentDisplayUnit, DisplayUnitType desiredDisplayUnit) => Convert(value, currentDisplayUnit.ToUnitTypeId(), desiredDisplayUnit.ToUnitTypeId());
+
         public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId != null && specTypeId.TypeId.StartsWith("autodesk.spec.aec", StringComparison.Ordinal);
 
         private static double Factor(ForgeTypeId unitTypeId) =>

@@ -27,6 +27,9 @@ namespace Autodesk.Revit.DB
         public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
             _formatOptions.TryGetValue(specTypeId, out var options) ? options : new FormatOptions(UnitTypeId.General);
 
+        // The unit API before specs: UT_Length is the length spec.
+        public FormatOptions GetFormatOptions(UnitType unitType) => GetFormatOptions(SpecTypeId.Length);
+
         public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options) => _formatOptions[specTypeId] = options;
     }
 }
