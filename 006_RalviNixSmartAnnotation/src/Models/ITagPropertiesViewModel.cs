@@ -1,4 +1,6 @@
 using RalviNix.SmartAnnotation.Controls;
+using RalviNix.SmartAnnotation.ViewModels;
+using MepSystemTypeModel = RalviNix.SmartAnnotation.ViewModels.MepSystemTypeViewModel;
 using System.ComponentModel;
 
 namespace RalviNix.SmartAnnotation.Models

@@ -101,8 +101,9 @@ namespace RalviNix.SmartAnnotation.Models
 
         /// <summary>
         /// A default model holding the tag positions of the first storage format (a bare list of
-        /// positions); null gives the default model without tags. What the old positions name only
-        /// by id (element types, families, systems) is not carried over.
+        /// positions); null gives the default model without tags. The category is named as the
+        /// repositories name it and the element types come over as the selected types; what the old
+        /// positions name only by id otherwise (families, systems) is not carried over.
         /// </summary>
         public static SettingTemplateModel InstanceDefaultModel(List<Controls.TagPosition> oldPositions)
         {
@@ -121,6 +122,8 @@ namespace RalviNix.SmartAnnotation.Models
                     MinLengthToIgnore = position.MinLengthToIgnore,
                     TagRotation = position.TagRotation,
                     ElementCategoryId = position.ElementCategoryId,
+                    ElementCategory = ((Autodesk.Revit.DB.BuiltInCategory)position.ElementCategoryId).ToString(),
+                    FamilyTypes = position.ElementTypes?.Select(id => new SettingTemplate.ElementTypeSelectModel { Id = id, Selected = true }).ToList(),
                     DirectionFilter = position.DirectionFilter,
                     MinSizeToIgnore = position.MinSizeToIgnore,
                     ElementFilter = position.ElementFilterId > 0 ? new SettingTemplate.ElementFilterModel(position.ElementFilterId, null) : null,

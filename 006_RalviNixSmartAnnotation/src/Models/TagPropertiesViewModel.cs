@@ -1,4 +1,6 @@
 using RalviNix.SmartAnnotation.Controls;
+using RalviNix.SmartAnnotation.ViewModels;
+using MepSystemTypeModel = RalviNix.SmartAnnotation.ViewModels.MepSystemTypeViewModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -258,8 +260,8 @@ namespace RalviNix.SmartAnnotation.Models
         internal RemoveNullTagOption GetNullTagOption()
         {
             // Flags are combined. With both options true the result is RemoveZeroTags |
-            // RemoveNullTags, and with both false or null it is None.
-            RemoveNullTagOption remove = RemoveNullTagOption.None;
+            // RemoveNullTags, and with both false or null it is 0.
+            RemoveNullTagOption remove = 0;
             if (RemoveZeroTags.GetValueOrDefault()) remove |= RemoveNullTagOption.RemoveZeroTags;
             if (RemoveNullTags.GetValueOrDefault()) remove |= RemoveNullTagOption.RemoveNullTags;
             return remove;
@@ -273,9 +275,9 @@ namespace RalviNix.SmartAnnotation.Models
             var direction = this.DirectionFilter
                 .Where(p => p.Selected == true)
                 .Select(p => p.Direction).ToList();
-            // Aggregate throws on an empty sequence, so an empty selection must return None first.
+            // Aggregate throws on an empty sequence, so an empty selection must return 0 first.
             // Two selected directions A and B yield A | B.
-            if (!direction.Any()) return ElementDirection.None;
+            if (!direction.Any()) return 0;
             return direction.Aggregate((p1, p2) => p1 | p2);
         }
 
@@ -286,7 +288,7 @@ namespace RalviNix.SmartAnnotation.Models
         {
             // ElementTypes must be set before this is called. Unlike GetMaskFamilyTypes, there is
             // no null fallback here.
-            return ElementTypes.Where(p => p.Selected).Select(p => p.Id).ToList();
+            return ElementTypes.Where(p => p.Selected == true).Select(p => (int)p.Id).ToList();
         }
 
         /// <summary>
@@ -313,7 +315,7 @@ namespace RalviNix.SmartAnnotation.Models
         /// </summary>
         public List<int> GetSelectedSystemTypes()
         {
-            return SystemTypeFilter.Where(p => p.Selected == true).Select(p => p.Id).ToList();
+            return SystemTypeFilter.Where(p => p.Selected == true).Select(p => (int)p.Id).ToList();
         }
 
         /// <summary>

@@ -22,6 +22,7 @@ using Newtonsoft.Json.Linq;
 using TagSettingModel = RalviNix.SmartAnnotation.Models.TagSettingModel;
 using ElementCategoryModel = RalviNix.SmartAnnotation.Models.ElementCategoryModel;
 using ElementTypeModel = RalviNix.SmartAnnotation.Models.ElementTypeModel;
+using TagPropertiesViewModel = RalviNix.SmartAnnotation.ViewModels.TagPropertiesViewModel;
 
 namespace RalviNix.SmartAnnotation.Repositories
 {

@@ -28,6 +28,7 @@ using RalviNix.SmartAnnotation.ExternalEvents;
 using RalviNix.SmartAnnotation.Properties;
 using Autodesk.Revit.UI.Selection;
 using Binding = System.Windows.Data.Binding;
+using TagPropertiesViewModel = RalviNix.SmartAnnotation.ViewModels.TagPropertiesViewModel;
 using TextBox = System.Windows.Controls.TextBox;
 
 namespace RalviNix.SmartAnnotation.Views

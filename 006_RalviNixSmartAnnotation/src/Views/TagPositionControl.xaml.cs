@@ -973,5 +973,27 @@ namespace RalviNix.SmartAnnotation.Views
             _lastActivatedTag = null;
             SetTagSettingGroupBoxEnabled(false);
         }
+
+        /// <summary>
+        /// True when two tags on this page use the same tag type on the same element types.
+        /// </summary>
+        internal bool CheckTagsError()
+        {
+            var tags = GetTagsInDocument().ToList();
+            var duplicateTagType = new Exceptions.SettingErrors.DuplicateTagTypeValidation(tags);
+            return tags.Any(t => duplicateTagType.Validate(t).IsValid == false);
+        }
+
+        /// <summary>
+        /// Reads the document's element filters again after they changed; "<None>" stays first.
+        /// </summary>
+        internal void ReloadFilters()
+        {
+            _filterModels.RemoveRange(1, _filterModels.Count - 1);
+            _filterModels.AddRange(_filterService.GetFilterModels(ElementInfo.ElementCategory));
+            if (ComboBoxElementFilter.ItemsSource == null) return;
+            ComboBoxElementFilter.ItemsSource = null;
+            ComboBoxElementFilter.ItemsSource = _filterModels;
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Windows;
 using Visibility = System.Windows.Visibility;
 using System.Windows.Navigation;
 using RalviNix.SmartAnnotation.Controls;
+using SettingsTemplate = RalviNix.SmartAnnotation.Repositories.SettingsTemplateRepository;
 using RalviNix.SmartAnnotation.Managers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -30,7 +31,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         private void UpdateTemplateDetails()
         {
-            var templateNames = settingsTemplate.GetSettingTemplates(false);
+            var templateNames = settingsTemplate.GetSettingTemplates();
             // The empty-state links and the template picker are never shown together, and Load is
             // enabled only when templates exist.
             grpEmpty.Visibility = !templateNames.Any() ? Visibility.Visible : Visibility.Collapsed;

@@ -10,9 +10,11 @@ using System.Windows.Input;
 using Autodesk.Revit.DB;
 using RalviNix.SmartAnnotation.Commands;
 using RalviNix.SmartAnnotation.Controls;
+using SettingsTemplate = RalviNix.SmartAnnotation.Repositories.SettingsTemplateRepository;
 using RalviNix.SmartAnnotation.ExternalEvents;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Properties;
+using RalviNix.SmartAnnotation.Repositories;
 using Binding = System.Windows.Data.Binding;
 
 namespace RalviNix.SmartAnnotation.Views
@@ -49,7 +51,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         private void ReloadComboBoxSettings()
         {
-            _listSettingTemplateModels = _settingsTemplate.GetSettingTemplates(true);
+            _listSettingTemplateModels = _settingsTemplate.GetSettingTemplatesIncludeDefaultTemplate();
             ComboBoxSettingTemplate.ItemsSource = _listSettingTemplateModels;
             var defaultSetting = _listSettingTemplateModels.FirstOrDefault(x => x.IsDefault);
             if (defaultSetting == null)
@@ -66,28 +68,28 @@ namespace RalviNix.SmartAnnotation.Views
         #region MEP Tags init
         private void AddMEPTabs()
         {
-            foreach (var mechanicalTabModel in ElementCategoryModel.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Mechanical))
+            foreach (var mechanicalTabModel in ElementTypeRepository.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Mechanical))
             {
                 var tabHeader = CreateTabItemHeader(mechanicalTabModel);
                 MechanicalTagsTabControl.Items.Insert(MechanicalTagsTabControl.Items.Count, tabHeader);
                 MechanicalTagsTabControl.SelectionChanged += TabControlSelectionChanged;
             }
 
-            foreach (var electricalTabModel in ElementCategoryModel.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Electrical))
+            foreach (var electricalTabModel in ElementTypeRepository.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Electrical))
             {
                 var tabHeader = CreateTabItemHeader(electricalTabModel);
                 ElectricalTagsTabControl.Items.Insert(ElectricalTagsTabControl.Items.Count, tabHeader);
                 ElectricalTagsTabControl.SelectionChanged += TabControlSelectionChanged;
             }
 
-            foreach (var pipingTabModel in ElementCategoryModel.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Piping))
+            foreach (var pipingTabModel in ElementTypeRepository.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Piping))
             {
                 var tabHeader = CreateTabItemHeader(pipingTabModel);
                 PipingTagsTabControl.Items.Insert(PipingTagsTabControl.Items.Count, tabHeader);
                 PipingTagsTabControl.SelectionChanged += TabControlSelectionChanged;
             }
             
-            foreach (var generalTabModel in ElementCategoryModel.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.General))
+            foreach (var generalTabModel in ElementTypeRepository.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.General))
             {
                 var tabHeader = CreateTabItemHeader(generalTabModel);
                 GeneralTagsTabControl.Items.Insert(GeneralTagsTabControl.Items.Count, tabHeader);
@@ -98,7 +100,7 @@ namespace RalviNix.SmartAnnotation.Views
             var spotElevationHeader = CreateSpotElevationTab();
             GeneralTagsTabControl.Items.Insert(GeneralTagsTabControl.Items.Count, spotElevationHeader);
 
-            foreach (var fabricationTabModel in ElementCategoryModel.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.Fabrication))
+            foreach (var fabricationTabModel in ElementTypeRepository.MechanicalElementsList.Where(x => x.Class == ElementCategoryClass.FabricationPart))
             {
                 var tabHeader = CreateTabItemHeader(fabricationTabModel);
                 FabricationTagsTabControl.Items.Insert(FabricationTagsTabControl.Items.Count, tabHeader);
@@ -111,17 +113,19 @@ namespace RalviNix.SmartAnnotation.Views
             if(!(sender is TabControl tabControl) || !(tabControl.SelectedItem is TabItem selectedTabItem))
                 return;
             var tagPositionControl = selectedTabItem.Content as TagPositionControl;
-            tagPositionControl?.Activated();
+            tagPositionControl?.ClearSelection();
             // Selecting a tab ticks its checkbox, and the checkbox bindings then enable the
             // control. Only enabled controls are read by CollectTagPositions, so an unticked tab
             // contributes nothing to a saved template.
             SetTabItemChecked(selectedTabItem, true);
         }
         
-        private TabItem CreateTabItemHeader(MechanicalElementModel categoryModel)
+        private TabItem CreateTabItemHeader(ElementInfoModel categoryModel)
         {
-            var tagPositionControl = new TagPositionControl(_commandDocument, categoryModel, _familyTypesList,
-                _externalEventsToolbox);
+            var tagPositionControl = new TagPositionControl(new Autodesk.Revit.UI.UIDocument(_commandDocument), categoryModel,
+                _settingsTemplate.GetMepCategories().FirstOrDefault(c => c.Category == categoryModel.ElementCategory && !c.Link)
+                ?? new ElementCategoryModel(categoryModel.ElementCategory, categoryModel.ElementCategory.ToString(), categoryModel.Title, false),
+                new Services.UnitConvertService(_commandDocument), new Services.FabricationServiceFilterService(_commandDocument).GetFabricationServices());
             var checkBox = new CheckBox
             {
                 Content = string.Empty,
@@ -299,14 +303,14 @@ namespace RalviNix.SmartAnnotation.Views
             }
             return false;
         }
-        private List<TagPosition> CollectTagPositions()
+        private List<TagSettingModel> CollectTagPositions()
         {
-            var tagPositions = new List<TagPosition>();
+            var tagPositions = new List<TagSettingModel>();
 
             var tabsIsEnabled = AllTabControls().Where(tab => tab.IsEnabled);
             foreach (var tab in tabsIsEnabled)
             {
-                tagPositions.AddRange(tab.CollectSelectedTags());
+                tagPositions.AddRange(tab.GetTagSettings().TagSettings);
             }
             return tagPositions;
         }
@@ -400,7 +404,8 @@ namespace RalviNix.SmartAnnotation.Views
             if (e.AddedItems.Count <= 0)
                 return;
             _currentSettingTheme = e.AddedItems[0] as SettingTemplateModel;
-            var settingThemeModel = _currentSettingTheme?.TagSymbols ?? new List<RalviNix.SmartAnnotation.Models.TagSymbol>();
+            var settingThemeModel = (_currentSettingTheme == null ? null : _settingsTemplate.CreateNewSettingTemplateViewModel(_currentSettingTheme.Name,
+                _currentSettingTheme.Type, _currentSettingTheme.TagSettings))?.TagSettings ?? new List<ViewModels.TagPropertiesViewModel>();
             foreach (TabItem rootTabItem in MEPTabControl.Items)
             {
                 if (!(rootTabItem?.Content is TabControl mepTabControl))
@@ -410,15 +415,15 @@ namespace RalviNix.SmartAnnotation.Views
                     switch (tabItem?.Content)
                     {
                         case TagPositionControl tagCategoryTagTypeControl:
-                            // Symbols are matched to a tab by comparing ElementCategoryId with the
-                            // control's category cast to int.
-                            var tagSymbols = settingThemeModel.Where(x => x.TagPosition.ElementCategoryId == (int) tagCategoryTagTypeControl.MechanicalElement.ElementCategory).ToList();
+                            // Settings are matched to a tab by comparing their category name with
+                            // the control's category as text.
+                            var tagSymbols = settingThemeModel.Where(x => x.ElementCategory == tagCategoryTagTypeControl.ElementInfo.ElementCategory.ToString()).ToList();
                             SetTabItemChecked(tabItem, tagSymbols.Any());
-                            tagCategoryTagTypeControl.SetTagSettings(tagSymbols);
+                            tagCategoryTagTypeControl.SetPreviousSelectTags(tagSymbols, null);
                             break;
                         case SpotElevationSetting spotElevationControl:
-                            var spotElevationSettingModel = _currentSettingTheme?.SpotElevationSettingModel ?? new RalviNix.SmartAnnotation.Models.SpotElevationSettingModel();
-                            spotElevationControl.SetSpotElevationSettings(spotElevationSettingModel);
+                            var spotElevationSettingModel = _currentSettingTheme?.SpotElevationSettingModel ?? new RalviNix.SmartAnnotation.ViewModels.SpotElevationSettingModel();
+                            spotElevationControl.LoadSetting(spotElevationSettingModel);
                             SetTabItemChecked(tabItem, spotElevationSettingModel.ContainsValue);
                             break;
                     }
@@ -445,7 +450,9 @@ namespace RalviNix.SmartAnnotation.Views
         private void ImportTemplateButtonClicked(object sender, RoutedEventArgs e)
         {
             // The list is reloaded only when the import reports a change.
-            var isUpdate = _settingsTemplate.ImportNewTemplate();
+            var openFileDialog = new Microsoft.Win32.OpenFileDialog { Filter = "Config File (*.config)|*.config" };
+            if (openFileDialog.ShowDialog() != true) return;
+            var isUpdate = _settingsTemplate.ImportNewTemplate(openFileDialog.FileName);
             if (isUpdate) ReloadComboBoxSettings();
         }
 
@@ -478,8 +485,8 @@ namespace RalviNix.SmartAnnotation.Views
             {
                 TagSettings = tagPositions,
                 Name = name,
-                MaskFamilyTypes = _currentSettingTheme?.MaskFamilyTypes ?? new List<string>(),
-                SpotElevationSetting = _spotElevationSetting.CheckedSpotElevationSettings()
+                FamiliesToAvoid = _currentSettingTheme?.FamiliesToAvoid ?? new List<Models.SettingTemplate.FamilyTypeSelectModel>(),
+                SpotElevationSetting = _spotElevationSetting.SaveSetting()
             };
         }
 
@@ -518,7 +525,7 @@ namespace RalviNix.SmartAnnotation.Views
                 ? _commandDocument.ActiveView.GetPrimaryViewId()
                 : _commandDocument.ActiveView.Id;
             #region Collect Tags from current view
-            var allElemIds = new List<BuiltInCategory>(ElementCategoryModel.GetMechanicalTagsCategories());
+            var allElemIds = new List<BuiltInCategory>(ElementTypeRepository.GetTagsCategories());
 
             var multiCategoryFilter = new ElementMulticategoryFilter(allElemIds);
             var independentTagsCollection = from element in new FilteredElementCollector(_commandDocument,
@@ -533,7 +540,7 @@ namespace RalviNix.SmartAnnotation.Views
             // Every host category reached below must already be a key here, because the lookup
             // into settings does not add missing keys.
             var settings = new Dictionary<BuiltInCategory, HashSet<int>>();
-            foreach (var elementBuiltInCategory in ElementCategoryModel.GetMechanicalElementsCategories())
+            foreach (var elementBuiltInCategory in ElementTypeRepository.GetElementsCategories())
             {
                 settings.Add(elementBuiltInCategory, new HashSet<int>());
             }
@@ -606,7 +613,7 @@ namespace RalviNix.SmartAnnotation.Views
             var defaultSettingTemplateModel =  
                 ComboBoxSettingTemplate.ItemsSource.Cast<SettingTemplateModel>().FirstOrDefault(x => x.Name == Properties.Resources.SettingTemplateMsg);
             var newDefaultSettingTemplateModel = _settingsTemplate.CreateNewSettingTemplateModel(
-                Properties.Resources.SettingTemplateMsg, currentViewSettingsTheme);
+                Properties.Resources.SettingTemplateMsg, SettingTemplateType.Model, SettingTemplateModel.InstanceDefaultModel(currentViewSettingsTheme).TagSettings);
             defaultSettingTemplateModel.TagSettings = newDefaultSettingTemplateModel.TagSettings;
             defaultSettingTemplateModel.TagSymbols = newDefaultSettingTemplateModel.TagSymbols;
             // Clearing the text first forces a real selection change even when the placeholder
@@ -621,14 +628,14 @@ namespace RalviNix.SmartAnnotation.Views
             // Nothing happens until a template has been selected.
             if (_currentSettingTheme == null)
                 return;
-            var currentMaskFamilyTypes = _currentSettingTheme.MaskFamilyTypes ?? new List<string>();
+            var currentMaskFamilyTypes = _currentSettingTheme.FamiliesToAvoid ?? new List<Models.SettingTemplate.FamilyTypeSelectModel>();
             var arrangerSetting = new ArrangerSetting(_commandDocument, _familyTypesList, currentMaskFamilyTypes);
             var dialogResult = arrangerSetting.ShowDialog();
             if (dialogResult == false)
                 return;
             // The mask changes only the in-memory template. It is marked unsaved so the next save
             // writes it through GetSettingTemplate.
-            _currentSettingTheme.MaskFamilyTypes = arrangerSetting.GetSelecetdFamilyTypesList();
+            _currentSettingTheme.FamiliesToAvoid = arrangerSetting.GetSelecetdFamilyTypesList();
             TabPropertyChanged(this, null);
         }
 
