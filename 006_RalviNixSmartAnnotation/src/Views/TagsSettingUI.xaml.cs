@@ -29,6 +29,8 @@ namespace RalviNix.SmartAnnotation.Views
         private SettingTemplateModel _currentSettingTheme;
         private List<SettingTemplateModel> _listSettingTemplateModels = null;
         private SpotElevationSetting _spotElevationSetting;
+        private readonly IList<ElementCategoryModel> _mepCategories;
+        private readonly IList<ViewModels.FabricationServiceViewModel> _fabricationServices;
 
         public TagsSettingUI(Document document, ExternalEventsToolbox eventsToolbox = null)
         {
@@ -38,6 +40,8 @@ namespace RalviNix.SmartAnnotation.Views
             _settingsTemplate = new SettingsTemplate(document);
             var familyTypeSettings = new FamilyTypeSettings(document);
             _familyTypesList = familyTypeSettings.GetFamilyTypes();
+            _mepCategories = _settingsTemplate.GetMepCategories();
+            _fabricationServices = new Services.FabricationServiceFilterService(document).GetFabricationServices();
             // Subscribes to a static event. This subscription must be removed on closing,
             // otherwise the static event keeps the closed window alive and keeps reloading it.
             SmartAnnotationApplication.OnFiltersChanged += ReloadDataAllTabs;
@@ -123,9 +127,9 @@ namespace RalviNix.SmartAnnotation.Views
         private TabItem CreateTabItemHeader(ElementInfoModel categoryModel)
         {
             var tagPositionControl = new TagPositionControl(new Autodesk.Revit.UI.UIDocument(_commandDocument), categoryModel,
-                _settingsTemplate.GetMepCategories().FirstOrDefault(c => c.Category == categoryModel.ElementCategory && !c.Link)
+                _mepCategories.FirstOrDefault(c => c.Category == categoryModel.ElementCategory && !c.Link)
                 ?? new ElementCategoryModel(categoryModel.ElementCategory, categoryModel.ElementCategory.ToString(), categoryModel.Title, false),
-                new Services.UnitConvertService(_commandDocument), new Services.FabricationServiceFilterService(_commandDocument).GetFabricationServices());
+                new Services.UnitConvertService(_commandDocument), _fabricationServices);
             var checkBox = new CheckBox
             {
                 Content = string.Empty,
