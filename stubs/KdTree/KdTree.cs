@@ -17,8 +17,6 @@ namespace KdTree
             _typeMath = typeMath;
         }
 
-        public int Count => _nodes.Count;
-
         public bool Add(TKey[] point, TValue value)
         {
             if (_nodes.Any(n => _typeMath.DistanceSquaredBetweenPoints(n.Point, point, _dimensions).Equals(_typeMath.Zero)))
