@@ -14,6 +14,7 @@ namespace ExportProperties
     {
         private readonly string _name;
         private readonly FlowRegime _roomType;
+        private RoomCollector _collector;
 
         public RoomParameter(Document document, Parameter parameter, FlowRegime roomType) : base(document)
         {
@@ -26,7 +27,9 @@ namespace ExportProperties
 
         public override IParameterValue LookupValue(ISchematicNode node)
         {
-            var room = new RoomCollector(Document).Rooms.FirstOrDefault(r => r.RoomType == _roomType && r.Contains(node.LocationPoint));
+            // The rooms are collected at the first lookup, not once per node.
+            _collector ??= new RoomCollector(Document);
+            var room = _collector.Rooms.FirstOrDefault(r => r.RoomType == _roomType && r.Contains(node.LocationPoint));
             var parameter = room?.Room.LookupParameter(_name);
             return parameter == null ? new DefaultParameterValue(this) : new ReadOnlyParameterValue(this, parameter.AsValueString() ?? parameter.AsString());
         }
