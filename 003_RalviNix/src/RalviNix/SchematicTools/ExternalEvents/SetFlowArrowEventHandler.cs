@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using RalviNix.SchematicTools.Models;
@@ -39,8 +37,11 @@ namespace RalviNix.SchematicTools.ExternalEvents
     public void Execute(UIApplication app)
     {
       var doc = app.ActiveUIDocument.Document;
+      // Clearing loads the arrow family first when the document lacks it.
       new ClearFlowArrowEventHandler(_rootNode, _graph).Execute(app);
-      var symbol = doc.GetElement(FindFlowArrowFamily(doc).GetFamilySymbolIds().First()) as FamilySymbol;
+      var family = new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>()
+        .First(f => f.Name == Resources.FlowArrowFamilyName);
+      var symbol = doc.GetElement(family.GetFamilySymbolIds().First()) as FamilySymbol;
 
       using (var transaction = new Transaction(doc))
       {
@@ -84,24 +85,6 @@ namespace RalviNix.SchematicTools.ExternalEvents
         }
         transaction.Commit();
       }
-    }
-
-    private static Family FindFlowArrowFamily(Document doc)
-    {
-      var family = new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>()
-        .FirstOrDefault(f => f.Name == Resources.FlowArrowFamilyName);
-      if (family != null)
-      {
-        return family;
-      }
-
-      using (var transaction = new Transaction(doc))
-      {
-        transaction.Start(Resources.FlowArrowButtonTitle);
-        doc.LoadFamily(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Resources.FlowArrowFamilyFile), out family);
-        transaction.Commit();
-      }
-      return family;
     }
 
     public string GetName() => Resources.FlowArrowButtonTitle;
