@@ -27,7 +27,6 @@ namespace c
         private const double NodeHalfSize = 3.0;
         private readonly Document _document;
         private readonly Autodesk.Revit.DB.View _view;
-        private readonly HashSet<IElementParameter> _parameters = new HashSet<IElementParameter>();
         private Point _origin;
 
         public DrawingContext(Document document, Autodesk.Revit.DB.View view)
@@ -35,8 +34,6 @@ namespace c
             _document = document;
             _view = view;
         }
-
-        public IEnumerable<IElementParameter> Parameters => _parameters;
 
         public void Start(Point rootLocation, SchematicDrawOptions drawOptions) => _origin = rootLocation;
 
@@ -94,7 +91,12 @@ namespace c
         public void DrawNode(ISchematicNode node, Point location, SchematicDrawOptions drawOptions, IEnumerable<IParameterValue> values) =>
             DrawValues(new Point(location.X + NodeHalfSize, location.Y + NodeHalfSize), values);
 
-        public void DrawParameter(IElementParameter parameter) => _parameters.Add(parameter);
+        /// <summary>
+        /// A new drawing has no labels of a parameter to take away before it is drawn.
+        /// </summary>
+        public void DrawParameter(IElementParameter parameter)
+        {
+        }
 
         private void DrawValues(Point location, IEnumerable<IParameterValue> values)
         {

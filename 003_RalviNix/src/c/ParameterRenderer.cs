@@ -19,11 +19,7 @@ namespace c
             _context = context;
         }
 
-        public void Draw(IEnumerable<IElementParameter> parameters, VisualSchematic visualSchematic, ElementGraph graph, ISchematicNode root, SchematicDrawOptions options)
-        {
-            foreach (var parameter in parameters)
-                _context.DrawParameter(parameter);
+        public void Draw(IEnumerable<IElementParameter> parameters, VisualSchematic visualSchematic, ElementGraph graph, ISchematicNode root, SchematicDrawOptions options) =>
             new ParameterViewManager(_context).RenderAll(parameters, visualSchematic, graph, root, options);
-        }
     }
 }
