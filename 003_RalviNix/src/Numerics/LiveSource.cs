@@ -18,7 +18,7 @@ namespace Numerics
 
         public LiveSource()
         {
-            Root = Path.Combine(AppResources.GetAppDataFolder(), "Symbols");
+            Root = SymbolFolder.UserRoot;
             Directory.CreateDirectory(Root);
             _watcher = new FileSystemWatcher(Root) { IncludeSubdirectories = true, EnableRaisingEvents = true };
             _watcher.Created += OnChanged;

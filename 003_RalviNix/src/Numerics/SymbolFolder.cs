@@ -12,6 +12,11 @@ namespace Numerics
     /// </summary>
     internal static class SymbolFolder
     {
+        /// <summary>
+        /// The user's imported symbols, in the app data folder.
+        /// </summary>
+        public static string UserRoot => Path.Combine(AppResources.GetAppDataFolder(), "Symbols");
+
         public static string CategoryFolder(string root, BuiltInCategory category) => Path.Combine(root, category.ToString());
 
         public static IEnumerable<SymbolModel> Read(string root, BuiltInCategory category)

@@ -10,7 +10,7 @@ namespace Numerics
     {
         public void ImportParameters(string familyFilePath, string imagePath, BuiltInCategory category)
         {
-            var folder = SymbolFolder.CategoryFolder(Path.Combine(AppResources.GetAppDataFolder(), "Symbols"), category);
+            var folder = SymbolFolder.CategoryFolder(SymbolFolder.UserRoot, category);
             Directory.CreateDirectory(folder);
             var target = Path.Combine(folder, Path.GetFileName(familyFilePath));
             File.Copy(familyFilePath, target, true);
