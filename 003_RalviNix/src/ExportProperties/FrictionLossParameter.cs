@@ -71,7 +71,7 @@ namespace ExportProperties
                 return null;
             }
 
-            // The total coefficient goes into the first constructor argument, which fills
+            // The node's velocity goes into the first constructor argument, which fills
             // Velocity.
             FrictionContext context = new FrictionContext(velocityProvider.GetVelocity(fittingNode) ?? 0.0, length.Value, hydraulicDiameter.Value);
             // The calculator writes its results into the context, and FrictionLoss is read back
