@@ -67,7 +67,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
         /// </summary>
         public static string GetTypeName(Autodesk.Revit.DB.Element element)
         {
-            return element.Document.GetElement(element.GetTypeId())?.Name ?? string.Empty;
+            return RalviNix.SmartAnnotation.Extensions.ReferenceGeometryExtensions.GetTypeName(element);
         }
 
         /// <summary>
