@@ -20,11 +20,9 @@ namespace RalviNix.SmartAnnotation.Validation
 
         public override System.Windows.Controls.ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
-            if (!UnitFormatUtils.TryParse(_units, Spec, value?.ToString(), out var length))
+            if (!UnitFormatUtils.TryParse(_units, Spec, value?.ToString(), out var length) || length < 0)
                 return new System.Windows.Controls.ValidationResult(false, Properties.Resources.InvalidLengthValueMessage);
-            return length < 0
-                ? new System.Windows.Controls.ValidationResult(false, Properties.Resources.InvalidLengthValueMessage)
-                : System.Windows.Controls.ValidationResult.ValidResult;
+            return System.Windows.Controls.ValidationResult.ValidResult;
         }
     }
 }
