@@ -36,10 +36,8 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             var uiDocument = new UIDocument(document) { Application = host.Application };
             uiDocument.Selection.PickedReferences.Add(new Reference(wall));
             host.Application.ActiveUIDocument = uiDocument;
-            string message = null;
-            var result = new CreateElementTag().Execute(new ExternalCommandData { Application = host.Application }, ref message, new ElementSet());
 
-            Assert.Equal(Result.Succeeded, result);
+            Assert.Equal(Result.Succeeded, host.Run(typeof(CreateElementTag).FullName, document));
             var tag = document.Elements.OfType<IndependentTag>().Single();
             Assert.Equal(wall.Id, tag.GetTaggedLocalElementIds().Single());
             Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(15, 10, 0)));
