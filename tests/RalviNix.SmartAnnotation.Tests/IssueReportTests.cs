@@ -16,13 +16,10 @@ namespace RalviNix.SmartAnnotation.Tests
         [Fact]
         public void A_command_error_is_stored_by_the_server()
         {
-            var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            var server = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", bin.Parent.Name, "net48", "Server.exe");
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "issues-" + Guid.NewGuid().ToString("N"))).FullName;
-            using var process = Process.Start(new ProcessStartInfo("mono", $"\"{server}\" 5080 \"{folder}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            using var process = StartServer(5080, folder);
             try
             {
-                process.StandardOutput.ReadLine();
                 var application = new Autodesk.Revit.ApplicationServices.Application { LoginUserId = "user-7", Username = "Ann" };
                 var body = Call("GetEmailBody", application, "RemoveTagsCommand", "request-1", new InvalidOperationException("tag lost"));
                 Call("WriteLogsToApi", "request-1", application.LoginUserId, body);
@@ -37,6 +34,16 @@ namespace RalviNix.SmartAnnotation.Tests
             {
                 process.Kill();
             }
+        }
+
+        /// <summary>stubs/Server on the port, storing in the folder; returned once it listens.</summary>
+        internal static Process StartServer(int port, string folder = ".")
+        {
+            var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var server = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", bin.Parent.Name, "net48", "Server.exe");
+            var process = Process.Start(new ProcessStartInfo("mono", $"\"{server}\" {port} \"{folder}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            process.StandardOutput.ReadLine();
+            return process;
         }
 
         private static object Call(string name, params object[] arguments) =>

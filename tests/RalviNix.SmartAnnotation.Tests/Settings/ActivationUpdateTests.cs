@@ -1,7 +1,5 @@
 using System;
 using System.Configuration;
-using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Autodesk.Revit.UI;
@@ -42,16 +40,11 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var root = Path.GetDirectoryName(typeof(UpdateController).Assembly.Location);
-            while (!Directory.Exists(Path.Combine(root, "stubs")))
-                root = Path.GetDirectoryName(root);
-            var server = Process.Start(new ProcessStartInfo(Path.Combine(root, "stubs/Server/bin/Debug/net48/Server.exe"), port.ToString())
-                { UseShellExecute = false, RedirectStandardOutput = true });
+            var server = IssueReportTests.StartServer(port);
             var config = ConfigurationManager.OpenExeConfiguration(typeof(UpdateController).Assembly.Location);
             var previous = config.AppSettings.Settings["ApiUrl"].Value;
             try
             {
-                server.StandardOutput.ReadLine();
                 config.AppSettings.Settings["ApiUrl"].Value = $"http://127.0.0.1:{port}/";
                 config.Save();
 
