@@ -31,6 +31,7 @@ namespace RalviNix.SmartAnnotation.Views
         private SpotElevationSetting _spotElevationSetting;
         private readonly IList<ElementCategoryModel> _mepCategories;
         private readonly IList<ViewModels.FabricationServiceViewModel> _fabricationServices;
+        private readonly Services.UnitConvertService _unitConvertService;
 
         public TagsSettingUI(Document document, ExternalEventsToolbox eventsToolbox = null)
         {
@@ -42,6 +43,7 @@ namespace RalviNix.SmartAnnotation.Views
             _familyTypesList = familyTypeSettings.GetFamilyTypes();
             _mepCategories = _settingsTemplate.GetMepCategories();
             _fabricationServices = new Services.FabricationServiceFilterService(document).GetFabricationServices();
+            _unitConvertService = new Services.UnitConvertService(document);
             // Subscribes to a static event. This subscription must be removed on closing,
             // otherwise the static event keeps the closed window alive and keeps reloading it.
             SmartAnnotationApplication.OnFiltersChanged += ReloadDataAllTabs;
@@ -129,7 +131,7 @@ namespace RalviNix.SmartAnnotation.Views
             var tagPositionControl = new TagPositionControl(new Autodesk.Revit.UI.UIDocument(_commandDocument), categoryModel,
                 _mepCategories.FirstOrDefault(c => c.Category == categoryModel.ElementCategory && !c.Link)
                 ?? new ElementCategoryModel(categoryModel.ElementCategory, categoryModel.ElementCategory.ToString(), categoryModel.Title, false),
-                new Services.UnitConvertService(_commandDocument), _fabricationServices);
+                _unitConvertService, _fabricationServices);
             var checkBox = new CheckBox
             {
                 Content = string.Empty,
