@@ -22,11 +22,6 @@ namespace RalviNix.SmartAnnotation.Helpers
             return points.Select(ToModel).ToList();
         }
 
-        public static List<XYZModel> ToModel(this IList<XYZ> points)
-        {
-            return points.Select(ToModel).ToList();
-        }
-
         public static BoundingBoxPaddingModel ToModel(this Padding padding)
         {
             return new BoundingBoxPaddingModel(padding.Top, padding.Right, padding.Bottom, padding.Left);
