@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Algorithms.ConvexHull;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.DimensionReference;
 using RalviNix.SmartAnnotation.Models.ElementReference;
@@ -42,13 +43,11 @@ namespace RalviNix.SmartAnnotation.Extensions
         /// </summary>
         internal static IList<ProjectedLine> GetLineVisiblePartsInBoundaryLines(this XYZ start, XYZ end, CurveLoop boundary, View view)
         {
-            var plane = view.CreatePlane();
-            UV To2D(XYZ p) => new UV((p - plane.Origin).DotProduct(plane.XVec), (p - plane.Origin).DotProduct(plane.YVec));
-            XYZ To3D(UV p) => plane.Origin + plane.XVec * p.U + plane.YVec * p.V;
+            var projector = new ConvexHullAlgorithm.PlaneProjector(view.CreatePlane());
 
-            var polygon = boundary.SelectMany(c => c.Tessellate().Take(c.Tessellate().Count - 1)).Select(To2D).ToList();
-            var a = To2D(start);
-            var b = To2D(end);
+            var polygon = boundary.SelectMany(c => c.Tessellate().Take(c.Tessellate().Count - 1)).Select(projector.Project).ToList();
+            var a = projector.Project(start);
+            var b = projector.Project(end);
             var result = new List<ProjectedLine>();
             if (polygon.Count < 3 || a.DistanceTo(b) < Tolerance) return result;
 
@@ -72,7 +71,7 @@ namespace RalviNix.SmartAnnotation.Extensions
                 var from = a + (b - a) * cuts[i];
                 var to = a + (b - a) * cuts[i + 1];
                 if (from.DistanceTo(to) < Tolerance || !IsInside(polygon, from + (to - from) * 0.5)) continue;
-                result.Add(new ProjectedLine(To3D(from), To3D(to)));
+                result.Add(new ProjectedLine(projector.Unproject(from), projector.Unproject(to)));
             }
             return result;
         }
