@@ -24,8 +24,7 @@ namespace RalviNix.SmartAnnotation.Helpers
         /// </summary>
         public static XYZ GetGeometryCenterPointOfElement(Element element)
         {
-            var boundingBox = element.get_BoundingBox(null);
-            return boundingBox == null ? null : (boundingBox.Min + boundingBox.Max) / 2;
+            return element.get_BoundingBox(null)?.Center();
         }
     }
 }
