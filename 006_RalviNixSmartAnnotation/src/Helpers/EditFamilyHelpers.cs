@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models;
 
 namespace RalviNix.SmartAnnotation.Helpers
@@ -12,10 +13,9 @@ namespace RalviNix.SmartAnnotation.Helpers
         /// </summary>
         public static List<ElementTypeModel> GetTypesInCategory(Document document, IEnumerable<BuiltInCategory> categories)
         {
-            var filter = new ElementMulticategoryFilter(categories.ToList());
             return new FilteredElementCollector(document)
                 .WhereElementIsElementType()
-                .WherePasses(filter)
+                .OfCategories(categories.ToArray())
                 .Cast<ElementType>()
                 .Select(t => new ElementTypeModel(t))
                 .ToList();
@@ -26,10 +26,9 @@ namespace RalviNix.SmartAnnotation.Helpers
         /// </summary>
         public static IEnumerable<Element> GetElementsInCategory(Document document, IEnumerable<BuiltInCategory> categories)
         {
-            var filter = new ElementMulticategoryFilter(categories.ToList());
             return new FilteredElementCollector(document)
                 .WhereElementIsNotElementType()
-                .WherePasses(filter)
+                .OfCategories(categories.ToArray())
                 .ToElements();
         }
     }
