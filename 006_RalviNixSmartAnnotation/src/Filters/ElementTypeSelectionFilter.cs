@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Models;
 
 namespace RalviNix.SmartAnnotation.Filters
@@ -34,7 +35,7 @@ namespace RalviNix.SmartAnnotation.Filters
                 var objectType = _link ? ObjectType.LinkedElement : ObjectType.Element;
                 var references = _uiDocument.Selection.PickObjects(objectType, new CategoryFilter(document, elementCategory, _link));
                 return references
-                    .Select(r => GetElement(document, r))
+                    .Select(r => document.GetLinkElement(r.ToLinkElementId()))
                     .Where(e => e != null)
                     .Select(e => e.Document.GetElement(e.GetTypeId()) as ElementType)
                     .Where(t => t != null)
@@ -50,13 +51,6 @@ namespace RalviNix.SmartAnnotation.Filters
             {
                 SelectionEnded?.Invoke();
             }
-        }
-
-        private static Element GetElement(Document document, Reference reference)
-        {
-            if (reference.LinkedElementId == ElementId.InvalidElementId) return document.GetElement(reference);
-            var link = document.GetElement(reference.ElementId) as RevitLinkInstance;
-            return link?.GetLinkDocument()?.GetElement(reference.LinkedElementId);
         }
 
         private class CategoryFilter : ISelectionFilter
@@ -79,7 +73,7 @@ namespace RalviNix.SmartAnnotation.Filters
 
             public bool AllowReference(Reference reference, XYZ position)
             {
-                return _link && GetElement(_document, reference)?.Category?.BuiltInCategory == _category;
+                return _link && _document.GetLinkElement(reference.ToLinkElementId())?.Category?.BuiltInCategory == _category;
             }
         }
     }
