@@ -5,7 +5,6 @@ namespace Autodesk.Revit.ApplicationServices
 {
     public class Application
     {
-        public string VersionNumber { get; set; } = "2024";
         public string VersionName { get; set; } = "Autodesk Revit 2024";
         public string Username { get; set; } = Environment.UserName;
         public double ShortCurveTolerance { get; set; } = 0.00256;

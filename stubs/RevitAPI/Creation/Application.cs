@@ -5,8 +5,6 @@ namespace Autodesk.Revit.Creation
 {
     public class Application
     {
-        public CategorySet NewCategorySet() => new CategorySet();
-
         public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
     }
 }

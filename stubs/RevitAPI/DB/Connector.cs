@@ -27,7 +27,6 @@ namespace Autodesk.Revit.DB
         public DuctSystemType DuctSystemType { get; set; } = DuctSystemType.UndefinedSystemType;
         public PipeSystemType PipeSystemType { get; set; } = PipeSystemType.UndefinedSystemType;
         public double Flow { get; set; }
-        public Transform CoordinateSystem { get; set; } = Transform.Identity;
         public ConnectorSet AllRefs => new ConnectorSet(_refs);
         public bool IsConnected => _refs.Count > 0;
         public ConnectorManager ConnectorManager => (Owner as MEPCurve)?.ConnectorManager ?? (Owner as FamilyInstance)?.MEPModel?.ConnectorManager
@@ -38,13 +37,5 @@ namespace Autodesk.Revit.DB
             if (!_refs.Contains(connector)) _refs.Add(connector);
             if (!connector._refs.Contains(this)) connector._refs.Add(this);
         }
-
-        public void DisconnectFrom(Connector connector)
-        {
-            _refs.Remove(connector);
-            connector._refs.Remove(this);
-        }
-
-        public bool IsConnectedTo(Connector connector) => _refs.Contains(connector);
     }
 }

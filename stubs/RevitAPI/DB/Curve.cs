@@ -13,7 +13,6 @@ namespace Autodesk.Revit.DB
         public abstract XYZ PointAt(double rawParameter);
         public abstract XYZ TangentAt(double rawParameter);
         public abstract double Length { get; }
-        public double ApproximateLength => Length;
 
         public double GetEndParameter(int index) => index == 0 ? StartParameter : EndParameter;
 
@@ -23,9 +22,6 @@ namespace Autodesk.Revit.DB
 
         public double ComputeRawParameter(double normalizedParameter) =>
             StartParameter + normalizedParameter * (EndParameter - StartParameter);
-
-        public double ComputeNormalizedParameter(double rawParameter) =>
-            (rawParameter - StartParameter) / (EndParameter - StartParameter);
 
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? ComputeRawParameter(parameter) : parameter);
@@ -83,8 +79,6 @@ namespace Autodesk.Revit.DB
             EndParameter = endParameter;
             IsBound = true;
         }
-
-        public virtual void MakeUnbound() => IsBound = false;
 
         public abstract Curve CreateTransformed(Transform transform);
 

@@ -22,8 +22,6 @@ namespace Autodesk.Revit.DB
         public bool IsOpen() => _curves.Count == 0
             || !_curves[_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(_curves[0].GetEndPoint(0));
 
-        public double GetExactLength() => _curves.Sum(c => c.Length);
-
         public IEnumerator<Curve> GetEnumerator() => _curves.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

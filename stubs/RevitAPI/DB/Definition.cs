@@ -12,7 +12,6 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
         public ForgeTypeId DataType { get; set; }
         public ForgeTypeId GetDataType() => DataType;
-        public ForgeTypeId GetGroupTypeId() => new ForgeTypeId();
 
         public bool IsValidObject => true;
     }

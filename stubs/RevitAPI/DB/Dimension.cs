@@ -21,7 +21,6 @@ namespace Autodesk.Revit.DB
         public View View => Document?.GetElement(OwnerViewId) as View;
         public DimensionType DimensionType => Document?.GetElement(TypeId) as DimensionType;
         public DimensionShape DimensionShape { get; set; } = DimensionShape.Linear;
-        public bool IsTextPositionAdjustable() => true;
         public bool IsValid => true;
     }
 }

@@ -13,6 +13,5 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; set; } = XYZ.Zero;
         public XYZ TextPosition { get; set; } = XYZ.Zero;
         public XYZ LeaderEndPosition { get; set; } = XYZ.Zero;
-        public bool IsTextPositionAdjustable() => true;
     }
 }

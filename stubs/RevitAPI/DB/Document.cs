@@ -54,7 +54,6 @@ namespace Autodesk.Revit.DB
         public bool IsModifiable { get; set; } = true;
         public bool IsReadOnly { get; set; }
         public bool IsLinked { get; set; }
-        public bool IsWorkshared { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; set; }
         public ProjectInfo ProjectInformation { get; set; }
         public Units Units { get; set; } = new Units(UnitSystem.Metric);

@@ -10,7 +10,6 @@ namespace Autodesk.Revit.DB
 
         public Curve Curve { get; }
         public Reference Reference { get; set; }
-        public double ApproximateLength => Curve.Length;
 
         public Curve AsCurve() => Curve;
         public IList<XYZ> Tessellate() => Curve.Tessellate();

@@ -13,7 +13,6 @@ namespace Autodesk.Revit.DB
         private readonly List<Parameter> _parameters = new List<Parameter>();
 
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
-        public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
         public ElementId GroupId { get; set; } = ElementId.InvalidElementId;
         public ElementId AssemblyInstanceId { get; set; } = ElementId.InvalidElementId;
@@ -66,8 +65,6 @@ namespace Autodesk.Revit.DB
             _entities.TryGetValue(schema.GUID, out var entity) ? entity : new Autodesk.Revit.DB.ExtensibleStorage.Entity();
 
         public void SetEntity(Autodesk.Revit.DB.ExtensibleStorage.Entity entity) => _entities[entity.Schema.GUID] = entity;
-
-        public bool DeleteEntity(Autodesk.Revit.DB.ExtensibleStorage.Schema schema) => _entities.Remove(schema.GUID);
 
         /// <summary>Geometry objects by stable reference (host and tests build models with it).</summary>
         public Dictionary<string, GeometryObject> ReferencedGeometry { get; } = new Dictionary<string, GeometryObject>();

@@ -13,7 +13,6 @@ namespace Autodesk.Revit.DB
         public Guid GUID { get; set; }
         public string Description { get; set; } = string.Empty;
         public bool Visible { get; set; } = true;
-        public bool UserModifiable { get; set; } = true;
         public bool HideWhenNoValue { get; set; }
     }
 }

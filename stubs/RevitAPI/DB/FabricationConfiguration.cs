@@ -9,7 +9,5 @@ namespace Autodesk.Revit.DB
         /// <summary>Gives a document its configuration (host and tests build models with it).</summary>
         public static void SetFabricationConfiguration(Document document, FabricationConfiguration configuration) => Configurations[document] = configuration;
         public IList<FabricationService> GetAllLoadedServices() => Services;
-        public IList<FabricationService> GetAllServices() => Services;
-        public FabricationService GetService(int serviceId) => Services.FirstOrDefault(s => s.ServiceId == serviceId);
     }
 }

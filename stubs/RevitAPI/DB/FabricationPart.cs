@@ -14,9 +14,6 @@ namespace Autodesk.Revit.DB
         public Dictionary<FabricationDimensionDefinition, double> DimensionValues { get; } = new Dictionary<FabricationDimensionDefinition, double>();
         public IList<FabricationDimensionDefinition> GetDimensions() => DimensionValues.Keys.ToList();
         public double GetDimensionValue(FabricationDimensionDefinition dimension) => DimensionValues.TryGetValue(dimension, out var value) ? value : 0;
-        public bool IsAHanger() => Category?.BuiltInCategory == BuiltInCategory.OST_FabricationHangers;
-        public int ItemCustomId { get; set; }
-        public string ProductName { get; set; } = string.Empty;
         public bool IsAStraight() => Location is LocationCurve;
         public bool IsTap { get; set; }
         public bool IsATap() => IsTap;

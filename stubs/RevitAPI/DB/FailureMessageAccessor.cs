@@ -12,8 +12,6 @@ namespace Autodesk.Revit.DB
         public string Description { get; }
         public List<ElementId> FailingElementIds { get; } = new List<ElementId>();
         public FailureSeverity GetSeverity() => Severity;
-        public string GetDescriptionText() => Description;
         public ICollection<ElementId> GetFailingElementIds() => FailingElementIds;
-        public bool HasResolutions() => true;
     }
 }

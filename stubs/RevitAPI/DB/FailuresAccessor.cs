@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
         public List<FailureMessageAccessor> Messages { get; } = new List<FailureMessageAccessor>();
         public IList<FailureMessageAccessor> GetFailureMessages() => Messages;
         public void DeleteWarning(FailureMessageAccessor failure) => Messages.Remove(failure);
-        public void DeleteAllWarnings() => Messages.RemoveAll(m => m.GetSeverity() == FailureSeverity.Warning);
         public void ResolveFailure(FailureMessageAccessor failure) => Messages.Remove(failure);
         public FailureSeverity GetSeverity() => Messages.Count == 0 ? FailureSeverity.None : Messages.Max(m => m.GetSeverity());
     }

@@ -14,7 +14,6 @@ namespace Autodesk.Revit.DB
         public MEPModel MEPModel { get; set; }
         public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
-        public bool Mirrored { get; set; }
         public List<ElementId> SubComponentIds { get; } = new List<ElementId>();
         public ICollection<ElementId> GetSubComponentIds() => SubComponentIds;
         public Transform GetTransform()

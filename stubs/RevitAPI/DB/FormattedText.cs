@@ -10,7 +10,6 @@ namespace Autodesk.Revit.DB
         public string Text { get; private set; }
         public bool AllCaps { get; private set; }
         public string GetPlainText() => Text;
-        public void SetPlainText(string text) => Text = text;
         public FormatStatus GetAllCapsStatus() => AllCaps ? FormatStatus.All : FormatStatus.None;
         public void SetAllCapsStatus(bool allCaps) => AllCaps = allCaps;
     }

@@ -5,13 +5,7 @@ namespace Autodesk.Revit.DB
     {
         public string FilePath { get; set; }
         public ImageFileType HLRandWFViewsFileType { get; set; }
-        public ImageFileType ShadowViewsFileType { get; set; }
         public ExportRange ExportRange { get; set; }
         public int PixelSize { get; set; }
-        public ZoomFitType ZoomType { get; set; }
-        public FitDirectionType FitDirection { get; set; }
-        public ImageResolution ImageResolution { get; set; }
-        public bool ShouldCreateWebSite { get; set; }
-        public IList<ElementId> GetViewsAndSheets() => new List<ElementId>();
     }
 }

@@ -8,8 +8,6 @@ namespace Autodesk.Revit.DB
         public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Free;
         public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
         public double RotationAngle { get; set; }
-        public bool IsMaterialTag { get; set; }
-        public bool IsMulticategoryTag { get; set; }
         public bool IsOrphaned => TaggedReferences.Count == 0;
         public string TagText { get; set; } = string.Empty;
         public List<LinkElementId> TaggedIds { get; } = new List<LinkElementId>();
@@ -18,7 +16,6 @@ namespace Autodesk.Revit.DB
         public Dictionary<string, XYZ> LeaderElbows { get; } = new Dictionary<string, XYZ>();
         public ICollection<LinkElementId> GetTaggedElementIds() => TaggedIds;
         public ICollection<ElementId> GetTaggedLocalElementIds() => TaggedIds.Select(id => id.HostElementId).ToList();
-        public ISet<Element> GetTaggedLocalElements() => new HashSet<Element>(GetTaggedLocalElementIds().Select(id => Document.GetElement(id)).Where(e => e != null));
         public IList<Reference> GetTaggedReferences() => TaggedReferences;
         public XYZ GetLeaderEnd(Reference reference) => LeaderEnds.TryGetValue(reference.ConvertToStableRepresentation(Document), out var end) ? end : TagHeadPosition;
         public void SetLeaderEnd(Reference reference, XYZ point) => LeaderEnds[reference.ConvertToStableRepresentation(Document)] = point;

@@ -9,7 +9,6 @@ namespace Autodesk.Revit.DB
 
         public int Size => _items.Count;
         public bool IsEmpty => _items.Count == 0;
-        public IntersectionResult this[int index] => _items[index];
         public void Append(IntersectionResult item) => _items.Add(item);
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }

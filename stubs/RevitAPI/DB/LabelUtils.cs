@@ -6,8 +6,6 @@ namespace Autodesk.Revit.DB
         public static string GetLabelForSymbol(ForgeTypeId symbolTypeId) => symbolTypeId?.TypeId ?? string.Empty;
         public static string GetLabelFor(BuiltInCategory category) => category.ToString().Replace("OST_", string.Empty);
         public static string GetLabelFor(BuiltInParameter parameter) => parameter.ToString();
-        public static string GetLabelForUnit(ForgeTypeId unitTypeId) => unitTypeId?.TypeId ?? string.Empty;
-        public static string GetLabelForSpec(ForgeTypeId specTypeId) => specTypeId?.TypeId ?? string.Empty;
         public static string GetLabelFor(ForgeTypeId typeId) => typeId?.TypeId ?? string.Empty;
         public static string GetLabelFor(DisplayUnitType displayUnit) => displayUnit.ToUnitTypeId().TypeId;
         public static string GetSymbol(ForgeTypeId unitTypeId)

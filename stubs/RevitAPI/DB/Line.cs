@@ -43,13 +43,6 @@ namespace Autodesk.Revit.DB
 
         public override bool IsInside(double parameter) => !IsBound || base.IsInside(parameter);
 
-        public override void MakeUnbound()
-        {
-            base.MakeUnbound();
-            StartParameter = double.NegativeInfinity;
-            EndParameter = double.PositiveInfinity;
-        }
-
         public override Curve CreateTransformed(Transform transform) => IsBound
             ? CreateBound(transform.OfPoint(GetEndPoint(0)), transform.OfPoint(GetEndPoint(1)))
             : CreateUnbound(transform.OfPoint(Origin), transform.OfVector(Direction));

@@ -11,6 +11,5 @@ namespace Autodesk.Revit.DB
         public Document Document { get; }
         public Transform Transform { get; }
         public Transform GetTransform() => Transform;
-        public Document GetDocument() => Document;
     }
 }

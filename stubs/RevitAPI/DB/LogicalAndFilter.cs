@@ -4,7 +4,6 @@ namespace Autodesk.Revit.DB
     public class LogicalAndFilter : ElementFilter
     {
         private readonly IList<ElementFilter> _filters;
-        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) : this(new List<ElementFilter> { filter1, filter2 }) { }
         public LogicalAndFilter(IList<ElementFilter> filters)
         {
             _filters = filters;

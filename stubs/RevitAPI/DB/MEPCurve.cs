@@ -10,7 +10,6 @@ namespace Autodesk.Revit.DB
 
         public ConnectorManager ConnectorManager { get; }
         public MEPSystem MEPSystem { get; set; }
-        public Level ReferenceLevel { get; set; }
         public double Diameter { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }

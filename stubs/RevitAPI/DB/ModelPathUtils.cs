@@ -3,9 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public static class ModelPathUtils
     {
-        public static string ConvertModelPathToUserVisiblePath(ModelPath path) => path.Path;
-        public static ModelPath ConvertUserVisiblePathToModelPath(string path) => new ModelPath(path);
-
         public static ModelPath ConvertCloudGUIDsToCloudPath(string region, Guid projectGuid, Guid modelGuid) =>
             new ModelPath($"cloud://{region}/{projectGuid}/{modelGuid}") { Region = region, ProjectGuid = projectGuid, ModelGuid = modelGuid };
     }

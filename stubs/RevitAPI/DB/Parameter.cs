@@ -54,22 +54,6 @@ namespace Autodesk.Revit.DB
         public bool Set(string value) => SetValue(value, StorageType.String);
         public bool Set(ElementId value) => SetValue(value, StorageType.ElementId);
 
-        public bool SetValueString(string value)
-        {
-            var culture = System.Globalization.CultureInfo.InvariantCulture;
-            switch (StorageType)
-            {
-                case StorageType.String:
-                    return SetValue(value, StorageType.String);
-                case StorageType.Double:
-                    return double.TryParse(value, System.Globalization.NumberStyles.Float, culture, out var number) && SetValue(number, StorageType.Double);
-                case StorageType.Integer:
-                    return int.TryParse(value, System.Globalization.NumberStyles.Integer, culture, out var integer) && SetValue(integer, StorageType.Integer);
-                default:
-                    return false;
-            }
-        }
-
         /// <summary>Unit the value is shown in.</summary>
         public ForgeTypeId DisplayUnit { get; set; } = UnitTypeId.General;
 

@@ -19,13 +19,6 @@ namespace Autodesk.Revit.DB
         public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY) =>
             new Plane(origin, basisX.Normalize(), basisY.Normalize(), basisX.CrossProduct(basisY).Normalize());
 
-        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
-        {
-            var n = normal.Normalize();
-            var x = Math.Abs(n.Z) < 0.9 ? XYZ.BasisZ.CrossProduct(n).Normalize() : XYZ.BasisX.CrossProduct(n).Normalize();
-            return new Plane(origin, x, n.CrossProduct(x), n);
-        }
-
         public void Project(XYZ point, out UV uv, out double distance)
         {
             var v = point.Subtract(Origin);

@@ -8,7 +8,6 @@ namespace Autodesk.Revit.DB
             Coordinates = coordinates;
         }
         public IList<XYZ> Coordinates { get; }
-        public int NumberOfCoordinates => Coordinates.Count;
         public IList<XYZ> GetCoordinates() => Coordinates;
     }
 }

@@ -35,9 +35,6 @@ namespace Autodesk.Revit.DB
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
             new Reference(null) { ElementId = linkInstance.Id, LinkedElementId = ElementId, GlobalPoint = GlobalPoint };
 
-        public Reference CreateReferenceInLink() =>
-            new Reference(null) { ElementId = LinkedElementId, GlobalPoint = GlobalPoint };
-
         public bool EqualTo(Reference other) => other != null && other.ElementId == ElementId
             && other.LinkedElementId == LinkedElementId && other.StableRepresentation == StableRepresentation;
     }

@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
         public FaceArray Faces { get; } = new FaceArray();
         public EdgeArray Edges { get; } = new EdgeArray();
         public double Volume { get; set; }
-        public double SurfaceArea { get; set; }
 
         public BoundingBoxXYZ BoundingBox { get; set; } = new BoundingBoxXYZ();
         public BoundingBoxXYZ GetBoundingBox() => BoundingBox;

@@ -3,7 +3,5 @@ namespace Autodesk.Revit.DB
 {
     public class SpatialElementBoundaryOptions
     {
-        public SpatialElementBoundaryLocation SpatialElementBoundaryLocation { get; set; }
-        public bool StoreFreeBoundaryFaces { get; set; }
     }
 }

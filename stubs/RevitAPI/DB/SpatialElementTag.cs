@@ -9,7 +9,6 @@ namespace Autodesk.Revit.DB
         public XYZ LeaderElbow { get; set; } = XYZ.Zero;
         public SpatialElementTagOrientation TagOrientation { get; set; }
         public bool IsOrphaned { get; set; }
-        public bool IsTaggingLink { get; set; }
 
         public double RotationAngle { get; set; }
         public View View => Document?.GetElement(OwnerViewId) as View;

@@ -4,8 +4,6 @@ namespace Autodesk.Revit.DB
     public class TextNote : TextElement
     {
         public TextNoteType TextNoteType => Document?.GetElement(TypeId) as TextNoteType;
-        public IList<Leader> Leaders { get; } = new List<Leader>();
-        public IList<Leader> GetLeaders() => Leaders;
         public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, ElementId typeId) =>
             document.Add(new TextNote { OwnerViewId = viewId, Coord = position, Text = text, Name = text, TypeId = typeId, Category = new Category(BuiltInCategory.OST_TextNotes) });
 

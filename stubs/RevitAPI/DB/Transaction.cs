@@ -13,8 +13,6 @@ namespace Autodesk.Revit.DB
         public string Name { get; set; }
         public TransactionStatus Status { get; private set; } = TransactionStatus.Uninitialized;
         public bool IsValidObject => true;
-        public bool HasStarted() => Status == TransactionStatus.Started;
-        public bool HasEnded() => Status == TransactionStatus.Committed || Status == TransactionStatus.RolledBack;
         public TransactionStatus Start()
         {
             Document.Transactions.Add(this);
@@ -36,11 +34,8 @@ namespace Autodesk.Revit.DB
             Document.Record($"Transaction rolled back: {Name}");
             return Status = TransactionStatus.RolledBack;
         }
-        public TransactionStatus GetStatus() => Status;
         public string GetName() => Name;
-        public void SetName(string name) => Name = name;
         public FailureHandlingOptions GetFailureHandlingOptions() => _failureHandlingOptions;
-        public void SetFailureHandlingOptions(FailureHandlingOptions options) => _failureHandlingOptions = options;
         public void Dispose()
         {
             if (Status == TransactionStatus.Started)

@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
         public Document Document { get; }
         public string Name { get; set; }
         public TransactionStatus Status { get; private set; } = TransactionStatus.Uninitialized;
-        public bool HasStarted() => Status == TransactionStatus.Started;
         public TransactionStatus Start()
         {
             Document.Record($"Transaction group started: {Name}");
@@ -37,7 +36,6 @@ namespace Autodesk.Revit.DB
             Document.Record($"Transaction group rolled back: {Name}");
             return Status = TransactionStatus.RolledBack;
         }
-        public TransactionStatus GetStatus() => Status;
         public void Dispose()
         {
             if (Status == TransactionStatus.Started)

@@ -29,9 +29,6 @@ namespace Autodesk.Revit.DB
         public bool IsIdentity => Origin.IsZeroLength() && BasisX.IsAlmostEqualTo(XYZ.BasisX)
             && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
 
-        public bool IsTranslation => BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY)
-            && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
-
         public double Determinant => BasisX.TripleProduct(BasisY, BasisZ);
 
         public XYZ OfVector(XYZ vector) =>

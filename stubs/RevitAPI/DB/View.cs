@@ -14,9 +14,7 @@ namespace Autodesk.Revit.DB
         public bool CropBoxVisible { get; set; }
         public bool IsTemplate { get; set; }
         public ViewDiscipline Discipline { get; set; } = ViewDiscipline.Coordination;
-        public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
         public Level GenLevel { get; set; }
-        public SketchPlane SketchPlane { get; set; }
         public Dictionary<ElementId, OverrideGraphicSettings> Overrides { get; } = new Dictionary<ElementId, OverrideGraphicSettings>();
         public OverrideGraphicSettings GetElementOverrides(ElementId elementId) => Overrides.TryGetValue(elementId, out var settings) ? settings : new OverrideGraphicSettings();
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings) => Overrides[elementId] = overrideGraphicSettings;

@@ -8,7 +8,6 @@ namespace Autodesk.Revit.DB
         {
             _view = view;
         }
-        public bool ShapeSet => false;
         public bool Split => false;
         public IList<CurveLoop> GetCropShape()
         {
@@ -20,7 +19,6 @@ namespace Autodesk.Revit.DB
                 loop.Append(Line.CreateBound(corners[i], corners[(i + 1) % 4]));
             return new List<CurveLoop> { loop };
         }
-        public IList<CurveLoop> GetAnnotationCropShape() => GetCropShape();
 
         public double TopAnnotationCropOffset { get; set; }
         public double BottomAnnotationCropOffset { get; set; }

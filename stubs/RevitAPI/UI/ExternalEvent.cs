@@ -10,7 +10,6 @@ namespace Autodesk.Revit.UI
         }
         /// <summary>The application handed to handlers (the host sets it).</summary>
         public static UIApplication Application { get; set; }
-        public bool IsPending => false;
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
         public ExternalEventRequest Raise()
         {

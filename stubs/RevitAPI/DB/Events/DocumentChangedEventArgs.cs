@@ -16,11 +16,8 @@ namespace Autodesk.Revit.DB.Events
         public ICollection<ElementId> Modified { get; }
         public ICollection<ElementId> Deleted { get; }
 
-        public Document GetDocument() => Document;
         public ICollection<ElementId> GetAddedElementIds() => Added;
         public ICollection<ElementId> GetModifiedElementIds() => Modified;
-        public ICollection<ElementId> GetDeletedElementIds() => Deleted;
-        public IList<string> GetTransactionNames() => new List<string>();
         public ICollection<ElementId> GetAddedElementIds(ElementFilter filter) => Added.Where(id => filter.PassesFilter(Document.GetElement(id))).ToList();
         public ICollection<ElementId> GetModifiedElementIds(ElementFilter filter) => Modified.Where(id => filter.PassesFilter(Document.GetElement(id))).ToList();
     }

@@ -3,6 +3,5 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public class FieldBuilder
     {
-        public FieldBuilder SetDocumentation(string documentation) => this;
     }
 }

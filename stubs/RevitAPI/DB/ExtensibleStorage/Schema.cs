@@ -19,6 +19,5 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public static IList<Schema> ListSchemas() => Registered.ToList();
         public static Schema Lookup(Guid guid) => Registered.FirstOrDefault(s => s.GUID == guid);
         public Field GetField(string fieldName) => Fields.FirstOrDefault(f => f.FieldName == fieldName);
-        public IList<Field> ListFields() => Fields;
     }
 }

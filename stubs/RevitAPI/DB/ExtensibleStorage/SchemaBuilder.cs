@@ -15,9 +15,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             _name = schemaName;
             return this;
         }
-        public SchemaBuilder SetReadAccessLevel(AccessLevel accessLevel) => this;
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel accessLevel) => this;
-        public SchemaBuilder SetVendorId(string vendorId) => this;
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType)
         {
             _fields.Add(new Field(fieldName, fieldType));
