@@ -133,7 +133,7 @@ namespace Autodesk.Revit.DB
             var overlaps = new List<CurveOverlapPoint>();
             if (array != null)
                 foreach (IntersectionResult item in array)
-                    overlaps.Add(new CurveOverlapPoint(item.XYZPoint, item.Parameter, curve.Project(item.XYZPoint).Parameter));
+                    overlaps.Add(new CurveOverlapPoint(item.XYZPoint));
             return new CurveIntersectResult(result, overlaps);
         }
     }

@@ -20,7 +20,7 @@ namespace Autodesk.Revit.DB
                 if (parts[0] == "GROUP" && parts.Length >= 3)
                     groups[parts[1]] = file.Groups.AddGroup(parts[2]);
                 else if (parts[0] == "PARAM" && parts.Length >= 6 && groups.TryGetValue(parts[5], out var group))
-                    group.Definitions.AddLoaded(new ExternalDefinition(parts[2], new Guid(parts[1]), new ForgeTypeId(parts[3]), group));
+                    group.Definitions.AddLoaded(new ExternalDefinition(parts[2], new Guid(parts[1]), new ForgeTypeId(parts[3])));
             }
             return file;
         }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
         internal DefinitionGroup(string name, DefinitionFile file)
         {
             Name = name;
-            Definitions = new Definitions(this, file);
+            Definitions = new Definitions(file);
         }
         public string Name { get; }
         public Definitions Definitions { get; }

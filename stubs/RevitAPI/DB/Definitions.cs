@@ -5,12 +5,10 @@ namespace Autodesk.Revit.DB
 {
     public class Definitions : IEnumerable<Definition>
     {
-        private readonly DefinitionGroup _group;
         private readonly DefinitionFile _file;
         private readonly List<Definition> _items = new List<Definition>();
-        internal Definitions(DefinitionGroup group, DefinitionFile file)
+        internal Definitions(DefinitionFile file)
         {
-            _group = group;
             _file = file;
         }
         public int Size => _items.Count;
@@ -18,7 +16,7 @@ namespace Autodesk.Revit.DB
         internal void AddLoaded(Definition definition) => _items.Add(definition);
         public Definition Create(ExternalDefinitionCreationOptions options)
         {
-            var definition = new ExternalDefinition(options.Name, options.GUID == Guid.Empty ? Guid.NewGuid() : options.GUID, options.Type, _group) { Description = options.Description, Visible = options.Visible };
+            var definition = new ExternalDefinition(options.Name, options.GUID == Guid.Empty ? Guid.NewGuid() : options.GUID, options.Type) { Description = options.Description, Visible = options.Visible };
             _items.Add(definition);
             _file.Save();
             return definition;

@@ -3,13 +3,11 @@ namespace Autodesk.Revit.DB
 {
     public class ExternalDefinition : Definition
     {
-        public ExternalDefinition(string name, Guid guid, ForgeTypeId dataType, DefinitionGroup ownerGroup) : base(name, dataType)
+        public ExternalDefinition(string name, Guid guid, ForgeTypeId dataType) : base(name, dataType)
         {
             GUID = guid;
-            OwnerGroup = ownerGroup;
         }
         public Guid GUID { get; }
-        public DefinitionGroup OwnerGroup { get; }
         public string Description { get; set; } = string.Empty;
         public bool Visible { get; set; } = true;
     }

@@ -3,6 +3,5 @@ namespace Autodesk.Revit.DB
 {
     public class RenderNode
     {
-        public string NodeName { get; set; } = string.Empty;
     }
 }

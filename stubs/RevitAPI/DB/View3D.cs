@@ -11,13 +11,8 @@ namespace Autodesk.Revit.DB
         }
 
         public bool IsPerspective { get; set; }
-        public bool IsSectionBoxActive { get; set; }
 
-        public void SetSectionBox(BoundingBoxXYZ box)
-        {
-            _sectionBox = box;
-            IsSectionBoxActive = true;
-        }
+        public void SetSectionBox(BoundingBoxXYZ box) => _sectionBox = box;
 
         public BoundingBoxXYZ GetSectionBox() => _sectionBox;
     }

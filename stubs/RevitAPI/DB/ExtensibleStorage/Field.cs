@@ -3,13 +3,11 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public class Field
     {
-        internal Field(string fieldName, Type valueType)
+        internal Field(string fieldName)
         {
             FieldName = fieldName;
-            ValueType = valueType;
         }
         public string FieldName { get; }
-        public Type ValueType { get; }
         public Schema Schema { get; internal set; }
     }
 }

@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType)
         {
-            _fields.Add(new Field(fieldName, fieldType));
+            _fields.Add(new Field(fieldName));
             return new FieldBuilder();
         }
         public Schema Finish() => new Schema(_guid, _name, _fields);
