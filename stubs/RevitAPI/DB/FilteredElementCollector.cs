@@ -28,9 +28,9 @@ namespace Autodesk.Revit.DB
             return this;
         }
         
-        public FilteredElementCollector OfClass(Type type) => Where(type.IsInstanceOfType);
-        public FilteredElementCollector OfCategory(BuiltInCategory category) => Where(e => e.Category?.BuiltInCategory == category);
-        public FilteredElementCollector OfCategoryId(ElementId categoryId) => Where(e => e.Category?.Id == categoryId);
+        public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
+        public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
+        public FilteredElementCollector OfCategoryId(ElementId categoryId) => WherePasses(new ElementCategoryFilter(categoryId));
         public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
         public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
         public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesFilter);
@@ -48,6 +48,6 @@ namespace Autodesk.Revit.DB
             _elements = link?.GetLinkDocument()?.Elements.Where(e => !(e is View) && !e.ViewSpecific).ToList() ?? new List<Element>();
         }
 
-        public FilteredElementCollector OfCategories(ICollection<BuiltInCategory> categories) => Where(e => e.Category != null && categories.Contains(e.Category.BuiltInCategory));
+        public FilteredElementCollector OfCategories(ICollection<BuiltInCategory> categories) => WherePasses(new ElementMulticategoryFilter(categories));
     }
 }
