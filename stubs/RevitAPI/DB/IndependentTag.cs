@@ -10,12 +10,13 @@ namespace Autodesk.Revit.DB
         public double RotationAngle { get; set; }
         public bool IsOrphaned => TaggedReferences.Count == 0;
         public string TagText { get; set; } = string.Empty;
-        public List<LinkElementId> TaggedIds { get; } = new List<LinkElementId>();
         public List<Reference> TaggedReferences { get; } = new List<Reference>();
         public Dictionary<string, XYZ> LeaderEnds { get; } = new Dictionary<string, XYZ>();
         public Dictionary<string, XYZ> LeaderElbows { get; } = new Dictionary<string, XYZ>();
-        public ICollection<LinkElementId> GetTaggedElementIds() => TaggedIds;
-        public ICollection<ElementId> GetTaggedLocalElementIds() => TaggedIds.Select(id => id.HostElementId).ToList();
+        public ICollection<LinkElementId> GetTaggedElementIds() => TaggedReferences.Select(r => r.LinkedElementId != ElementId.InvalidElementId
+            ? new LinkElementId(r.ElementId, r.LinkedElementId)
+            : new LinkElementId(r.ElementId)).ToList();
+        public ICollection<ElementId> GetTaggedLocalElementIds() => GetTaggedElementIds().Select(id => id.HostElementId).ToList();
         public IList<Reference> GetTaggedReferences() => TaggedReferences;
         public XYZ GetLeaderEnd(Reference reference) => LeaderEnds.TryGetValue(reference.ConvertToStableRepresentation(Document), out var end) ? end : TagHeadPosition;
         public void SetLeaderEnd(Reference reference, XYZ point) => LeaderEnds[reference.ConvertToStableRepresentation(Document)] = point;
@@ -31,16 +32,13 @@ namespace Autodesk.Revit.DB
             // The tag's category is the tag category of the tagged element's (OST_PipeCurves: OST_PipeTags), else the element's.
             tag.Category = tagged?.Category != null && Enum.TryParse(tagged.Category.BuiltInCategory.ToString().Replace("Curves", string.Empty) + "Tags", out BuiltInCategory tagCategory) ? new Category(tagCategory) : tagged?.Category;
             tag.TaggedReferences.Add(referenceToTag);
-            tag.TaggedIds.Add(referenceToTag.LinkedElementId != ElementId.InvalidElementId
-                ? new LinkElementId(referenceToTag.ElementId, referenceToTag.LinkedElementId)
-                : new LinkElementId(referenceToTag.ElementId));
             return tag;
         }
         public static IndependentTag Create(Document document, ElementId ownerViewId, Reference referenceToTag, bool addLeader, TagMode tagMode, TagOrientation tagOrientation, XYZ pnt) =>
             Create(document, ElementId.InvalidElementId, ownerViewId, referenceToTag, addLeader, tagOrientation, pnt);
 
         public ElementId TaggedLocalElementId => GetTaggedLocalElementIds().FirstOrDefault() ?? ElementId.InvalidElementId;
-        public LinkElementId TaggedElementId => TaggedIds.FirstOrDefault();
+        public LinkElementId TaggedElementId => GetTaggedElementIds().FirstOrDefault();
         public XYZ LeaderEnd { get => TaggedReferences.Count > 0 ? GetLeaderEnd(TaggedReferences[0]) : TagHeadPosition; set { if (TaggedReferences.Count > 0) SetLeaderEnd(TaggedReferences[0], value); } }
         public XYZ LeaderElbow { get => GetLeaderElbow(); set { if (TaggedReferences.Count > 0) SetLeaderElbow(TaggedReferences[0], value); } }
         public XYZ GetLeaderElbow() => TaggedReferences.Count > 0 ? GetLeaderElbow(TaggedReferences[0]) : TagHeadPosition;
