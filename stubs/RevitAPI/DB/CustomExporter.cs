@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
             {
                 foreach (var element in new FilteredElementCollector(_document, view.Id).WhereElementIsNotElementType().ToElements())
                 {
-                    if (view.IsolatedIds.Count > 0 && !view.IsolatedIds.Contains(element.Id))
+                    if (element.IsHidden(view))
                         continue;
                     if (_context.IsCanceled())
                         break;
