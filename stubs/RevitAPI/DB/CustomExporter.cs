@@ -45,23 +45,19 @@ namespace Autodesk.Revit.DB
             var context2D = _context as IExportContext2D;
             void Curve(Curve curve)
             {
+                if ((model?.OnCurve(new CurveNode(curve)) ?? context2D?.OnCurve(new CurveNode(curve))) != RenderNodeAction.Proceed)
+                    return;
                 if (curve is Line line)
                 {
                     var segment = new LineSegment(line.GetEndPoint(0), line.GetEndPoint(1));
-                    if ((model?.OnCurve(new CurveNode(curve)) ?? context2D?.OnCurve(new CurveNode(curve))) == RenderNodeAction.Proceed)
-                    {
-                        model?.OnLineSegment(segment);
-                        context2D?.OnLineSegment(segment);
-                    }
+                    model?.OnLineSegment(segment);
+                    context2D?.OnLineSegment(segment);
                 }
                 else
                 {
                     var segments = new PolylineSegments(curve.Tessellate());
-                    if ((model?.OnCurve(new CurveNode(curve)) ?? context2D?.OnCurve(new CurveNode(curve))) == RenderNodeAction.Proceed)
-                    {
-                        model?.OnPolylineSegments(segments);
-                        context2D?.OnPolylineSegments(segments);
-                    }
+                    model?.OnPolylineSegments(segments);
+                    context2D?.OnPolylineSegments(segments);
                 }
             }
             foreach (var geometryObject in element.get_Geometry(new Options { View = view }) ?? Enumerable.Empty<GeometryObject>())
