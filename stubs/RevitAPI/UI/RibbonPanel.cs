@@ -9,7 +9,6 @@ namespace Autodesk.Revit.UI
         }
 
         public string Name { get; }
-        public string TabName { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         /// <summary>Added items; a separator is a null entry, a stacked group one list.</summary>

@@ -15,12 +15,7 @@ namespace Autodesk.Revit.UI
             return panel;
         }
 
-        public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
-        {
-            var panel = new RibbonPanel(panelName) { TabName = tabName };
-            Panels.Add(panel);
-            return panel;
-        }
+        public RibbonPanel CreateRibbonPanel(string tabName, string panelName) => CreateRibbonPanel(panelName);
 
         public void CreateRibbonTab(string tabName)
         {
