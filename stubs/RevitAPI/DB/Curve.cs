@@ -13,7 +13,6 @@ namespace Autodesk.Revit.DB
         public abstract XYZ PointAt(double rawParameter);
         public abstract XYZ TangentAt(double rawParameter);
         public abstract double Length { get; }
-        public double ApproximateLength => Length;
 
         public double GetEndParameter(int index) => index == 0 ? StartParameter : EndParameter;
 
@@ -23,9 +22,6 @@ namespace Autodesk.Revit.DB
 
         public double ComputeRawParameter(double normalizedParameter) =>
             StartParameter + normalizedParameter * (EndParameter - StartParameter);
-
-        public double ComputeNormalizedParameter(double rawParameter) =>
-            (rawParameter - StartParameter) / (EndParameter - StartParameter);
 
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? ComputeRawParameter(parameter) : parameter);
@@ -84,8 +80,6 @@ namespace Autodesk.Revit.DB
             IsBound = true;
         }
 
-        public virtual void MakeUnbound() => IsBound = false;
-
         public abstract Curve CreateTransformed(Transform transform);
 
         public abstract Curve CreateReversed();
@@ -139,7 +133,7 @@ namespace Autodesk.Revit.DB
             var overlaps = new List<CurveOverlapPoint>();
             if (array != null)
                 foreach (IntersectionResult item in array)
-                    overlaps.Add(new CurveOverlapPoint(item.XYZPoint, item.Parameter, curve.Project(item.XYZPoint).Parameter));
+                    overlaps.Add(new CurveOverlapPoint(item.XYZPoint));
             return new CurveIntersectResult(result, overlaps);
         }
     }

@@ -28,18 +28,15 @@ namespace Autodesk.Revit.DB
             return this;
         }
         
-        public FilteredElementCollector OfClass(Type type) => Where(type.IsInstanceOfType);
-        public FilteredElementCollector OfCategory(BuiltInCategory category) => Where(e => e.Category?.BuiltInCategory == category);
-        public FilteredElementCollector OfCategoryId(ElementId categoryId) => Where(e => e.Category?.Id == categoryId);
+        public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
+        public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
+        public FilteredElementCollector OfCategoryId(ElementId categoryId) => WherePasses(new ElementCategoryFilter(categoryId));
         public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
         public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
         public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesFilter);
-        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => Where(e => !idsToExclude.Contains(e.Id));
-        public FilteredElementCollector OwnedByView(ElementId viewId) => Where(e => e.OwnerViewId == viewId);
         public IList<Element> ToElements() => _elements.ToList();
         public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();
         public Element FirstElement() => _elements.FirstOrDefault();
-        public ElementId FirstElementId() => _elements.FirstOrDefault()?.Id;
         public int GetElementCount() => _elements.Count();
         public IEnumerator<Element> GetEnumerator() => _elements.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -51,6 +48,6 @@ namespace Autodesk.Revit.DB
             _elements = link?.GetLinkDocument()?.Elements.Where(e => !(e is View) && !e.ViewSpecific).ToList() ?? new List<Element>();
         }
 
-        public FilteredElementCollector OfCategories(ICollection<BuiltInCategory> categories) => Where(e => e.Category != null && categories.Contains(e.Category.BuiltInCategory));
+        public FilteredElementCollector OfCategories(ICollection<BuiltInCategory> categories) => WherePasses(new ElementMulticategoryFilter(categories));
     }
 }

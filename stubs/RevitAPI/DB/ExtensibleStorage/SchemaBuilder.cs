@@ -15,12 +15,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             _name = schemaName;
             return this;
         }
-        public SchemaBuilder SetReadAccessLevel(AccessLevel accessLevel) => this;
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel accessLevel) => this;
-        public SchemaBuilder SetVendorId(string vendorId) => this;
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType)
         {
-            _fields.Add(new Field(fieldName, fieldType));
+            _fields.Add(new Field(fieldName));
             return new FieldBuilder();
         }
         public Schema Finish() => new Schema(_guid, _name, _fields);
