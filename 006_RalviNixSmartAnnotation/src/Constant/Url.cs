@@ -25,6 +25,22 @@ namespace RalviNix.SmartAnnotation.Constant
             {
                 get { return new Uri("https://www.annotation-tools.example/terms-and-conditions"); }
             }
+
+            /// <summary>
+            /// Get the HelpPage URL
+            /// </summary>
+            public static Uri HelpPage
+            {
+                get { return new Uri("https://www.annotation-tools.example/product/smart-annotation"); }
+            }
+
+            /// <summary>
+            /// Get the ContactUs URL
+            /// </summary>
+            public static Uri ContactUs
+            {
+                get { return new Uri("https://www.annotation-tools.example/contact"); }
+            }
         }
     }
 }
