@@ -1,9 +1,10 @@
 namespace RalviNix.SmartAnnotation.Algorithms.DbScan.Eventing
 {
     /// <summary>
-    /// Implements IDbscanEventPublisher with no members of its own.
+    /// Implements IDbscanEventPublisher by dropping every event.
     /// </summary>
     public class EmptyDbscanEventPublisher : IDbscanEventPublisher
     {
+        public void Publish<TObj>(TObj @event) { }
     }
 }
