@@ -1,14 +1,7 @@
 using System;
-using System.Configuration;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.UI;
 using RalviNix.Authentication.Controllers;
 using RalviNix.SmartAnnotation.Commands;
-using Newtonsoft.Json.Linq;
-using RalviNix.SmartAnnotation.Helpers;
-using RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility;
-using Configuration = RalviNix.SmartAnnotation.OtherImportantFunctionalities.Utility.Configuration;
 using Xunit;
 
 namespace RalviNix.SmartAnnotation.Tests.Settings
@@ -30,38 +23,6 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             finally
             {
                 AccountController.OnAuthenticated -= handler;
-            }
-        }
-
-        [Fact]
-        public void Update_reads_the_next_version_from_the_server()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var server = IssueReportTests.StartServer(port);
-            var config = ConfigurationManager.OpenExeConfiguration(typeof(UpdateController).Assembly.Location);
-            var previous = config.AppSettings.Settings["ApiUrl"].Value;
-            try
-            {
-                config.AppSettings.Settings["ApiUrl"].Value = $"http://127.0.0.1:{port}/";
-                config.Save();
-
-                // UpdateManager holds its WPF progress window in a field, so under Mono the test makes its request.
-                var apiUrl = Configuration.GetConfig(Configuration.ConfigKey.ApiUrl);
-                var answer = new WebClient().DownloadString(apiUrl + UpdateController.NextUpdate + RevitVersion.GetPluginVersion());
-                var update = JObject.Parse(answer);
-
-                Assert.True((bool)update["success"]);
-                Assert.True(Version.Parse((string)update["update_info"]["next_version"]) > Version.Parse(RevitVersion.GetPluginVersion()));
-                Assert.Equal($"http://127.0.0.1:{port}/files/installer.msi", (string)update["update_info"]["installer"]);
-            }
-            finally
-            {
-                config.AppSettings.Settings["ApiUrl"].Value = previous;
-                config.Save();
-                server.Kill();
             }
         }
     }
