@@ -2,7 +2,7 @@ using System.Text;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Hidden string table (DEVELOPERS.md): its data block is not in this repository and stays unassigned,
+/// Hidden string table (README, "Hidden string tables"): its data block is not in this repository and stays unassigned,
 /// so the first read stops the run.
 /// </summary>
 [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
