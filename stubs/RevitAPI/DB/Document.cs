@@ -59,7 +59,6 @@ namespace Autodesk.Revit.DB
         public Units Units { get; set; } = new Units(UnitSystem.Metric);
         /// <summary>Families the stand-in "loads" by file name: path to the family it adds.</summary>
         public Dictionary<string, Func<Family>> FamilyFiles { get; } = new Dictionary<string, Func<Family>>(StringComparer.OrdinalIgnoreCase);
-        public List<ImageExportOptions> ExportedImages { get; } = new List<ImageExportOptions>();
 
         public Units GetUnits() => Units;
 
@@ -95,7 +94,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public void ExportImage(ImageExportOptions options) => ExportedImages.Add(options);
+        public void ExportImage(ImageExportOptions options) { }
 
         /// <summary>Failures the next committed transaction reports (set by the host or a test).</summary>
         public List<FailureMessageAccessor> PendingFailures { get; } = new List<FailureMessageAccessor>();

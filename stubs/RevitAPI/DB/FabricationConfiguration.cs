@@ -3,11 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public class FabricationConfiguration
     {
-        private static readonly Dictionary<Document, FabricationConfiguration> Configurations = new Dictionary<Document, FabricationConfiguration>();
         public List<FabricationService> Services { get; } = new List<FabricationService>();
-        public static FabricationConfiguration GetFabricationConfiguration(Document document) => Configurations.TryGetValue(document, out var configuration) ? configuration : null;
-        /// <summary>Gives a document its configuration (host and tests build models with it).</summary>
-        public static void SetFabricationConfiguration(Document document, FabricationConfiguration configuration) => Configurations[document] = configuration;
+        /// <summary>The stand-in's documents hold no fabrication configuration.</summary>
+        public static FabricationConfiguration GetFabricationConfiguration(Document document) => null;
         public IList<FabricationService> GetAllLoadedServices() => Services;
     }
 }

@@ -3,6 +3,5 @@ namespace Autodesk.Revit.DB
 {
     public class OpenOptions
     {
-        public bool Audit { get; set; }
     }
 }

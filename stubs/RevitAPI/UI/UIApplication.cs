@@ -9,11 +9,7 @@ namespace Autodesk.Revit.UI
 
         public event EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
 
-        public void RaiseDialogBoxShowing(Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs args) => DialogBoxShowing?.Invoke(this, args);
-
-        public List<string> PostedCommands { get; } = new List<string>();
-
-        public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId.Name);
+        public void PostCommand(RevitCommandId commandId) { }
 
         /// <summary>Opens a model: here the documents the host registered, by path.</summary>
         public Dictionary<string, UIDocument> OpenableDocuments { get; } = new Dictionary<string, UIDocument>();

@@ -13,7 +13,6 @@ namespace Autodesk.Revit.UI
         public XYZ Corner1 { get; set; } = new XYZ(-50, -50, 0);
         public XYZ Corner2 { get; set; } = new XYZ(50, 50, 0);
         public IList<XYZ> GetZoomCorners() => new List<XYZ> { Corner1, Corner2 };
-        public bool ZoomedToFit { get; private set; }
-        public void ZoomToFit() => ZoomedToFit = true;
+        public void ZoomToFit() { }
     }
 }
