@@ -53,7 +53,7 @@ namespace RalviNix.SchematicTools.Tests
             pair.x.ConnectTo(pair.y);
         }
 
-        private static Connector[] Connectors(Element element) =>
+        public static Connector[] Connectors(Element element) =>
             (element is MEPCurve curve ? curve.ConnectorManager : ((FamilyInstance)element).MEPModel.ConnectorManager).Connectors.Cast<Connector>().ToArray();
 
         private static void AddConnector(ConnectorManager manager, XYZ at, double diameter)

@@ -84,5 +84,25 @@ namespace RalviNix.SchematicTools.Tests
             Assert.True(new Element[] { tee, straight, t1 }.All(e => at[e.Id.IntegerValue].Y == 0 && at[e.Id.IntegerValue].X > 0));
             Assert.NotEqual(0, at[side.Id.IntegerValue].Y);
         }
+
+        [Fact]
+        public void Pipe_system_is_walked_through_its_piping_connectors()
+        {
+            var m = new DuctModel();
+            var (main, tee, straight, side, t1, t2) = TeeRun(m);
+            var elements = new[] { main, tee, straight, side, t1, t2 };
+            foreach (var connector in elements.SelectMany(DuctModel.Connectors))
+            {
+                connector.Domain = Domain.DomainPiping;
+                connector.PipeSystemType = Autodesk.Revit.DB.Plumbing.PipeSystemType.DomesticColdWater;
+            }
+
+            var schematic = GraphFactories.CreateSchematic(m.Document, main.Id.IntegerValue, SchematicType.PipeSystem);
+            var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
+
+            Assert.Equal("DomesticColdWater", schematic.Name);
+            Assert.Equal(elements.Select(e => e.Id.IntegerValue).OrderBy(x => x), graph.Vertices.Select(n => n.Id).OrderBy(x => x));
+            Assert.Equal(5, graph.EdgeCount);
+        }
     }
 }

@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB
     public class Connector : IConnector
     {
         private readonly List<Connector> _refs = new List<Connector>();
+        private DuctSystemType _ductSystemType = DuctSystemType.UndefinedSystemType;
+        private PipeSystemType _pipeSystemType = PipeSystemType.UndefinedSystemType;
 
         public Connector(Element owner, XYZ origin)
         {
@@ -24,8 +26,17 @@ namespace Autodesk.Revit.DB
         public double Width { get; set; }
         public double Height { get; set; }
         public FlowDirectionType Direction { get; set; } = FlowDirectionType.Bidirectional;
-        public DuctSystemType DuctSystemType { get; set; } = DuctSystemType.UndefinedSystemType;
-        public PipeSystemType PipeSystemType { get; set; } = PipeSystemType.UndefinedSystemType;
+        // As in Revit, the duct system type is read only on an HVAC connector and the pipe system type only on a piping one.
+        public DuctSystemType DuctSystemType
+        {
+            get => Domain == Domain.DomainHvac ? _ductSystemType : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The connector is not in the HVAC domain.");
+            set => _ductSystemType = value;
+        }
+        public PipeSystemType PipeSystemType
+        {
+            get => Domain == Domain.DomainPiping ? _pipeSystemType : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The connector is not in the piping domain.");
+            set => _pipeSystemType = value;
+        }
         public double Flow { get; set; }
         public ConnectorSet AllRefs => new ConnectorSet(_refs);
         public bool IsConnected => _refs.Count > 0;
