@@ -50,6 +50,18 @@ namespace RalviNix.SchematicTools.Tests
         }
 
         [Fact]
+        public void Calculate_from_a_picked_terminal_gives_the_root_no_diameter()
+        {
+            // Beneath RunFinder: the picked root has no input connector, so BuildRun's diameter is null for it, as its area.
+            var m = new DuctModel();
+            var terminal = m.Terminal(new XYZ(0, 0, 10), 0.5);
+            m.Connect(terminal, m.Duct(new XYZ(0, 0, 10), new XYZ(10, 0, 10)));
+            var schematic = GraphFactories.CreateSchematic(m.Document, terminal.Id.IntegerValue, SchematicType.DuctSystem);
+
+            Assert.Null(new NodeDiameterCalculator(new Models.Schematic.Repository.ElementRepository(m.Document)).GetNodeSize(schematic.RootNode));
+        }
+
+        [Fact]
         public void Excel_run_table_holds_a_row_per_section_in_display_units()
         {
             // Beneath SpreadsheetExporter.Save, whose OpenXML part ids come from a hidden table.

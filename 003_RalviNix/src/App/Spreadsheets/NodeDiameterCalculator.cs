@@ -29,7 +29,7 @@ namespace App.Spreadsheets
         /// </summary>
         /// <param name="node"></param>
         /// <returns>
-        /// Returns the dimension of ISchematicNode's input. ISchematicNode must have a valid InputConnector
+        /// Returns the dimension of ISchematicNode's input, or null when it has no InputConnector
         /// </returns>
         public double? GetNodeSize(ISchematicNode node)
         {
@@ -41,8 +41,12 @@ namespace App.Spreadsheets
                 return parameterValue;
             }
 
-            // Input connector is dereferenced without a check, so a node without one throws here,
-            // unlike the area calculator.
+            // A node without an input connector (the picked root) has no diameter, as it has no area.
+            if (node.InputConnector == null)
+            {
+                return null;
+            }
+
             Element element = elementRepository.GetElement(node.Id);
             double thickness = this.GetThickness(element);
             IConnector connector = node.InputConnector;
