@@ -458,8 +458,9 @@ namespace App.Spreadsheets
                 return;
             }
 
+            // The handler keeps the arrows of the graph it is given: an empty one takes the schematic's arrows away.
             _externalEvents?
-                .ClearFlowArrowEvent.Raise(rootNode, elementGraph);
+                .ClearFlowArrowEvent.Raise(rootNode, new ElementGraph());
         }
 
         private void ToggleFlowDirection()
