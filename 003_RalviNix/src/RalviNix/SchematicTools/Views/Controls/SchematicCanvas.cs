@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using RalviNix.SchematicTools.Managers;
@@ -72,11 +73,11 @@ namespace RalviNix.SchematicTools.Views.Controls
             DrawLabels(new Point(location.X + 6, location.Y + 6), values, drawOptions);
 
         /// <summary>
-        /// Removes the labels of a parameter, so it can be drawn again or dropped.
+        /// Removes the labels and editors of a parameter, so it can be drawn again or dropped.
         /// </summary>
         public void DrawParameter(IElementParameter parameter)
         {
-            foreach (var label in Children.OfType<TextBlock>().Where(t => Equals(t.Tag, parameter)).ToList())
+            foreach (var label in Children.OfType<FrameworkElement>().Where(t => Equals(t.Tag, parameter)).ToList())
                 Children.Remove(label);
         }
 
@@ -85,8 +86,16 @@ namespace RalviNix.SchematicTools.Views.Controls
             foreach (var value in values.Where(v => !string.IsNullOrEmpty(v?.Value)))
             {
                 var text = options?.ShowParameterLabel == true ? value.Parameter.ShortName + ": " + value.Value : value.Value;
-                Place(new TextBlock { Text = text, Tag = value.Parameter, FontSize = 10 }, location.X, location.Y);
-                location = new Point(location.X, location.Y + 12);
+                if (value is IEditableParameterValue)
+                {
+                    // An editable value gets an editor bound to it: an edit marks it modified for Apply.
+                    var editor = new TextBox { Tag = value.Parameter, FontSize = 10, ToolTip = value.Parameter.ShortName };
+                    editor.SetBinding(TextBox.TextProperty, new Binding(nameof(IEditableParameterValue.Value)) { Source = value, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+                    Place(editor, location.X, location.Y);
+                }
+                else
+                    Place(new TextBlock { Text = text, Tag = value.Parameter, FontSize = 10 }, location.X, location.Y);
+                location = new Point(location.X, location.Y + (value is IEditableParameterValue ? 18 : 12));
             }
         }
 
