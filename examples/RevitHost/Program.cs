@@ -29,11 +29,12 @@ namespace RevitHost
         }
 
         /// <summary>
-        /// A project with one level and its floor plan open.
+        /// A project with one level and its floor plan open, and a text note type, the default for new notes.
         /// </summary>
         public static Document CreateDocument()
         {
             var document = new Document { Title = "Host model" };
+            document.Add(new TextNoteType { FamilyName = "Text", Name = "2.5mm Arial" });
             var level = document.Add(new Level { Name = "Level 1" });
             document.ActiveView = document.Add(new View { Name = "Level 1", ViewType = ViewType.FloorPlan, GenLevel = level });
             document.Created.Clear();

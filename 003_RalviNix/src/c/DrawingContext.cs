@@ -114,7 +114,7 @@ namespace c
         }
 
         private void DrawText(Point location, string text) =>
-            TextNote.Create(_document, _view.Id, ToModel(location), text, ElementId.InvalidElementId);
+            TextNote.Create(_document, _view.Id, ToModel(location), text, _document.GetDefaultElementTypeId(ElementTypeGroup.TextNoteType));
 
         private XYZ ToModel(Point point) => new XYZ((point.X - _origin.X) * FeetPerUnit, (_origin.Y - point.Y) * FeetPerUnit, 0);
     }

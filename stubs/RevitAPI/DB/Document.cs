@@ -25,6 +25,9 @@ namespace Autodesk.Revit.DB
 
         public Element GetElement(ElementId id) => id != null && _elements.TryGetValue(id, out var element) ? element : null;
 
+        /// <summary>The default type of a group: here the model's first text note type, or the invalid id when it has none.</summary>
+        public ElementId GetDefaultElementTypeId(ElementTypeGroup group) => _elements.Values.OfType<TextNoteType>().FirstOrDefault()?.Id ?? ElementId.InvalidElementId;
+
         public ICollection<ElementId> Delete(ElementId id)
         {
             var deleted = new List<ElementId>();

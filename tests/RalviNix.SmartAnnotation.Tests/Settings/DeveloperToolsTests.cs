@@ -18,7 +18,7 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
         public void CapitalTexts_sets_every_note_to_capitals()
         {
             var (host, document) = Model();
-            var note = TextNote.Create(document, document.ActiveView.Id, XYZ.Zero, "duct riser", ElementId.InvalidElementId);
+            var note = TextNote.Create(document, document.ActiveView.Id, XYZ.Zero, "duct riser", document.GetDefaultElementTypeId(ElementTypeGroup.TextNoteType));
 
             Assert.Equal(Result.Succeeded, host.Run(typeof(CapitalTexts).FullName, document));
 
