@@ -37,8 +37,8 @@ namespace RalviNix.SmartAnnotation.Commands
 
 				using (Transaction transaction = new Transaction(_doc, Properties.Resources.RemoveUnwantedTagsTransaction))
 				{
-					transaction.Start(Properties.Resources.SetSuccessRemoveUnwantedTagsTransaction);
 					var removeNullTagManager = new RemoveNullTagManager(_doc, Serilog.Log.Logger);
+					List<ElementId> nullTags = [];
 					foreach (ElementId id in selectedElements)
 					{
 						// The filter may admit tag kinds other than IndependentTag. Those are
@@ -47,14 +47,17 @@ namespace RalviNix.SmartAnnotation.Commands
 						if (independentTag == null)
 							continue;
 
-						// Either check alone is enough to delete the tag. Deleting inside the loop
-						// is fine because the loop walks the HashSet, not a document collection.
+						// Either check alone is enough to delete the tag.
 						if (removeNullTagManager.IsTagEmpty(independentTag.ProxyTag()))
-							_doc.Delete(id);
+							nullTags.Add(id);
 						else if (removeNullTagManager.IsTagZero(independentTag.ProxyTag()))
-							_doc.Delete(id);
+							nullTags.Add(id);
 					}
 
+					// The tags are checked before the transaction starts: the empty check reads the
+					// tag family through EditFamily, which Revit refuses while a transaction is open.
+					transaction.Start(Properties.Resources.SetSuccessRemoveUnwantedTagsTransaction);
+					nullTags.ForEach(id => _doc.Delete(id));
 					transaction.Commit();
 				}
 

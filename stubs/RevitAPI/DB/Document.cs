@@ -113,7 +113,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Family documents by family (the host or a test sets them); EditFamily opens them.</summary>
         public Dictionary<ElementId, Document> FamilyDocuments { get; } = new Dictionary<ElementId, Document>();
 
+        /// <summary>As in Revit, refused while the document has an open transaction.</summary>
         public Document EditFamily(Family family) =>
+            Transactions.Any(t => t.Status == TransactionStatus.Started) ? throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document has an open transaction.") :
             FamilyDocuments.TryGetValue(family.Id, out var document) ? document : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The family cannot be edited.");
 
         public ModelPath GetCloudModelPath() => new ModelPath(PathName);
