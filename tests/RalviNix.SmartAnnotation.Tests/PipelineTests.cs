@@ -8,6 +8,7 @@ using Autodesk.Revit.DB;
 using Newtonsoft.Json.Linq;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
@@ -55,6 +56,19 @@ namespace RalviNix.SmartAnnotation.Tests
 
             Assert.Equal(model.View.Id, dimension.OwnerViewId);
             Assert.Equal(new[] { a.Id, b.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+        }
+
+        [Fact]
+        public void A_dimension_job_takes_straight_runs_and_a_tag_job_runs_through_turns()
+        {
+            var model = new PipeModel();
+            var ids = new[] { model.Pipe(XYZ.Zero, new XYZ(10, 0, 0)), model.Pipe(new XYZ(10, 0, 0), new XYZ(10, 10, 0)) }.Select(p => new LinkElementId(p.Id)).ToList();
+            // GraphRunBuilder's graph service reads ElementTypeRepository's categories (ja.wn) when built: it is made without them.
+            var graphs = Without<ElementGraphService>(("_document", model.Document), ("_view", model.View), ("_alignmentCalculator", new AlignmentCalculator(model.View, model.Document)));
+            var builder = Without<GraphRunBuilder>(("_elementGraphService", graphs));
+
+            Assert.Equal(new[] { 1, 1 }, builder.BuildGraphRun(AnnotationJobAction.DimensionAndArrange, ids).Select(r => r.Nodes.Count));
+            Assert.Equal(new[] { 2 }, builder.BuildGraphRun(AnnotationJobAction.TagAndArrange, ids).Select(r => r.Nodes.Count));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.Graph;
 using RalviNix.SmartAnnotation.Services;
 using RalviNix.SmartAnnotation.Views;
@@ -66,6 +67,12 @@ public class GraphRunBuilder
 		var graph = BuildGraph(selectedElementsIds);
 		return BuildTagGraphRun(graph);
 	}
+
+	/// <summary>
+	/// Runs for an annotation job: a dimension job takes the dimension runs, every other job the tag runs.
+	/// </summary>
+	public IList<GraphRun<IGraphNode>> BuildGraphRun(AnnotationJobAction action, List<LinkElementId> selectedElementsIds) =>
+		action == AnnotationJobAction.DimensionAndArrange ? BuildDimensionGraphRun(selectedElementsIds) : BuildTagGraphRun(selectedElementsIds);
 
 	private IList<GraphRun<IGraphNode>> BuildTagGraphRun(AdjacencyGraph<IGraphNode, IGraphEdge> graph)
 	{

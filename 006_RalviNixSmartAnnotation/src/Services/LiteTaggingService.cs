@@ -112,7 +112,7 @@ public class LiteTaggingService
         elementsFilter.Init(selectedLinkedIds, annotationSetting.SettingTemplate,
             _progressHandler.CancellationToken.Token, annotationSetting.Action);
 
-        var graphRuns = new GraphRunBuilder(document, view, _progressHandler).BuildTagGraphRun(selectedLinkedIds);
+        var graphRuns = new GraphRunBuilder(document, view, _progressHandler).BuildGraphRun(annotationSetting.Action, selectedLinkedIds);
         var context = new AnnotationContext
         {
             SelectedElements = selectedElements,
