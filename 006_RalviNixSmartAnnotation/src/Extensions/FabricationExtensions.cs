@@ -17,12 +17,13 @@ namespace RalviNix.SmartAnnotation.Extensions
 
         public static ForgeTypeId MapDimensionType(this FabricationDimensionUnitType unitType)
         {
-            // Unit types not listed here throw instead of mapping to a default spec.
+            // Length and Angle (as the shared parameter file is read) map like the linear and
+            // angular units; unit types not listed here throw instead of mapping to a default spec.
             return unitType switch
             {
                 FabricationDimensionUnitType.Text => SpecTypeId.String.Text,
-                FabricationDimensionUnitType.LinearUnits => SpecTypeId.Length,
-                FabricationDimensionUnitType.AngularUnits => SpecTypeId.Angle,
+                FabricationDimensionUnitType.LinearUnits or FabricationDimensionUnitType.Length => SpecTypeId.Length,
+                FabricationDimensionUnitType.AngularUnits or FabricationDimensionUnitType.Angle => SpecTypeId.Angle,
                 _ => throw new ArgumentOutOfRangeException(nameof(unitType), unitType, null)
             };
         }

@@ -38,5 +38,21 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             Assert.Equal(("Duct", "Width"), (created.Service, created.Dimension));
             Assert.Equal(1.5, part.get_Parameter(created.Guid).AsDouble());
         }
+
+        [Fact]
+        public void Parameters_mapped_to_length_and_angle_dimensions_are_created_with_their_specs()
+        {
+            var service = new FabricationPartService(TemplateTests.Project(), new Autodesk.Revit.ApplicationServices.Application { SharedParametersFilename = Path.GetTempFileName() });
+            // The setting window offers the shared file's parameters as Length and Angle (GetAvailableSharedFileParameters).
+            foreach (var unitType in new[] { FabricationDimensionUnitType.Length, FabricationDimensionUnitType.Angle })
+            {
+                var model = FabricationSharedParameterModel.Create("SNO_Duct_" + unitType, "Duct", unitType.ToString());
+                model.Category = BuiltInCategory.OST_FabricationDuctwork;
+                model.UnitType = unitType;
+                service.CreateNewParameter(model);
+            }
+
+            Assert.Equal(new[] { FabricationDimensionUnitType.Length, FabricationDimensionUnitType.Angle }, service.GetSharedParameters().Select(p => p.UnitType).ToArray());
+        }
     }
 }
