@@ -33,9 +33,9 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
             FamilyInstance fi = e as FamilyInstance;
             LocationPoint lc = e.Location as LocationPoint;
             XYZ point = lc.Point;
-            // This value is passed to CopyElement as a translation vector. It is the picked point
-            // plus 0.005 on X and Y, with Z zero. Example: (10,20,3) gives (10.005,20.005,0).
-            XYZ offSet = new XYZ(point.X + 0.005, point.Y + 0.005, 0);
+            // CopyElement takes a translation vector, so the offset alone is passed: the copy of an
+            // instance at (10,20,3) lands at (10.005,20.005,3), beside it.
+            XYZ offSet = new XYZ(0.005, 0.005, 0);
 
             using (var tempTrans = new Transaction(doc, "TempDoubleCheck."))
             {

@@ -43,5 +43,18 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(15, 10, 0)));
             Assert.Equal("Walls", wallType.LookupParameter("Tag Key Schedule").AsString());
         }
+
+        [Fact]
+        public void EditElements_copies_the_picked_instance_beside_it()
+        {
+            var (host, document) = Model();
+            var instance = document.Add(new FamilyInstance { Location = new LocationPoint(new XYZ(10, 20, 3)) });
+            host.Application.ActiveUIDocument = new UIDocument(document) { Application = host.Application };
+            host.Application.ActiveUIDocument.Selection.PickedReferences.Add(new Reference(instance));
+
+            Assert.Equal(Result.Succeeded, host.Run(typeof(EditElements).FullName, document));
+            var copy = document.Elements.OfType<FamilyInstance>().Single(e => e.Id != instance.Id);
+            Assert.True(((LocationPoint)copy.Location).Point.IsAlmostEqualTo(new XYZ(10.005, 20.005, 3)));
+        }
     }
 }
