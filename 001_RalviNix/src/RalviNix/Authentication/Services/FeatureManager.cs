@@ -13,16 +13,14 @@ namespace RalviNix.Authentication.Services
     {
         private readonly ITokenRepository _tokenRepository;
         /// <summary>
-        /// Static, so it is shared by every instance. Each new FeatureManager replaces the feature
-        /// set for all of them, including when the token lists no features and it becomes null.
+        /// This manager's plugin's feature set; null when its token lists no features.
         /// </summary>
-        private static Dictionary<string, bool> _features;
+        private Dictionary<string, bool> _features;
 
         public FeatureManager(string pluginName, ITokenRepository tokenRepository = null)
         {
             _tokenRepository = tokenRepository ?? new TokenRepository(pluginName);
-            // Any failure to read the token is logged and swallowed, leaving the previous shared
-            // feature set in place.
+            // Any failure to read the token is logged and swallowed, leaving no features.
             Initial();
         }
 
@@ -52,8 +50,7 @@ namespace RalviNix.Authentication.Services
             try
             {
                 var token = _tokenRepository.GetToken();
-                // Throws on a repeated feature name; the catch below then leaves the previous set
-                // unchanged.
+                // Throws on a repeated feature name; the catch below then leaves no features.
                 _features = token.Features?.ToDictionary(a => a.Name, b => b.Active);
             }
             catch (Exception ex)
