@@ -88,7 +88,7 @@ public class LiteTaggingService
         RunAnnotationJob(view, elementToTags, annotationSetting);
     }
 
-    private void RunAnnotationJob(View view, IList<LinkElement> selectedElements, AnnotationSetting annotationSetting)
+    public void RunAnnotationJob(View view, IList<LinkElement> selectedElements, AnnotationSetting annotationSetting)
     {
         var uiDocument = _uIApplication.ActiveUIDocument;
         var document = uiDocument.Document;

@@ -32,5 +32,23 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             Assert.Equal(Result.Succeeded, host.Run(typeof(BatchJobQueueCommand).FullName, document));
             Assert.Contains(TaskDialog.Shown.ToList(), s => s.EndsWith(Resources.NoBatchAnnotationJobMessage));
         }
+
+        [Fact]
+        public void The_queue_runs_each_job_with_the_action_and_template_chosen_for_it()
+        {
+            var model = new PipeModel();
+            var templates = new List<SettingTemplateModel> { new() { Name = "Default", IsDefault = true }, new() { Name = "Ducts" } };
+            var job = new AnnotationJobRequestViewModel(model.View, templates, templates[0], AnnotationJobAction.TagAndArrange, ArrangementMode.OnlyNewTags);
+            job.Action = AnnotationJobAction.Arrange;
+            job.SelectedTemplate = templates[1];
+            BatchJobQueue.Jobs.Add(job);
+            var runs = new List<AnnotationSetting>();
+
+            var outcome = BatchJobQueue.Run((view, setting) => runs.Add(setting));
+
+            Assert.Equal((AnnotationJobAction.Arrange, "Ducts"), (runs.Single().Action, runs.Single().SettingTemplate.Name));
+            Assert.Empty(BatchJobQueue.Jobs);
+            Assert.Equal(Resources.SmartAnnotationSuccessPrompt, outcome);
+        }
     }
 }
