@@ -11,8 +11,8 @@ using Xunit;
 namespace RalviNix.SmartAnnotation.Tests.Settings
 {
     /// <summary>
-    /// AddBatchJob reads the project's templates through SettingsTemplateRepository, which stops at ja.wn, so the test
-    /// queues its job itself; the lite pipeline the job is handed to stops under Mono (a type it loads needs WPF).
+    /// AddBatchJob reads the project's templates through SettingsTemplateRepository, which stops at ja.wn, so the tests
+    /// queue their jobs themselves; BatchJobQueue's window does not load under Mono, so the queue is run beneath it.
     /// </summary>
     public class BatchTests
     {
