@@ -27,27 +27,15 @@ namespace RalviNix.Authentication.Tests
         [Fact]
         public void EachManagerKeepsItsOwnPluginsFeatures()
         {
-            // The user's stored tokens (AppSettings.Default.JWT, internal to 001) are put back as they were found.
-            var jwt = typeof(TokenRepository).Assembly.GetType("Authentication.Client.AppSettings").GetProperty("JWT");
-            var settings = jwt.DeclaringType.GetProperty("Default").GetValue(null);
-            var saved = jwt.GetValue(settings);
-            try
-            {
-                new TokenRepository("TestExporter").SetToken(new AuthenticationResponse { Features = new[] { new Feature { Name = "Export", Active = true } } });
-                new TokenRepository("TestArranger").SetToken(new AuthenticationResponse { Features = new[] { new Feature { Name = "Arrange", Active = true } } });
+            new TokenRepository("TestExporter").SetToken(new AuthenticationResponse { Features = new[] { new Feature { Name = "Export", Active = true } } });
+            new TokenRepository("TestArranger").SetToken(new AuthenticationResponse { Features = new[] { new Feature { Name = "Arrange", Active = true } } });
 
-                var exporter = new FeatureManager("TestExporter");
-                var unlicensed = new FeatureManager("TestNeverStored");
-                new FeatureManager("TestArranger");
+            var exporter = new FeatureManager("TestExporter");
+            var unlicensed = new FeatureManager("TestNeverStored");
+            new FeatureManager("TestArranger");
 
-                Assert.Equal(new[] { "Export" }, exporter.ActiveFeatures);
-                Assert.Empty(unlicensed.ActiveFeatures);
-            }
-            finally
-            {
-                jwt.SetValue(settings, saved);
-                settings.GetType().GetMethod("Save").Invoke(settings, null);
-            }
+            Assert.Equal(new[] { "Export" }, exporter.ActiveFeatures);
+            Assert.Empty(unlicensed.ActiveFeatures);
         }
     }
 }
