@@ -86,7 +86,8 @@ namespace RalviNix.SchematicTools.Views.Controls
             foreach (var value in values.Where(v => !string.IsNullOrEmpty(v?.Value)))
             {
                 var text = options?.ShowParameterLabel == true ? value.Parameter.ShortName + ": " + value.Value : value.Value;
-                if (value is IEditableParameterValue)
+                var editable = value is IEditableParameterValue;
+                if (editable)
                 {
                     // An editable value gets an editor bound to it: an edit marks it modified for Apply.
                     var editor = new TextBox { Tag = value.Parameter, FontSize = 10, ToolTip = value.Parameter.ShortName };
@@ -95,7 +96,7 @@ namespace RalviNix.SchematicTools.Views.Controls
                 }
                 else
                     Place(new TextBlock { Text = text, Tag = value.Parameter, FontSize = 10 }, location.X, location.Y);
-                location = new Point(location.X, location.Y + (value is IEditableParameterValue ? 18 : 12));
+                location = new Point(location.X, location.Y + (editable ? 18 : 12));
             }
         }
 
