@@ -32,8 +32,9 @@ namespace RalviNix.Authentication.Services
 					PluginName = pluginName,
 				};
 				var payload = JsonConvert.SerializeObject(dataModel);
-				// The header is added on every call to the shared client, so repeated calls append
-				// further values to it.
+				// The header is replaced on every call to the shared client, so repeated calls keep
+				// a single value for it.
+				_httpClient.DefaultRequestHeaders.Remove(StringResources.GetString152());
 				_httpClient.DefaultRequestHeaders.Add(StringResources.GetString152(), global::Authentication.Client.AppInfo.A);
 				var content = new StringContent(payload, Encoding.UTF8, StringResources.GetString153());
 				using (var result = await _httpClient.PostAsync(requestUrl, content))
