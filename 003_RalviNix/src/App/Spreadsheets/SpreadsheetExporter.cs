@@ -464,11 +464,14 @@ namespace App.Spreadsheets
             DocumentFormat.OpenXml.Spreadsheet.CellValues dataType;
             int intValue;
             double doubleValue;
-            // A cell is a number when the text parses as an int or as an invariant-culture double.
-            // Otherwise it is a string. The text itself is written unchanged as the cell value, so
-            // "3.5" and "1e3" become Number cells, while "3,5" stays a String because
+            // A cell is a number when the text parses as an int or as an invariant-culture double,
+            // or as a current-culture double (the export formats its numbers so), which is then
+            // written in invariant form: "3.5" and "1e3" become Number cells, and so does "3,5"
+            // where the comma is the decimal separator; elsewhere "3,5" stays a String because
             // NumberStyles.Float allows no group separators. An empty string parses as neither and
             // becomes a String cell.
+            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue) && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out doubleValue))
+                text = doubleValue.ToString(CultureInfo.InvariantCulture);
             dataType = int.TryParse(text, out intValue) || double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue) ? DocumentFormat.OpenXml.Spreadsheet.CellValues.Number : DocumentFormat.OpenXml.Spreadsheet.CellValues.String;
             DocumentFormat.OpenXml.Spreadsheet.Cell cell = new DocumentFormat.OpenXml.Spreadsheet.Cell();
             // Style indexes point into the cellFormats list built in GenerateStylesPartContent: 0
