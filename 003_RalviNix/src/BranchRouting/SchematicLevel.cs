@@ -141,7 +141,7 @@ namespace BranchRouting
                 var compositionWithMaxLastNode = _levelComponents
                     .OrderByDescending(x => x.LastNode.NodeIndex)
                     .Where(x => x.LastNode.NodeIndex < component.Root.NodeIndex)
-                    .Where(x => (x.Parent?.NodeIndex ?? -1) < (component?.Parent.NodeIndex ?? -1))
+                    .Where(x => (x.Parent?.NodeIndex ?? -1) < (component?.Parent?.NodeIndex ?? -1))
                     .FirstOrDefault();
 
                 parentNode = compositionWithMaxLastNode?.LastNode ?? Root;
