@@ -234,6 +234,7 @@ namespace Numerics
 
             // As in RouteSideStep, only the final horizontal run is kept for crossing tests.
             this._drawnLines.Add(new RalviNix.SchematicTools.Models.Geometry.Line(secondPosition, second));
+            pathSegmentCollection.Add(new LineSegment { Point = firstPosition });
 
             if (this._drawOptions.ShowFlowArrows && !GraphExtensions.HasExcludedMedianNode(edge))
             {
@@ -242,11 +243,11 @@ namespace Numerics
 
             pathSegmentCollection.Add(new LineSegment { Point = secondPosition });
             pathSegmentCollection.Add(new LineSegment { Point = second });
-            // The figure begins at the side-step offset, not at first, so the short run out from
-            // first is not drawn here.
+            // The figure begins at first, so the short run out to the side-step offset is drawn
+            // here.
             var pathFigure = new PathFigure
                                 {
-                                    StartPoint = firstPosition,
+                                    StartPoint = first,
                                     Segments = pathSegmentCollection
                                     
                                 };
