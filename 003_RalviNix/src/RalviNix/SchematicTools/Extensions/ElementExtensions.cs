@@ -104,7 +104,7 @@ public static class ElementExtensions
 		{
 		// Family instances with no MEP model fall through to the empty set.
 		case FamilyInstance { MEPModel: not null } familyInstance:
-			return familyInstance.MEPModel.ConnectorManager.Connectors;
+			return familyInstance.MEPModel.ConnectorManager?.Connectors ?? new ConnectorSet();
 		case MEPCurve mEPCurve:
 			return mEPCurve.ConnectorManager.Connectors;
 		case FabricationPart fabricationPart:
