@@ -64,6 +64,10 @@ namespace RalviNix.SchematicTools.ExternalEvents
       // Created and activated outside the drawing transaction, because the active view cannot
       // change while a transaction is open.
       var activeView = this.CreateView(doc, _view);
+      if (activeView == null)
+      {
+        return;
+      }
       app.ActiveUIDocument.ActiveView = activeView;
 
       using (var transaction = new Transaction(doc))
