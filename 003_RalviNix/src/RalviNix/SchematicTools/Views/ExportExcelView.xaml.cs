@@ -67,7 +67,7 @@ namespace RalviNix.SchematicTools.Views
                 {
                     IExportProperty item = obj as IExportProperty;
                     // A null item or a null Title never matches instead of throwing.
-                    return keyword.All(word => item?.Title.ToUpper().Contains(word) ?? false);
+                    return keyword.All(word => item?.Title?.ToUpper().Contains(word) ?? false);
                 };
             }
         }
