@@ -41,7 +41,7 @@ namespace RalviNix.SchematicTools.Views {
             var valueBinding = new Binding() {
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.LostFocus,
-                Converter = new RoughnessValueConverter(units),
+                Converter = new AirflowValueConvert(units),
                 Path = new PropertyPath(DI_CONST.IR_HVAC_VOLEMTRYFLOW)
             };
             valueTextBox.SetBinding(TextBox.TextProperty, valueBinding);
