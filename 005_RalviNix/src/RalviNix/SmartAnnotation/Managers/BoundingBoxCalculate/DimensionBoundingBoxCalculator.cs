@@ -57,7 +57,7 @@ namespace RalviNix.SmartAnnotation.Managers.BoundingBoxCalculate
 
         internal static string GetDrawnText(DimensionSegment segment)
         {
-            var baseText = string.IsNullOrEmpty(segment.ValueOverride) ? segment.ValueString : segment.ValueOverride;
+            var baseText = string.IsNullOrEmpty(segment.ValueOverride) ? string.Join(" ", new[] { segment.Prefix, segment.ValueString, segment.Suffix }.Where(t => !string.IsNullOrEmpty(t))) : segment.ValueOverride;
 
             return WithTextAbove(baseText, segment.Above);
         }
