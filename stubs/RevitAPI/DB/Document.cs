@@ -108,7 +108,10 @@ namespace Autodesk.Revit.DB
         private BindingMap _parameterBindings;
         public BindingMap ParameterBindings => _parameterBindings ??= new BindingMap { Document = this };
         public Settings Settings { get; } = new Settings();
-        public bool IsValidObject => true;
+        private bool _closed;
+        public bool IsValidObject => !_closed;
+
+        public bool Close(bool saveModified) => _closed = true;
         public ProjectLocation ActiveProjectLocation { get; set; } = new ProjectLocation();
         public bool IsModelInCloud { get; set; }
 

@@ -156,12 +156,13 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 // makes the Family access throw.
                 var familyType = doc.GetElement(tag.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol;
                 // EditFamily opens a separate family document each time it is called, and that
-                // document is not closed here.
+                // document is closed once its texts have been checked.
                 var familyDoc = doc.EditFamily(familyType.Family);
                 var texts = new Autodesk.Revit.DB.FilteredElementCollector(familyDoc).OfClass(typeof(Autodesk.Revit.DB.TextElement)).Cast<Autodesk.Revit.DB.TextElement>();
                 // This checks the sample text in the family, not the values shown in the tag
                 // itself.
                 var isNumeric = texts.Any(t => t.Text.Any(c => char.IsDigit(c)));
+                familyDoc.Close(false);
                 return isNumeric;
             }
             /// <summary>
@@ -175,9 +176,10 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 var familyType = doc.GetElement(tag.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol;
                 var familyDoc = doc.EditFamily(familyType.Family);
                 var texts = new Autodesk.Revit.DB.FilteredElementCollector(familyDoc).OfClass(typeof(Autodesk.Revit.DB.TextElement)).Cast<Autodesk.Revit.DB.TextElement>();
-                // The query is deferred, so it reads the family document only when the caller
-                // enumerates the result.
-                return texts.Select(t => t.Text);
+                // The texts are read before the family document is closed.
+                var sampleTexts = texts.Select(t => t.Text).ToList();
+                familyDoc.Close(false);
+                return sampleTexts;
             }
         }
 
