@@ -163,7 +163,7 @@ internal class BoundingBoxCalculator
             transform = GetUpperPlanarFaceTransform(crossedMid, currentTargetGeoElement);
             // The geometry is re-transformed before the identity check, so the next pass sees the
             // aligned geometry.
-            currentTargetGeoElement = currentTargetGeoElement.GetTransformed(transform);
+            currentTargetGeoElement = currentTargetGeoElement.GetTransformed(transform.Inverse);
             if (transform.IsIdentity) break;
             totalTransform = totalTransform.Multiply(transform);
         }
