@@ -90,7 +90,7 @@ namespace RalviNix.SmartAnnotation.Export
             // Hidden edges are not tessellated.
             if (edge.Visibility != Visibility.Visible) return RenderNodeAction.Proceed;
             var tessellatedPoints = edge.Tessellate();
-            var segments = new List<LineSegmentRecord>();
+            var segments = _lineSegments[_currentElement];
             for (int i = 0; i < tessellatedPoints.Count - 1; i++)
             {
                 var lineSegmentRecord = new LineSegmentRecord(tessellatedPoints[i], tessellatedPoints[i + 1])
