@@ -149,7 +149,7 @@ internal class ExportContext3D : ExportContext, IModelExportContext
             var noNormal = XYZ.Zero;
             normalGrouping.AddPoints(noNormal, node.GetPoints(), _elementTransform);
         }
-        else if (node.DistributionOfNormals == DistributionOfNormals.OnePerFace)
+        else if (node.DistributionOfNormals == DistributionOfNormals.OnEachFacet)
         {
             var numOffacets = node.NumberOfFacets;
             for (var i = 0; i < numOffacets; i++)
