@@ -49,7 +49,7 @@ namespace RalviNix.SmartAnnotation.Export
                     // before.
                     doc.ActiveView.get_Parameter(BuiltInParameter.VIEW_PARTS_VISIBILITY).Set(2);
                     doc.ActiveView.get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).Set(2);
-                    doc.ActiveView.get_Parameter(BuiltInParameter.VIEW_DETAIL_LEVEL).Set(4);
+                    doc.ActiveView.get_Parameter(BuiltInParameter.VIEW_DETAIL_LEVEL).Set((int)ViewDetailLevel.Fine);
 
                     viewsToExport.Add(doc.ActiveView.Id);
 
