@@ -48,8 +48,8 @@ namespace RalviNix.SmartAnnotation.Export
         {
             var lines = new List<GeometryLine>();
 
-            // Recurses into nested instances, passing only the immediate instance transform, so an
-            // instance nested two levels deep gets its own transform but not its parent's.
+            // Recurses into nested instances, combining each instance transform with its parent's,
+            // so an instance nested two levels deep gets both.
             foreach (GeometryObject gObj in geometryElement)
             {
                 // Zero-volume solids are skipped here, unlike in GetEdges, which keeps edges of
@@ -71,7 +71,7 @@ namespace RalviNix.SmartAnnotation.Export
 
                 if (gObj is GeometryInstance geometryInstance)
                 {
-                    lines.AddRange(ExtractEdgesFromSymbolGeometry(geometryInstance.SymbolGeometry, geometryInstance.Transform));
+                    lines.AddRange(ExtractEdgesFromSymbolGeometry(geometryInstance.SymbolGeometry, transform.Multiply(geometryInstance.Transform)));
                 }
             }
 
@@ -122,7 +122,7 @@ namespace RalviNix.SmartAnnotation.Export
                 }
 
                 if (gObj is GeometryInstance geometryInstance)
-                    lines.AddRange(GetEdges(geometryInstance.SymbolGeometry, geometryInstance.Transform));
+                    lines.AddRange(GetEdges(geometryInstance.SymbolGeometry, transform.Multiply(geometryInstance.Transform)));
             }
 
             var validLines = lines.Where(e => e.Reference != null);
@@ -171,7 +171,7 @@ namespace RalviNix.SmartAnnotation.Export
 
                 if (gObj is GeometryInstance geometryInstance)
                 {
-                    lines.AddRange(ExtractLinesFromSymbolGeometry(geometryInstance.SymbolGeometry, geometryInstance.Transform));
+                    lines.AddRange(ExtractLinesFromSymbolGeometry(geometryInstance.SymbolGeometry, geometryInstanceTransform.Multiply(geometryInstance.Transform)));
                 }
             }
             return lines;
@@ -207,7 +207,7 @@ namespace RalviNix.SmartAnnotation.Export
 
                 if (gObj is GeometryInstance geometryInstance)
                 {
-                    points.AddRange(ExtractPointFromSymbolGeometry(geometryInstance.SymbolGeometry, geometryInstance.Transform));
+                    points.AddRange(ExtractPointFromSymbolGeometry(geometryInstance.SymbolGeometry, geometryInstanceTransform.Multiply(geometryInstance.Transform)));
                 }
             }
             return points;
@@ -242,6 +242,7 @@ namespace RalviNix.SmartAnnotation.Export
             };
 
             var geometry = element.get_Geometry(options);
+            if (geometry == null) return null;
 
             Face geometrySurface = null;
 
