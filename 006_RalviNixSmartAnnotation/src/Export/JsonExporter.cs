@@ -481,10 +481,15 @@ namespace RalviNix.SmartAnnotation.Export
                 XYZ connectorLocation = null;
                 var connectorSet = wire?.ConnectorManager?.UnusedConnectors;
                 // Unused connectors are preferred; all connectors are the fallback when there are
-                // none. If the wire is null, connectorSet is null and the foreach throws.
+                // none. If the wire is null, connectorSet is null and no location is set.
                 if (connectorSet is not { Size: > 0 })
                 {
                     connectorSet = wire?.ConnectorManager?.Connectors;
+                }
+
+                if (connectorSet == null)
+                {
+                    return;
                 }
 
                 foreach (Connector connector in connectorSet)
