@@ -547,7 +547,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             var newTransform = viewTransform.Inverse.Multiply(transform);
 
             // no transform planning when element is parallel to view plane
-            var zDotView = Math.Abs(newTransform.BasisZ.DotProduct(view.ViewDirection));
+            var zDotView = Math.Abs(newTransform.BasisZ.DotProduct(XYZ.BasisZ));
             // When the element's Z axis is parallel to the view direction it already lies in the
             // view plane, so its transform is returned unchanged.
             if (PointExtensions.IsAlmostEqual(zDotView, 1, 0.001))
@@ -557,7 +557,7 @@ namespace RalviNix.SmartAnnotation.Extensions
             if (!new XYZ(newTransform.BasisX.X, newTransform.BasisX.Y, 0.0).Normalize().IsZeroLength())
             {
                 newTransform.BasisX = new XYZ(newTransform.BasisX.X, newTransform.BasisX.Y, 0.0).Normalize();
-                newTransform.BasisY = new XYZ(newTransform.BasisX.Y, -newTransform.BasisX.X, 0.0).Normalize();
+                newTransform.BasisY = new XYZ(-newTransform.BasisX.Y, newTransform.BasisX.X, 0.0).Normalize();
             }
             else
             {
