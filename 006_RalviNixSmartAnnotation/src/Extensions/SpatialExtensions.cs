@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace RalviNix.SmartAnnotation.Extensions;
@@ -46,7 +47,7 @@ public static class SpatialExtensions
         // and adds no crossing.
         if (curve.IntersectWith(infiniteRay, out var results) == SetComparisonResult.Overlap)
         {
-          intersections.UnionWith(results);
+          intersections.UnionWith(results.Where(p => p.X > point.X));
         }
       }
     }
