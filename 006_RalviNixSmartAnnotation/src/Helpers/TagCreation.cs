@@ -14,7 +14,7 @@ namespace RalviNix.SmartAnnotation.Helpers
         public static IndependentTag CreateIndependentTag(Document document, Wall wall)
         {
             View view = document.ActiveView;
-            bool hasLeader = false;
+            bool hasLeader = true;
             var tagMode = new TagMode();
             var tagOrientation = new TagOrientation();
             // get placing options
