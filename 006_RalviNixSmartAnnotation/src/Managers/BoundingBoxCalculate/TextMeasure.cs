@@ -50,9 +50,9 @@ internal class TextMeasure
 
         float fontSizeInFeet = (float)fontSize * 12;
         PointF dpiInfo = GetDpi();
-        float pointSize = 96;
-        // Size in feet times 12 gives inches, then times 96: a 0.0078125 ft size becomes 0.09375
-        // in and a 9 pt font.
+        float pointSize = 72;
+        // Size in feet times 12 gives inches, then times 72: a 0.0078125 ft size becomes 0.09375
+        // in and a 6.75 pt font.
         var fontSizeInPt = (float)(fontSize * 12 * pointSize);
         var font = new Font(fontFamily, fontSizeInPt, fontStyle);
         int viewScale = view.Scale;
