@@ -255,11 +255,11 @@ namespace RalviNix.SmartAnnotation.Managers
 
         private int GetCounterDigitsCount(string counterValue)
         {
-            // This returns the count of leading zeros, not the total digit count. "0010" gives 2,
-            // so counter 7 becomes "07"; "10" gives 0 and no padding.
+            // This returns the total digit count when the pattern has leading zeros. "0010" gives 4,
+            // so counter 7 becomes "0007"; "10" gives 0 and no padding.
             if (!counterValue.StartsWith("0"))
                 return 0;
-            var trimStart = Regex.Matches(counterValue, @"^0*");
+            var trimStart = Regex.Matches(counterValue, @"^\d*");
             return trimStart[0].Length;
         }
 
