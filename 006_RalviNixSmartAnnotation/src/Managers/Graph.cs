@@ -230,7 +230,9 @@ namespace RalviNix.SmartAnnotation.Managers
                 _progressHandler.IncrementProgress(counter);
                 _progressHandler.CancellationToken.Token.ThrowIfCancellationRequested();
                 counter = 0;
-            } while (!completed);
+            } while (!completed && !task.IsCompleted);
+            _progressHandler.CancellationToken.Token.ThrowIfCancellationRequested();
+            task.GetAwaiter().GetResult();
         }
 
         private void TrimNodes()
@@ -696,7 +698,8 @@ namespace RalviNix.SmartAnnotation.Managers
         {
             var ids = new List<ElementId>();
             var category = (BuiltInCategory) element.Category.Id.IntegerValue;
-            var mechanicalElement = ElementTypeRepository.MechanicalElementsLookup[category];
+            if (!ElementTypeRepository.MechanicalElementsLookup.TryGetValue(category, out var mechanicalElement))
+                return ids;
 
             if (mechanicalElement.LiningModel != null)
             {
