@@ -259,7 +259,7 @@ namespace RalviNix.SmartAnnotation.Managers
       return new ExtractMetadataResult
       {
         JsonFileName = Path.Combine(_saveFolder, _jsonFileName),
-        JsonFileNameZipped = Path.Combine(_saveFolder, _jsonFileName) + (_zipJsonFile ? Constant.FileExtentions.zip : Constant.FileExtentions.SanoJsonFile)
+        JsonFileNameZipped = Path.Combine(_saveFolder, _jsonFileName) + (_zipJsonFile ? Constant.FileExtentions.zip : string.Empty)
       };
     }
 
