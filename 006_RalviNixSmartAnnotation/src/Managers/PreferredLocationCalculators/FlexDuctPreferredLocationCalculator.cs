@@ -59,14 +59,14 @@ internal class FlexDuctPreferredLocationCalculator
 
         // An offset at or beyond the curve length falls back to a tenth of the length from each
         // end. For example, length 10 with offset 12 gives points at 1 and 9. Evaluate is called
-        // non-normalized, so offsets are in curve length units.
+        // normalized, so offsets in curve length units are passed as a fraction of the length.
         var adjustedOffsetStart = offset < curve.Length ? offset : curve.Length * DefaultOffsetRatio;
         var adjustedOffsetEnd = offset < curve.Length ? curve.Length - offset : curve.Length * (1 - DefaultOffsetRatio);
 
         var points = new List<XYZ>
         {
-            curve.Evaluate(adjustedOffsetStart, false),
-            curve.Evaluate(adjustedOffsetEnd, false)
+            curve.Evaluate(adjustedOffsetStart / curve.Length, true),
+            curve.Evaluate(adjustedOffsetEnd / curve.Length, true)
         };
 
         // Of the two candidate points, the one nearer the target connector's origin is returned.
