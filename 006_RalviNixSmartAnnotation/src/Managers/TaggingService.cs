@@ -385,8 +385,10 @@ namespace RalviNix.SmartAnnotation.Managers
             Element element = _document.GetLinkElement(elementId);
             BuiltInCategory categoryId = (BuiltInCategory)element.Category.Id.GetIDValue();
 
-            // This indexer requires the category to be in MechanicalElementsLookup.
-            ElementInfoModel elementModel = ElementTypeRepository.MechanicalElementsLookup[categoryId];
+            // A category missing from MechanicalElementsLookup has no lining or insulation to add.
+            ElementInfoModel elementModel = _mechanicalElementsLookup[categoryId].FirstOrDefault();
+            if (elementModel is null)
+                return new List<LinkElementId>();
 
 
             if (elementModel.LiningModel != null)
