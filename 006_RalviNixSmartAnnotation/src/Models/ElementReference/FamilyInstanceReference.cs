@@ -66,6 +66,20 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
 
             foreach (var geometryObject in geometryElement)
             {
+                if (geometryObject is GeometryInstance geometryInstance)
+                {
+                    var nestedPoint = geometryInstance.GetSymbolGeometry()
+                        .OfType<Autodesk.Revit.DB.Point>()
+                        .FirstOrDefault();
+                    if (nestedPoint is null)
+                        continue;
+                    return [new PointReference(element, nestedPoint.Reference)
+                    {
+                        Origin = geometryInstance.Transform.OfPoint(nestedPoint.Coord),
+                        Type = ElementReferenceType.ObjectCenter
+                    }];
+                }
+
                 if (geometryObject is not Autodesk.Revit.DB.Point point)
                     continue;
 
