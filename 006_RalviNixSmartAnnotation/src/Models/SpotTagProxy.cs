@@ -59,7 +59,7 @@ internal class SpotTagProxy : ElementProxy, ITagProxy
             // inside it.
             return original.LinkedElementId == ElementId.InvalidElementId
                 ? new LinkElementId(id)
-                : new LinkElementId(original.LinkedElementId, id);
+                : new LinkElementId(id, original.LinkedElementId);
         }
     }
     /// <summary>
