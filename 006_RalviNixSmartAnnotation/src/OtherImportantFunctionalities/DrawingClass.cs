@@ -19,6 +19,10 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
             {
                 trans.Start();
                 Line line = Line.CreateBound(a, b);
+                XYZ direction = (b - a).Normalize();
+                XYZ helper = Math.Abs(direction.Z) < 0.99 ? XYZ.BasisZ : XYZ.BasisX;
+                Plane plane = Plane.CreateByNormalAndOrigin(direction.CrossProduct(helper).Normalize(), a);
+                doc.Create.NewModelCurve(line, SketchPlane.Create(doc, plane));
                 trans.Commit();
             }
         }
@@ -49,9 +53,14 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
 
             public XYZElement(Document doc, XYZ vertex)
             {
-                // The symbol is held in a static field, so it is loaded once and reused for every
-                // later instance.
-                if (familySymbol == null) LoadFamilySymbol(doc, "CURVE_COLLECTORS.rfa", "1. Point", out familySymbol);
+                // The symbol is held in a static field, so it is loaded once per document and reused
+                // for every later instance in that document.
+                if (familySymbol == null || !familySymbol.IsValidObject || !familySymbol.Document.Equals(doc)) LoadFamilySymbol(doc, "CURVE_COLLECTORS.rfa", "1. Point", out familySymbol);
+                if (familySymbol != null && !familySymbol.IsActive)
+                {
+                    familySymbol.Activate();
+                    doc.Regenerate();
+                }
                 // Must run inside the caller's open transaction, because loading and placing both
                 // change the document.
                 instance = doc.Create.NewFamilyInstance(vertex, familySymbol, StructuralType.NonStructural);

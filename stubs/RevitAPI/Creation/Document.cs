@@ -22,6 +22,15 @@ namespace Autodesk.Revit.Creation
         public DetailCurve NewDetailCurve(View view, Curve curve) =>
             _document.Add(new DetailCurve { GeometryCurve = curve, Location = new LocationCurve(curve), OwnerViewId = view.Id, Category = new Category(BuiltInCategory.OST_Lines) });
 
+        /// <summary>As in Revit, the curve must lie in the sketch plane.</summary>
+        public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
+        {
+            var plane = sketchPlane.GetPlane();
+            if (new[] { curve.GetEndPoint(0), curve.GetEndPoint(1) }.Any(p => Math.Abs((p - plane.Origin).DotProduct(plane.Normal)) > 1e-9))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The curve is not in the sketch plane.");
+            return _document.Add(new ModelCurve { GeometryCurve = curve, SketchPlane = sketchPlane, Location = new LocationCurve(curve), Category = new Category(BuiltInCategory.OST_Lines) });
+        }
+
         public Dimension NewDimension(View view, Line line, ReferenceArray references) => NewDimension(view, line, references, null);
 
         public Dimension NewDimension(View view, Line line, ReferenceArray references, DimensionType dimensionType)

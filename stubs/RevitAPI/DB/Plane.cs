@@ -19,6 +19,13 @@ namespace Autodesk.Revit.DB
         public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY) =>
             new Plane(origin, basisX.Normalize(), basisY.Normalize(), basisX.CrossProduct(basisY).Normalize());
 
+        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
+        {
+            var n = normal.Normalize();
+            var x = (Math.Abs(n.Z) < 0.99 ? XYZ.BasisZ : XYZ.BasisX).CrossProduct(n).Normalize();
+            return new Plane(origin, x, n.CrossProduct(x), n);
+        }
+
         public void Project(XYZ point, out UV uv, out double distance)
         {
             var v = point.Subtract(Origin);
