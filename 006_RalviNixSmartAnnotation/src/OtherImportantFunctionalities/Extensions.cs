@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
@@ -133,9 +134,9 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
         {
             var value = 0.0;
             var strValue = targetNode.GetValueFromChildNode(targetChildNodeName, targetAttributeName);
-            // Parses with the current culture's number format. When parsing fails, the result is
+            // Parses with the invariant culture's number format. When parsing fails, the result is
             // 0.0.
-            var success = Double.TryParse(strValue, out value);
+            var success = Double.TryParse(strValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
             return value;
         }
         public static bool GetValueFromChildNodeAsBool(this XmlNode targetNode, string targetChildNodeName, string targetAttributeName)
