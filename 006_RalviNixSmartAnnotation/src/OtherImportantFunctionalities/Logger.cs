@@ -36,7 +36,16 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                     // through its Dispatcher, because a WPF window must be closed on the thread
                     // that owns it.
                     Task.Factory.StartNew(() => WriteLogsToApi(requestId, application.LoginUserId, emailBody))
-                        .ContinueWith((task) => progress.Dispatcher?.Invoke(() => progress.Close()));
+                        .ContinueWith((task) => progress.Dispatcher?.Invoke(() =>
+                        {
+                            progress.Close();
+                            if (task.IsFaulted)
+                            {
+                                Serilog.Log.Error(task.Exception, "Error thrown while sending email.");
+                                var mail = "Please share auto-generated email to " + Logger.GetSupportEmail();
+                                MessageBox.Show(mail, "Logs Failed to Send", MessageBoxButton.OK);
+                            }
+                        }));
                 }
                 catch (Exception e)
                 {
