@@ -142,6 +142,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                     .OfClass(typeof(TextElement)).Cast<TextElement>();
                 // Checks the family's static text elements, not the tag's displayed value.
                 var hasDigit = textElements.Any(t => t.Text.Any(c => char.IsDigit(c)));
+                doc1.Close(false);
                 return hasDigit;
             }
 
@@ -151,9 +152,10 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
                 var doc1 = doc.EditFamily(type!.Family);
                 var textElements = new FilteredElementCollector(doc1)
                     .OfClass(typeof(TextElement)).Cast<TextElement>();
-                // Deferred query: the text is read from the family document when the result is
-                // enumerated.
-                return textElements.Select(t => t.Text);
+                // The text is read from the family document before that document is closed.
+                var texts = textElements.Select(t => t.Text).ToList();
+                doc1.Close(false);
+                return texts;
             }
 
         }
