@@ -34,7 +34,7 @@ internal class LengthValueConverter : IValueConverter
         // An empty or null entry becomes 0 rather than failing, so clearing the field sets the
         // length to zero.
         if (string.IsNullOrEmpty(str))
-            return 0;
+            return 0.0;
 
         if (UnitFormatUtils.TryParse(_units, SpecTypeId.Length, str, out double d))
         {
