@@ -260,6 +260,7 @@ public class SharedParameterSettingViewModel : INotifyPropertyChanged
 
         // Keep rows the user added this session that are not in the freshly loaded set.
         var survivors = _addList.Where(vm => !fresh.Any(f => f.Service == vm.Service && f.Dimension == vm.Dimension)).ToList();
+        _addList.RemoveWhere(vm => !survivors.Contains(vm));
         _parametersCollection.Clear();
         foreach (var vm in fresh) _parametersCollection.Add(vm);
         foreach (var vm in survivors) _parametersCollection.Add(vm);
@@ -317,9 +318,9 @@ public class SharedParameterSettingViewModel : INotifyPropertyChanged
 
     public (bool needCommit, bool addSuccess) CommitChanges(bool autoUpdate)
     {
-        // The setting object is used without a null check here, unlike in the constructor, so
-        // GetSetting must return a value at commit time.
-        var setting = _pluginSetting.GetSetting();
+        // As in the constructor, GetSetting may return null (an empty settings file); a new
+        // setting then stores the auto-update value.
+        var setting = _pluginSetting.GetSetting() ?? new PluginSettingModel();
         setting.AutoUpdateFabricationParameter = autoUpdate;
         _pluginSetting.SetSetting(setting);
 
