@@ -82,7 +82,7 @@ namespace RalviNix.SmartAnnotation.Views
 
             // If any category title matches, whole categories are filtered. Otherwise a category
             // is kept and expanded only when one of its types matches.
-            var removeRoot = _originalFamilyTypesList.Any(f => FilterNodes(f.CategoryTitle));
+            var removeRoot = _originalFamilyTypesList?.Any(f => FilterNodes(f.CategoryTitle)) ?? false;
             if (removeRoot)
             {
                 TreeView.Items.Filter = t => FilterNodes((t as TreeNode)?.Title);
@@ -154,8 +154,14 @@ namespace RalviNix.SmartAnnotation.Views
             {
                 var treeNode = item as TreeNode;
                 if (treeNode == null) continue;
-                // Inverts each category's check; an indeterminate category is passed null.
-                treeNode.SetCheckValue(treeNode.IsChecked != null ? !treeNode.IsChecked : null);
+                // Inverts each category's check; for a partly checked category each type is inverted.
+                if (treeNode.IsChecked == null)
+                {
+                    foreach (TreeNode child in treeNode.Items)
+                        child.IsChecked = !(child.IsChecked ?? false);
+                }
+                else
+                    treeNode.SetCheckValue(!treeNode.IsChecked);
             }
         }
 
