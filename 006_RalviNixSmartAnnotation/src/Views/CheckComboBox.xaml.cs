@@ -91,6 +91,7 @@ namespace RalviNix.SmartAnnotation.Views
         private void ItemsComboBox_OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var compositeCollection = ItemsComboBox.ItemsSource as CompositeCollection;
+            if (compositeCollection == null) return;
             var collectionContainer = compositeCollection[1] as CollectionContainer;
             var dataView = CollectionViewSource.GetDefaultView(collectionContainer.Collection);
 
