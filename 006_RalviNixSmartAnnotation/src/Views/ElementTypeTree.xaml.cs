@@ -247,7 +247,13 @@ public partial class ElementTypeTree
             // one or more, but not all child TreeNode elements are checked IsChecked returns null.
             // If all elements are checked, IsChecked = true
 
-            item.IsChecked = item.IsChecked == null ? null : !item.IsChecked.Value;
+            if (item.IsChecked == null)
+            {
+                foreach (TreeNode child in item.Items)
+                    child.IsChecked = !(child.IsChecked ?? false);
+            }
+            else
+                item.IsChecked = !item.IsChecked.Value;
         }
     }
 
