@@ -141,6 +141,7 @@ namespace RalviNix.SmartAnnotation.Views
                 if (IsCheckBox(e.OriginalSource as DependencyObject)) return;
                 if (FindAncestor<DataGridColumnHeader>(e.OriginalSource as DependencyObject) != null) return;
                 var row = FindAncestor<DataGridRow>(e.OriginalSource as DependencyObject);
+                if (row == null) return;
                 if (row?.DataContext is ImportParameterItem item && item.IsImportable)
                     item.IsSelected = !item.IsSelected;
                 // The event is handled even on rows that are not importable, so they cannot be
