@@ -440,9 +440,9 @@ namespace RalviNix.SmartAnnotation.Views
 
             var result = _messageBoxService.Show(message, RalviNix.SmartAnnotation.Properties.Resources.SettingsErrorCaption, RalviNix.SmartAnnotation.Properties.Resources.OKButtonTitle,
                 selectedError.Level);
-            // True means the template must not be saved: always for an Error, and for a lower
-            // level only when the user does not confirm in the dialog.
-            return selectedError.Level == ErrorLevel.Error || result == false;
+            // True means the template may be saved: never for an Error, and for a lower
+            // level only when the user confirms in the dialog.
+            return selectedError.Level != ErrorLevel.Error && result == true;
         }
 
         private Dictionary<TreeViewItem, IEnumerable<DimensionReferenceSettingViewModel>> CollectDimensionSettingsModels()
