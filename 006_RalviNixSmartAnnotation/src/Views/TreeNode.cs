@@ -110,6 +110,7 @@ namespace RalviNix.SmartAnnotation.Views
 
             _checkBox.Checked += CheckBox_Checked;
             _checkBox.Unchecked += CheckBox_Checked;
+            _checkBox.Indeterminate += CheckBox_Checked;
 
             Header = _checkBox;
             _parent = parentNode;
