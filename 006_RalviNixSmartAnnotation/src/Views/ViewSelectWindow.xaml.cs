@@ -44,6 +44,7 @@ public partial class ViewSelectWindow : Window
     private static Dictionary<int, ProcessQueueItemModel> _processQueue;
     private static Dictionary<int, SmartArrangerManager> _smartArrangerContainer;
     private static int _processTimeout;
+    private static readonly object QueueLock = new();
 
     private delegate void NewResultReceivedHandler(ProcessQueueItemModel result);
 
@@ -287,14 +288,14 @@ public partial class ViewSelectWindow : Window
         revitViewModel.Status = ViewModelStatus.Queued;
         // Dictionary.Add throws if this view is already queued; the caller's catch then marks the
         // row Failed.
-        _smartArrangerContainer.Add(revitViewModel.ViewId, smartArrangerManager);
+        lock (QueueLock) _smartArrangerContainer.Add(revitViewModel.ViewId, smartArrangerManager);
         var smartAnnotationResult = new ProcessQueueItemModel
         {
             ViewId = revitViewModel.ViewId,
             Status = revitViewModel.Status,
             ViewTitle = revitViewModel.Title
         };
-        _processQueue.Add(revitViewModel.ViewId, smartAnnotationResult);
+        lock (QueueLock) _processQueue.Add(revitViewModel.ViewId, smartAnnotationResult);
     }
 
     private SmartArrangerManager RunSmartArranger(RevitViewModel revitViewModel)
@@ -428,12 +429,14 @@ public partial class ViewSelectWindow : Window
         viewModel.Status = ViewModelStatus.NotStarted;
         viewModel.Message = string.Empty;
 
-        var manager = _smartArrangerContainer[viewId];
-
-        manager.DeleteGeneratedFiles();
+        if (_smartArrangerContainer.TryGetValue(viewId, out var manager))
+            manager.DeleteGeneratedFiles();
        
-        _smartArrangerContainer.Remove(viewId);
-        _processQueue.Remove(viewId);
+        lock (QueueLock)
+        {
+            _smartArrangerContainer.Remove(viewId);
+            _processQueue.Remove(viewId);
+        }
 
         dgViewsList.Items.Refresh();
     }
@@ -449,7 +452,8 @@ public partial class ViewSelectWindow : Window
 
         switch (viewModel.Status)
         {
-            // Only Queued and ProcessingOnServer jobs can be cancelled; other states are ignored.
+            // Only Queued, ProcessingOnServer and Failed jobs can be cancelled; other states are ignored.
+            case ViewModelStatus.Failed:
             case ViewModelStatus.Queued:  
                 MarkViewModelAsProcessed(viewModel);
                 break;
@@ -479,7 +483,9 @@ public partial class ViewSelectWindow : Window
 
             // A job already on the server is polled before anything new is submitted. Jobs
             // therefore run one at a time, and each 5 s tick handles at most one item.
-            var item = _processQueue.FirstOrDefault(i => i.Value.Status == ViewModelStatus.ProcessingOnServer);
+            KeyValuePair<int, ProcessQueueItemModel> item;
+            lock (QueueLock)
+                item = _processQueue.FirstOrDefault(i => i.Value.Status == ViewModelStatus.ProcessingOnServer);
 
             // The default pair has a null value, so it never equals a found entry.
             if (item.Equals(default(KeyValuePair<int, ProcessQueueItemModel>)))
@@ -522,33 +528,38 @@ public partial class ViewSelectWindow : Window
     private static void PullServerForUpdatedStatus(ProcessQueueItemModel queueItem)
     {
         var id = queueItem.ViewId;
+        SmartArrangerManager manager;
+        lock (QueueLock)
+        {
+            if (!_smartArrangerContainer.TryGetValue(id, out manager)) return;
+        }
 
         // Measured from ProcessStartTime, which is set when the request is accepted.
         if (IsTimeout(queueItem))
         {
-            _processQueue[id].Status = ViewModelStatus.Failed;
-            _processQueue[id].Message = "Timeout has occurred during server process.";
+            queueItem.Status = ViewModelStatus.Failed;
+            queueItem.Message = "Timeout has occurred during server process.";
         }
         else
         {
             try
             {
-                var result = _smartArrangerContainer[id].InquiryRequestStatus(queueItem.ProcessRequestId);
+                var result = manager.InquiryRequestStatus(queueItem.ProcessRequestId);
 
                 // An unsuccessful result leaves the status as ProcessingOnServer, so it is polled
                 // again on the next tick.
                 if (!result.success) return;
 
-                _smartArrangerContainer[id].DeleteGeneratedFiles();
+                manager.DeleteGeneratedFiles();
 
-                _processQueue[id].Status = ViewModelStatus.ReadyToApply;
-                _processQueue[id].ProcessResult = result;
+                queueItem.Status = ViewModelStatus.ReadyToApply;
+                queueItem.ProcessResult = result;
                 
             }
             catch (Exception ex)
             {
-                _processQueue[id].Status = ViewModelStatus.Failed;
-                _processQueue[id].Message = ex.Message;
+                queueItem.Status = ViewModelStatus.Failed;
+                queueItem.Message = ex.Message;
             }
         }
 
@@ -573,7 +584,7 @@ public partial class ViewSelectWindow : Window
         var id = queueItem.ViewId;
         // The status is read from the queue entry; balloons are shown only for the finished
         // states.
-        var status = _processQueue[id].Status;
+        var status = queueItem.Status;
 
         if (status == ViewModelStatus.ReadyToApply)
         {
@@ -597,7 +608,13 @@ public partial class ViewSelectWindow : Window
 
     private static void FindAnItemThatNeedToBeSubmitted()
     {
-        var item = _processQueue.FirstOrDefault(i => i.Value.Status == ViewModelStatus.Queued);
+        KeyValuePair<int, ProcessQueueItemModel> item;
+        SmartArrangerManager manager;
+        lock (QueueLock)
+        {
+            item = _processQueue.FirstOrDefault(i => i.Value.Status == ViewModelStatus.Queued);
+            if (item.Equals(default(KeyValuePair<int, ProcessQueueItemModel>)) || !_smartArrangerContainer.TryGetValue(item.Key, out manager)) return;
+        }
 
         if (item.Equals(default(KeyValuePair<int, ProcessQueueItemModel>))) return;
 
@@ -605,22 +622,22 @@ public partial class ViewSelectWindow : Window
         
         try
         {
-            var submitResult = _smartArrangerContainer[key].SubmitNewRequest();
+            var submitResult = manager.SubmitNewRequest();
 
             if (!submitResult.success) throw new Exception(Properties.Resources.SendRequestFailedPromptMessage);
             
-            _processQueue[key].Status = ViewModelStatus.ProcessingOnServer;
-            _processQueue[key].ProcessRequestId = submitResult.request_id;
-            _processQueue[key].ProcessStartTime = DateTime.Now;
+            item.Value.Status = ViewModelStatus.ProcessingOnServer;
+            item.Value.ProcessRequestId = submitResult.request_id;
+            item.Value.ProcessStartTime = DateTime.Now;
         }
         catch (Exception ex)
         {
-            _processQueue[key].Status = ViewModelStatus.Failed;
-            _processQueue[key].Message = ex.Message;
+            item.Value.Status = ViewModelStatus.Failed;
+            item.Value.Message = ex.Message;
         }
         
         // Raised for both success and failure, on the polling thread.
-        NewResultReceived?.Invoke(_processQueue[key]);
+        NewResultReceived?.Invoke(item.Value);
     }
 
     private void GetViewModelListStatus()
