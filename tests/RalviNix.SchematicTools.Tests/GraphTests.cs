@@ -86,6 +86,21 @@ namespace RalviNix.SchematicTools.Tests
         }
 
         [Fact]
+        public void Equipment_without_connectors_picked_as_root_stands_alone_in_its_graph()
+        {
+            // A family with no connectors has an MEP model but no connector manager.
+            var m = new DuctModel();
+            var unit = m.Fitting(BuiltInCategory.OST_MechanicalEquipment, new XYZ(0, 0, 10), PartType.Undefined);
+            unit.MEPModel.ConnectorManager = null;
+
+            var schematic = GraphFactories.CreateSchematic(m.Document, unit.Id.IntegerValue, SchematicType.DuctSystem);
+            var graph = GraphFactories.CreateElementGraph(m.Document, schematic);
+
+            Assert.Equal("UndefinedSystemType", schematic.Name);
+            Assert.Equal(new[] { unit.Id.IntegerValue }, graph.Vertices.Select(n => n.Id));
+        }
+
+        [Fact]
         public void Pipe_system_is_walked_through_its_piping_connectors()
         {
             var m = new DuctModel();
