@@ -135,6 +135,12 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
             
             foreach (var geometryObject in geometryElement)
             {
+                if (geometryObject is GeometryInstance geometryInstance)
+                {
+                    var nestedPoint = geometryInstance.GetSymbolGeometry().OfType<Autodesk.Revit.DB.Point>().FirstOrDefault();
+                    if (nestedPoint != null)
+                        return new List<IReference> { new PointReference(element, nestedPoint.Reference) { Origin = geometryInstance.Transform.OfPoint(nestedPoint.Coord), Type = ElementReferenceType.ObjectCenter } };
+                }
                 if (geometryObject is Autodesk.Revit.DB.Point point)
                 {
                     var pointReference = new PointReference(element, point.Reference)
