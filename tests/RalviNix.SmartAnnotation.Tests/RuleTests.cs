@@ -54,5 +54,16 @@ namespace RalviNix.SmartAnnotation.Tests
             Assert.Equal(new[] { new[] { 0.0, 15, 30 }, new[] { 100.0, 110 } }, clusters);
             Assert.Equal(200, result.Noise.Single().Feature.X);
         }
+
+        [Fact]
+        public void A_point_within_an_area_boundary_is_inside_the_area()
+        {
+            var corners = new[] { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(10, 10, 0), new XYZ(0, 10, 0) };
+            var area = new Area();
+            area.BoundarySegments.Add(corners.Select((p, i) => new BoundarySegment(Line.CreateBound(p, corners[(i + 1) % 4]), ElementId.InvalidElementId)).ToList());
+
+            Assert.True(area.IsPointInsideArea(new XYZ(5, 5, 0)));
+            Assert.False(area.IsPointInsideArea(new XYZ(15, 5, 0)));
+        }
     }
 }
