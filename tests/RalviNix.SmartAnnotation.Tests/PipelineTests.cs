@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
 using Newtonsoft.Json.Linq;
+using RalviNix.SmartAnnotation.Export;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation.Models;
@@ -83,6 +84,22 @@ namespace RalviNix.SmartAnnotation.Tests
             typeof(AnnotationArranger).GetMethod("MoveTagToPreferredLocation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arranger, new object[] { result, tag.ProxyTag() });
 
             Assert.Equal(new[] { 7.0, -1.0 }, new[] { tag.TagHeadPosition.X, tag.TagHeadPosition.Y });
+        }
+
+        [Fact]
+        public void A_mesh_with_one_normal_per_face_is_exported_as_its_outline()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var context = new ExportContext3D(model.Document, model.View, new Element[] { pipe }, CancellationToken.None);
+            var points = new[] { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(10, 1, 0), new XYZ(0, 1, 0) };
+
+            context.OnElementBegin(pipe.Id);
+            context.OnPolymesh(new PolymeshTopology(points, new[] { XYZ.BasisZ }, new[] { new PolymeshFacet(0, 1, 2), new PolymeshFacet(0, 2, 3) }, DistributionOfNormals.OnePerFace));
+            context.OnElementEnd(pipe.Id);
+            context.Finish();
+
+            Assert.Equal(4, context.ElementsRenderResult[pipe].LineSegments.Count);
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
