@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
 using Newtonsoft.Json.Linq;
+using Autodesk.Revit.DB.Plumbing;
 using RalviNix.SmartAnnotation.Export;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
@@ -100,6 +101,22 @@ namespace RalviNix.SmartAnnotation.Tests
             context.Finish();
 
             Assert.Equal(4, context.ElementsRenderResult[pipe].LineSegments.Count);
+        }
+
+        [Fact]
+        public void The_edges_of_a_pipe_insulation_are_exported_in_a_2D_view()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var insulation = model.Document.Add(new PipeInsulation { HostElementId = pipe.Id });
+            var context = new ExportContext2D(model.Document, model.View, CancellationToken.None);
+
+            context.OnElementBegin2D(new ElementNode(model.Document, insulation.Id));
+            context.OnFaceEdge2D(new FaceEdgeNode(new Edge(Line.CreateBound(new XYZ(0, 0.5, 0), new XYZ(10, 0.5, 0)))));
+            context.OnElementEnd2D(null);
+            context.Finish();
+
+            Assert.Single(context.ElementsRenderResult[insulation].LineSegments);
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
