@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
@@ -12,6 +14,7 @@ using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.ElementReference;
+using RalviNix.SmartAnnotation.Models.ProgressHandler;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
 using RalviNix.SmartAnnotation.Services;
@@ -117,6 +120,24 @@ namespace RalviNix.SmartAnnotation.Tests
             context.Finish();
 
             Assert.Single(context.ElementsRenderResult[insulation].LineSegments);
+        }
+
+        [Fact]
+        public async Task A_graph_build_that_fails_on_an_element_ends_with_the_error_instead_of_waiting_forever()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            model.Document.Delete(pipe.Id);
+            // Graph's constructor reads its setting template (ja.wn): the graph is built without it, its selection
+            // holding the pipe deleted since, which the build cannot read.
+            var graph = Without<Graph>(("_document", model.Document), ("_view", model.View), ("_progressHandler", new DummyProgressHandler()),
+                ("_selectedElements", new HashSet<ElementId> { pipe.Id }), ("_lockObject", new ReaderWriterLockSlim()), ("_allNodes", new List<Node>()));
+            var build = typeof(Graph).GetMethod("BuildGraphFromSelectedElements", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            var run = Task.Run(() => Record.Exception(() => build.Invoke(graph, null)));
+
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.NotNull(await run);
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
