@@ -7,9 +7,11 @@ using System.Threading.Tasks;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Newtonsoft.Json.Linq;
 using Autodesk.Revit.DB.Plumbing;
 using RalviNix.SmartAnnotation.Export;
+using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
 using RalviNix.SmartAnnotation.Models;
@@ -18,6 +20,7 @@ using RalviNix.SmartAnnotation.Models.ProgressHandler;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
 using RalviNix.SmartAnnotation.Services;
+using RalviNix.SmartAnnotation.ViewModels;
 using Serilog;
 using Xunit;
 
@@ -138,6 +141,23 @@ namespace RalviNix.SmartAnnotation.Tests
 
             Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(10))));
             Assert.NotNull(await run);
+        }
+
+        [Fact]
+        public void Duct_numbers_keep_the_width_of_a_start_number_with_leading_zeros()
+        {
+            var model = new PipeModel();
+            var duct = model.Document.Add(new Duct { Name = "Duct", Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) });
+            // DuctNumberingManager's constructor reads the types to number from ElementTypeRepository (ja.wn): the
+            // settings are given here, the duct's type selected, and the counter restored from "0010" as Run does.
+            var settings = new DuctNumberingSetting.DuctNumberingSettingModel { NumberingPrefix = "D-", NumberingStartWith = "0010", NumberingSuffix = "" };
+            var manager = Without<DuctNumberingManager>(("_doc", model.Document), ("_settings", settings), ("_counterValue", 10),
+                ("_elementTypesLoockup", new[] { duct.GetTypeId() }.ToLookup(id => id.IntegerValue, id => (ElementTypeSelect)null)));
+            var getNumbers = typeof(DuctNumberingManager).GetMethod("GetNumbers", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            var numbers = (List<DuctNumberingManager.ElementNumber>)getNumbers.Invoke(manager, new object[] { new Node(duct.Id) });
+
+            Assert.Equal("D-0010", numbers.Single().Number);
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
