@@ -14,6 +14,7 @@ using RalviNix.SmartAnnotation.Export;
 using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.Managers.PreferredLocationCalculators;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.ElementReference;
 using RalviNix.SmartAnnotation.Models.ProgressHandler;
@@ -158,6 +159,21 @@ namespace RalviNix.SmartAnnotation.Tests
             var numbers = (List<DuctNumberingManager.ElementNumber>)getNumbers.Invoke(manager, new object[] { new Node(duct.Id) });
 
             Assert.Equal("D-0010", numbers.Single().Number);
+        }
+
+        [Fact]
+        public void A_flex_duct_tag_point_lies_the_offset_along_the_duct_from_its_terminal()
+        {
+            var model = new PipeModel();
+            var flex = model.Document.Add(new FlexDuct { Category = new Category(BuiltInCategory.OST_FlexDuctCurves),
+                Location = new LocationCurve(new HermiteSpline(new[] { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(20, 0, 0) })) });
+            var terminal = model.Document.Add(new FamilyInstance { Category = new Category(BuiltInCategory.OST_DuctTerminal) });
+            flex.ConnectorManager.Add(XYZ.Zero).ConnectTo(terminal.MEPModel.ConnectorManager.Add(XYZ.Zero));
+            flex.ConnectorManager.Add(new XYZ(20, 0, 0));
+
+            var point = new FlexDuctPreferredLocationCalculator(model.Document).CalculatePreferredLocation(flex, 2, TagHelperPointId.CUSTOM_FLEX_TERMINAL);
+
+            Assert.Equal(new[] { 2.0, 0.0 }, new[] { Math.Round(point.X, 9), Math.Round(point.Y, 9) });
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
