@@ -39,7 +39,7 @@ internal class PipeSizeValeConverter : IValueConverter
         var valueAsString = value?.ToString();
         // Empty or null input maps to zero instead of a parse failure. Text that does not parse
         // returns null.
-        if (string.IsNullOrEmpty(valueAsString)) return 0;
+        if (string.IsNullOrEmpty(valueAsString)) return 0.0;
 
         if (UnitFormatUtils.TryParse(_units,
             SpecTypeId.PipeSize,
