@@ -40,7 +40,7 @@ namespace RalviNix.SmartAnnotation.ExternalEvents
 
             // The setting is read on every change, so switching it off stops new parts being
             // queued straight away.
-            if (settings.AutoUpdateFabricationParameter == false)
+            if (settings?.AutoUpdateFabricationParameter == false)
                 return;
 
             var filter = new ElementClassFilter(typeof(FabricationPart));
