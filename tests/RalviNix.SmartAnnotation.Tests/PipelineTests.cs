@@ -1,18 +1,27 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Newtonsoft.Json.Linq;
+using Autodesk.Revit.DB.Plumbing;
+using RalviNix.SmartAnnotation.Export;
+using RalviNix.SmartAnnotation.Controls;
 using RalviNix.SmartAnnotation.Extensions;
 using RalviNix.SmartAnnotation.Managers;
+using RalviNix.SmartAnnotation.Managers.PreferredLocationCalculators;
 using RalviNix.SmartAnnotation.Models;
 using RalviNix.SmartAnnotation.Models.ElementReference;
+using RalviNix.SmartAnnotation.Models.ProgressHandler;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using RalviNix.SmartAnnotation.RevitJsonModels.ResponseModels;
 using RalviNix.SmartAnnotation.Services;
+using RalviNix.SmartAnnotation.ViewModels;
 using Serilog;
 using Xunit;
 
@@ -83,6 +92,88 @@ namespace RalviNix.SmartAnnotation.Tests
             typeof(AnnotationArranger).GetMethod("MoveTagToPreferredLocation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arranger, new object[] { result, tag.ProxyTag() });
 
             Assert.Equal(new[] { 7.0, -1.0 }, new[] { tag.TagHeadPosition.X, tag.TagHeadPosition.Y });
+        }
+
+        [Fact]
+        public void A_mesh_with_one_normal_per_face_is_exported_as_its_outline()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var context = new ExportContext3D(model.Document, model.View, new Element[] { pipe }, CancellationToken.None);
+            var points = new[] { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(10, 1, 0), new XYZ(0, 1, 0) };
+
+            context.OnElementBegin(pipe.Id);
+            context.OnPolymesh(new PolymeshTopology(points, new[] { XYZ.BasisZ }, new[] { new PolymeshFacet(0, 1, 2), new PolymeshFacet(0, 2, 3) }, DistributionOfNormals.OnePerFace));
+            context.OnElementEnd(pipe.Id);
+            context.Finish();
+
+            Assert.Equal(4, context.ElementsRenderResult[pipe].LineSegments.Count);
+        }
+
+        [Fact]
+        public void The_edges_of_a_pipe_insulation_are_exported_in_a_2D_view()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var insulation = model.Document.Add(new PipeInsulation { HostElementId = pipe.Id });
+            var context = new ExportContext2D(model.Document, model.View, CancellationToken.None);
+
+            context.OnElementBegin2D(new ElementNode(model.Document, insulation.Id));
+            context.OnFaceEdge2D(new FaceEdgeNode(new Edge(Line.CreateBound(new XYZ(0, 0.5, 0), new XYZ(10, 0.5, 0)))));
+            context.OnElementEnd2D(null);
+            context.Finish();
+
+            Assert.Single(context.ElementsRenderResult[insulation].LineSegments);
+        }
+
+        [Fact]
+        public async Task A_graph_build_that_fails_on_an_element_ends_with_the_error_instead_of_waiting_forever()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            model.Document.Delete(pipe.Id);
+            // Graph's constructor reads its setting template (ja.wn): the graph is built without it, its selection
+            // holding the pipe deleted since, which the build cannot read.
+            var graph = Without<Graph>(("_document", model.Document), ("_view", model.View), ("_progressHandler", new DummyProgressHandler()),
+                ("_selectedElements", new HashSet<ElementId> { pipe.Id }), ("_lockObject", new ReaderWriterLockSlim()), ("_allNodes", new List<Node>()));
+            var build = typeof(Graph).GetMethod("BuildGraphFromSelectedElements", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            var run = Task.Run(() => Record.Exception(() => build.Invoke(graph, null)));
+
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.NotNull(await run);
+        }
+
+        [Fact]
+        public void Duct_numbers_keep_the_width_of_a_start_number_with_leading_zeros()
+        {
+            var model = new PipeModel();
+            var duct = model.Document.Add(new Duct { Name = "Duct", Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) });
+            // DuctNumberingManager's constructor reads the types to number from ElementTypeRepository (ja.wn): the
+            // settings are given here, the duct's type selected, and the counter restored from "0010" as Run does.
+            var settings = new DuctNumberingSetting.DuctNumberingSettingModel { NumberingPrefix = "D-", NumberingStartWith = "0010", NumberingSuffix = "" };
+            var manager = Without<DuctNumberingManager>(("_doc", model.Document), ("_settings", settings), ("_counterValue", 10),
+                ("_elementTypesLoockup", new[] { duct.GetTypeId() }.ToLookup(id => id.IntegerValue, id => (ElementTypeSelect)null)));
+            var getNumbers = typeof(DuctNumberingManager).GetMethod("GetNumbers", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            var numbers = (List<DuctNumberingManager.ElementNumber>)getNumbers.Invoke(manager, new object[] { new Node(duct.Id) });
+
+            Assert.Equal("D-0010", numbers.Single().Number);
+        }
+
+        [Fact]
+        public void A_flex_duct_tag_point_lies_the_offset_along_the_duct_from_its_terminal()
+        {
+            var model = new PipeModel();
+            var flex = model.Document.Add(new FlexDuct { Category = new Category(BuiltInCategory.OST_FlexDuctCurves),
+                Location = new LocationCurve(new HermiteSpline(new[] { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(20, 0, 0) })) });
+            var terminal = model.Document.Add(new FamilyInstance { Category = new Category(BuiltInCategory.OST_DuctTerminal) });
+            flex.ConnectorManager.Add(XYZ.Zero).ConnectTo(terminal.MEPModel.ConnectorManager.Add(XYZ.Zero));
+            flex.ConnectorManager.Add(new XYZ(20, 0, 0));
+
+            var point = new FlexDuctPreferredLocationCalculator(model.Document).CalculatePreferredLocation(flex, 2, TagHelperPointId.CUSTOM_FLEX_TERMINAL);
+
+            Assert.Equal(new[] { 2.0, 0.0 }, new[] { Math.Round(point.X, 9), Math.Round(point.Y, 9) });
         }
 
         /// <summary>An object of the add-in built without its constructor, its fields set as the constructor sets them.</summary>
