@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media.Animation;
 using RalviNix.SmartAnnotation.Models;
@@ -83,12 +82,4 @@ public class ParameterTooltipConverter : IMultiValueConverter
     return conflict != null ? $"This parameter is already bound to the '{conflict.Dimension}' dimension." : null;
   }
   public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) => throw new NotSupportedException();
-}
-
-public partial class SuccessSymbol : UserControl
-{
-  public SuccessSymbol()
-  {
-    InitializeComponent();
-  }
 }
