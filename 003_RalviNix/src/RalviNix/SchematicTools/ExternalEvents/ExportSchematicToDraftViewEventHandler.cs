@@ -7,7 +7,7 @@ using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Parameters;
 using RalviNix.SchematicTools.Properties;
-using c;
+using RalviNix.SchematicTools.Managers;
 using Numerics;
 using Element = Autodesk.Revit.DB.Element;
 

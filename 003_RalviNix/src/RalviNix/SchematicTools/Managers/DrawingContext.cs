@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Autodesk.Revit.DB;
-using RalviNix.SchematicTools.Managers;
 using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Parameters;
@@ -13,8 +12,7 @@ using Line = Autodesk.Revit.DB.Line;
 using Point = System.Windows.Point;
 using LineSegment = System.Windows.Media.LineSegment;
 
-// ReSharper disable once CheckNamespace
-namespace c
+namespace RalviNix.SchematicTools.Managers
 {
     /// <summary>
     /// Draws a schematic into a drafting view: edges and level lines as detail lines, nodes as small

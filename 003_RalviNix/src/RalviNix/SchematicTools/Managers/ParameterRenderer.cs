@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using RalviNix.SchematicTools.Managers;
 using RalviNix.SchematicTools.Models;
 using RalviNix.SchematicTools.Models.Schematic.Graph;
 using RalviNix.SchematicTools.Parameters;
 
-// ReSharper disable once CheckNamespace
-namespace c
+namespace RalviNix.SchematicTools.Managers
 {
     /// <summary>
     /// Writes the shown parameters' values into the drafting view beside the schematic.
