@@ -27,7 +27,7 @@ namespace RalviNix.SchematicTools
             {
                 new MechanicalSelectionFilter(),
                 new PipeSystemSelectionFilter(),
-                new MechanicalSelectionFilter2(),
+                new FabricationPartSelectionFilter(),
             };
 
             Reference picked;
