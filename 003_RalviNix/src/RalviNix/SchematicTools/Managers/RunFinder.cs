@@ -44,12 +44,12 @@ namespace RalviNix.SchematicTools.Managers
             this.nodeDiameterCalculator = new NodeDiameterCalculator(elementRepository);
             // Categories and families are read once here into a lookup; the exporter is disposed
             // right after, so only the built models are kept.
-            using (SchematicExporter roomModelRepository = new SchematicExporter(document))
+            using (SchematicExporter exporter = new SchematicExporter(document))
             {
-                var rooms = roomModelRepository.BuildCategories();
+                var categories = exporter.BuildCategories();
                 // Each category maps to a lookup of its families by title; a title that repeats
                 // keeps every family, and BuildRun uses the first.
-                this.familiesByCategory = rooms.ToLookup<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>((Func<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory>)(category => category.Category), (Func<RalviNix.SchematicTools.Models.CategoryModel, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>)(category => category.Families.ToLookup<RalviNix.SchematicTools.Models.FamilyModel, string>((Func<RalviNix.SchematicTools.Models.FamilyModel, string>)(family => family.Title))));
+                this.familiesByCategory = categories.ToLookup<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>((Func<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory>)(category => category.Category), (Func<RalviNix.SchematicTools.Models.CategoryModel, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>)(category => category.Families.ToLookup<RalviNix.SchematicTools.Models.FamilyModel, string>((Func<RalviNix.SchematicTools.Models.FamilyModel, string>)(family => family.Title))));
             }
         }
 
