@@ -21,31 +21,31 @@ namespace Numerics
         private readonly double _siblingDistance;
         private readonly double _treeDistance;
 
-        private readonly IEdgeConverter<TVertex, TEdge> _treeDistanceCalculator;
+        private readonly IEdgeConverter<TVertex, TEdge> _successorSelector;
         private readonly IPathCostCalculator<TVertex, TEdge> _verticalDistanceCalculator;
 
         private ParentTree<TVertex, TEdge> _tree;
 
         private IVertexListGraph<TVertex, TEdge> _graph;
 
-        private Dictionary<TVertex, VertexData<TVertex>> _nodeOfTrees;
+        private Dictionary<TVertex, VertexData<TVertex>> _vertexData;
 
         /// <summary>
         /// 返回各顶点坐标位置的集合。
         /// </summary>
-        public IReadOnlyDictionary<TVertex, Point> VertexLocations => _nodeOfTrees.ToDictionary(
+        public IReadOnlyDictionary<TVertex, Point> VertexLocations => _vertexData.ToDictionary(
             pair => pair.Key, 
             pair => new Point(pair.Value.Coordinates.XCoordinate, pair.Value.Coordinates.YCoordinate));
 
         public TreeLayoutEngine(
             double treeWidth, 
             double treeHeight,
-            IEdgeConverter<TVertex, TEdge> treeDistanceCalculator = null,
+            IEdgeConverter<TVertex, TEdge> successorSelector = null,
             IPathCostCalculator<TVertex, TEdge> verticalDistanceCalculator = null)
         {
             _siblingDistance = treeWidth;
             _treeDistance = treeHeight;
-            _treeDistanceCalculator = treeDistanceCalculator ?? new FirstChildSelector<TVertex, TEdge>();
+            _successorSelector = successorSelector ?? new FirstChildSelector<TVertex, TEdge>();
             _verticalDistanceCalculator = verticalDistanceCalculator ?? new FixedSeparation<TVertex, TEdge>(_treeDistance);
         }
 
@@ -64,7 +64,7 @@ namespace Numerics
 
             // Passing minus the root's prelim puts the root at X = 0 before coordinates are
             // shifted to a zero minimum.
-            SecondeWalk(rootVertex, _nodeOfTrees[rootVertex].prelim * -1);
+            SecondeWalk(rootVertex, _vertexData[rootVertex].prelim * -1);
 
             FinalizeVertexLocations();
 
@@ -76,10 +76,10 @@ namespace Numerics
         private void InitializeTree(IVertexListGraph<TVertex, TEdge> inputGraph)
         {
             _graph = inputGraph;
-            _nodeOfTrees = new Dictionary<TVertex, VertexData<TVertex>>();
+            _vertexData = new Dictionary<TVertex, VertexData<TVertex>>();
             foreach (var vertex in _graph.Vertices)
             {
-                _nodeOfTrees.Add(vertex, new VertexData<TVertex>());
+                _vertexData.Add(vertex, new VertexData<TVertex>());
             }
         }
 
@@ -94,7 +94,7 @@ namespace Numerics
             {
                 return;
             }
-            foreach (var nodeOfTree in _nodeOfTrees)
+            foreach (var nodeOfTree in _vertexData)
             {
                 var location = nodeOfTree.Value.Coordinates;
                 var temp = location.XCoordinate;
@@ -112,7 +112,7 @@ namespace Numerics
                 var leftLeafVertex = _tree.GetLeftSibling(vertex);
                 if (leftLeafVertex != null)
                 {
-                    _nodeOfTrees[vertex].prelim = _nodeOfTrees[leftLeafVertex].prelim + _siblingDistance;
+                    _vertexData[vertex].prelim = _vertexData[leftLeafVertex].prelim + _siblingDistance;
                 }
                 return;
             }
@@ -132,19 +132,19 @@ namespace Numerics
 
             // With the default selector this "midpoint" is the first child's prelim, so a parent
             // lines up over its first child, not the centre of all children.
-            var midpoint = _treeDistanceCalculator.ToVertices(_graph.OutEdges(vertex)).Average(GetPrelim);
+            var midpoint = _successorSelector.ToVertices(_graph.OutEdges(vertex)).Average(GetPrelim);
 
             var leftVertex = _tree.GetLeftSibling(vertex);
             if (leftVertex != null)
             {
-                _nodeOfTrees[vertex].prelim = _nodeOfTrees[leftVertex].prelim + _siblingDistance;
+                _vertexData[vertex].prelim = _vertexData[leftVertex].prelim + _siblingDistance;
                 // The modifier moves the whole subtree so its children stay under the parent's new
                 // place; SecondeWalk adds it to every descendant.
-                _nodeOfTrees[vertex].modifier = _nodeOfTrees[vertex].prelim - midpoint;
+                _vertexData[vertex].modifier = _vertexData[vertex].prelim - midpoint;
             }
             else
             {
-                _nodeOfTrees[vertex].prelim = midpoint;
+                _vertexData[vertex].prelim = midpoint;
             }
         }
 
@@ -170,10 +170,10 @@ namespace Numerics
                 return;
             }
             
-            var sipModify = _nodeOfTrees[vipTail].modifier;
-            var sopModify = _nodeOfTrees[vomTail].modifier;
-            var simModify = _nodeOfTrees[vimTail].modifier;
-            var somModify = _nodeOfTrees[vomHead].modifier;
+            var sipModify = _vertexData[vipTail].modifier;
+            var sopModify = _vertexData[vomTail].modifier;
+            var simModify = _vertexData[vimTail].modifier;
+            var somModify = _vertexData[vomHead].modifier;
 
             while (GetRightmostChild(vimTail) != null && GetLeftmostChild(vipTail) != null && GetLeftmostChild(vomHead) != null)
             {
@@ -183,11 +183,11 @@ namespace Numerics
                 vomTail = GetRightmostChild(vomTail);
                 // A thread is a cross-level link used by GetAncestor to find which earlier sibling
                 // subtree caused the overlap.
-                _nodeOfTrees[vomTail].thread = vertex;
+                _vertexData[vomTail].thread = vertex;
 
                 // Positive means overlap. Example: left contour at 10, right contour at 8, gap 5:
                 // 10 - 8 + 5 = 7 to move right.
-                var distance = _nodeOfTrees[vimTail].prelim + simModify - (_nodeOfTrees[vipTail].prelim + sipModify) + _siblingDistance;
+                var distance = _vertexData[vimTail].prelim + simModify - (_vertexData[vipTail].prelim + sipModify) + _siblingDistance;
 
                 if (distance > 0)
                 {
@@ -198,24 +198,24 @@ namespace Numerics
                     sopModify += distance;
                 }
 
-                sopModify += _nodeOfTrees[vomTail].modifier;
-                sipModify += _nodeOfTrees[vipTail].modifier;
-                somModify += _nodeOfTrees[vomHead].modifier;
-                simModify += _nodeOfTrees[vimTail].modifier;
+                sopModify += _vertexData[vomTail].modifier;
+                sipModify += _vertexData[vipTail].modifier;
+                somModify += _vertexData[vomHead].modifier;
+                simModify += _vertexData[vimTail].modifier;
             }
 
             if (GetRightmostChild(vimTail) != null && GetRightmostChild(vomTail) == null)
             {
                 // When the contours end at different depths, the shorter side gets a link through
                 // ancestorLink so later contour walks can go on past its last leaf.
-                _nodeOfTrees[vomTail].ancestorLink = GetRightmostChild(vimTail);
-                _nodeOfTrees[vomTail].modifier += simModify - sopModify;
+                _vertexData[vomTail].ancestorLink = GetRightmostChild(vimTail);
+                _vertexData[vomTail].modifier += simModify - sopModify;
             }
 
             if (GetLeftmostChild(vipTail) != null && GetLeftmostChild(vomHead) == null)
             {
-                _nodeOfTrees[vomHead].ancestorLink = GetLeftmostChild(vipTail);
-                _nodeOfTrees[vomHead].modifier += sipModify - somModify;
+                _vertexData[vomHead].ancestorLink = GetLeftmostChild(vipTail);
+                _vertexData[vomHead].modifier += sipModify - somModify;
                 defaultAncestor = vertex;
             }
         }
@@ -228,16 +228,16 @@ namespace Numerics
         private void MoveVertex(TVertex leftVertex, TVertex rightVertex, double moveSpace)
         {
             var interval = _tree.GetSiblingIndex(rightVertex) - _tree.GetSiblingIndex(leftVertex);
-            _nodeOfTrees[rightVertex].change -= moveSpace / interval;
-            _nodeOfTrees[rightVertex].shift += moveSpace;
-            _nodeOfTrees[leftVertex].change += moveSpace / interval ;
-            _nodeOfTrees[rightVertex].prelim += moveSpace;
-            _nodeOfTrees[rightVertex].modifier += moveSpace;
+            _vertexData[rightVertex].change -= moveSpace / interval;
+            _vertexData[rightVertex].shift += moveSpace;
+            _vertexData[leftVertex].change += moveSpace / interval ;
+            _vertexData[rightVertex].prelim += moveSpace;
+            _vertexData[rightVertex].modifier += moveSpace;
         }
 
         private TVertex GetAncestor(TVertex vertexHead)
         {
-            var ancestor = _nodeOfTrees[vertexHead].thread;
+            var ancestor = _vertexData[vertexHead].thread;
             var parent = _tree.GetParent(ancestor);
             if (parent == null || parent.Equals(null))
             {
@@ -263,10 +263,10 @@ namespace Numerics
             for (var i = _graph.OutDegree(vertex) - 1; i >= 0; i--)
             {
                 var childVertex = _graph.OutEdge(vertex, i).Target;
-                _nodeOfTrees[childVertex].prelim += shift;
-                _nodeOfTrees[childVertex].modifier += shift;
-                predecessorChange += _nodeOfTrees[childVertex].change;
-                shift += _nodeOfTrees[childVertex].shift + predecessorChange;
+                _vertexData[childVertex].prelim += shift;
+                _vertexData[childVertex].modifier += shift;
+                predecessorChange += _vertexData[childVertex].change;
+                shift += _vertexData[childVertex].shift + predecessorChange;
             }
         }
 
@@ -280,7 +280,7 @@ namespace Numerics
             {
                 return OutEdges[num-1].Target;
             }
-            return _nodeOfTrees[vertex].ancestorLink;
+            return _vertexData[vertex].ancestorLink;
         }
 
         public TVertex GetLeftmostChild(TVertex vertex)
@@ -290,29 +290,29 @@ namespace Numerics
             {
                 return OutEdges[0].Target;
             }
-            return _nodeOfTrees[vertex].ancestorLink;
+            return _vertexData[vertex].ancestorLink;
         }
 
         private void SecondeWalk(TVertex vertex, double modifySum)
         {
-            _nodeOfTrees[vertex].Coordinates.XCoordinate = _nodeOfTrees[vertex].prelim + modifySum;
+            _vertexData[vertex].Coordinates.XCoordinate = _vertexData[vertex].prelim + modifySum;
             var parent = _tree.GetParent(vertex);
             var verticalDistance = _verticalDistanceCalculator.GetSeparation(parent, vertex, _graph);
             // The root, having no parent, is at Y = 0; each child is its parent's Y plus the
             // separation.
-            _nodeOfTrees[vertex].Coordinates.YCoordinate = (parent == null || parent.Equals(null)) ? 0 : _nodeOfTrees[parent].Coordinates.YCoordinate + verticalDistance;
+            _vertexData[vertex].Coordinates.YCoordinate = (parent == null || parent.Equals(null)) ? 0 : _vertexData[parent].Coordinates.YCoordinate + verticalDistance;
             foreach (var TEdge in _graph.OutEdges(vertex))
             {
-                SecondeWalk(TEdge.Target, modifySum + _nodeOfTrees[vertex].modifier);
+                SecondeWalk(TEdge.Target, modifySum + _vertexData[vertex].modifier);
             }
         }
 
         private void FinalizeVertexLocations()
         {
             // Shifts all coordinates so the smallest X and Y become 0.
-            var minX = _nodeOfTrees.Values.Min(item => item.Coordinates.XCoordinate);
-            var minY = _nodeOfTrees.Values.Min(item => item.Coordinates.YCoordinate);
-            foreach (var nodeOfTree in _nodeOfTrees)
+            var minX = _vertexData.Values.Min(item => item.Coordinates.XCoordinate);
+            var minY = _vertexData.Values.Min(item => item.Coordinates.YCoordinate);
+            foreach (var nodeOfTree in _vertexData)
             {
                 var location = nodeOfTree.Value.Coordinates;
                 location.XCoordinate -= minX;
@@ -322,7 +322,7 @@ namespace Numerics
 
         private double GetPrelim(TVertex vertex)
         {
-            return _nodeOfTrees[vertex].prelim;
+            return _vertexData[vertex].prelim;
         }
     }
 
