@@ -70,9 +70,9 @@ namespace RalviNix.SmartAnnotation.Managers.BoundingBoxCalculate
             Dictionary<Element, List<BoundingBox2D>> tagLookup = new(new ElementEqualityComparer());
             Dictionary<Element, XYZ> transformedVectorLookup = new(new ElementEqualityComparer());
 
-            using (var trans = new Transaction(_document, Tr.TransactionName_CalculateTagsBoundingBox))
+            using (var trans = new Transaction(_document, TransactionNames.TransactionName_CalculateTagsBoundingBox))
             {
-                trans.Start(Tr.TransactionName_CalculateTagsBoundingBox_StartWait);
+                trans.Start(TransactionNames.TransactionName_CalculateTagsBoundingBox_StartWait);
                 // Auto-rotation is switched off and orientations are forced before any measuring,
                 // so every later box is taken with the tag unrotated.
                 FixAutoRotateTags(tagsList);
