@@ -17,14 +17,14 @@ namespace Numerics
         /// </summary>
         private class NodeVisit : IEquatable<NodeVisit>
         {
-            private RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode parent;
-            private RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode node;
+            private ISchematicNode parent;
+            private ISchematicNode node;
 
             /// <summary>
             /// The root is pushed with a null parent. Equality and hashing accept null through the
             /// default comparer.
             /// </summary>
-            public NodeVisit(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode parent, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode node)
+            public NodeVisit(ISchematicNode parent, ISchematicNode node)
             {
                 this.parent = parent;
                 this.node = node;
@@ -42,13 +42,13 @@ namespace Numerics
                 }
             }
 
-            public RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode Parent
+            public ISchematicNode Parent
             {
                 get { return parent; }
                 set { parent = value; }
             }
 
-            public RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode Node
+            public ISchematicNode Node
             {
                 get { return node; }
                 set { node = value; }
@@ -95,7 +95,7 @@ namespace Numerics
 
             public override int GetHashCode()
             {
-                return (EqualityComparer<Type>.Default.GetHashCode(this.EqualityContract) * -1521134295 + EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>.Default.GetHashCode(this.parent)) * -1521134295 + EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>.Default.GetHashCode(this.node);
+                return (EqualityComparer<Type>.Default.GetHashCode(this.EqualityContract) * -1521134295 + EqualityComparer<ISchematicNode>.Default.GetHashCode(this.parent)) * -1521134295 + EqualityComparer<ISchematicNode>.Default.GetHashCode(this.node);
             }
 
             public override bool Equals(object obj)
@@ -105,7 +105,7 @@ namespace Numerics
 
             public virtual bool Equals(NodeVisit other)
             {
-                return (object)this == other || (other is object && this.EqualityContract == other.EqualityContract && EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>.Default.Equals(this.parent, other.parent) && EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>.Default.Equals(this.node, other.node));
+                return (object)this == other || (other is object && this.EqualityContract == other.EqualityContract && EqualityComparer<ISchematicNode>.Default.Equals(this.parent, other.parent) && EqualityComparer<ISchematicNode>.Default.Equals(this.node, other.node));
             }
 
             /// <summary>
@@ -122,7 +122,7 @@ namespace Numerics
                 this.node = original.node;
             }
 
-            public void Deconstruct(out RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode parent, out RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode node)
+            public void Deconstruct(out ISchematicNode parent, out ISchematicNode node)
             {
                 parent = this.Parent;
                 node = this.Node;

@@ -17,11 +17,11 @@ namespace Numerics
         /// </summary>
         private class PlacedEdge : IEquatable<PlacedEdge>
         {
-            private RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge;
+            private ISchematicEdge edge;
             private Point sourPoint;
             private Point targetPoint;
 
-            public PlacedEdge(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, Point source, Point target)
+            public PlacedEdge(ISchematicEdge edge, Point source, Point target)
             {
                 this.edge = edge;
                 sourPoint = source;
@@ -40,7 +40,7 @@ namespace Numerics
                 }
             }
 
-            public RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge Edge
+            public ISchematicEdge Edge
             {
                 get { return edge; }
                 set { edge = value; }
@@ -108,7 +108,7 @@ namespace Numerics
             {
                 // Each field's hash is folded in with the multiplier -1521134295. A null edge
                 // hashes as 0 through the default comparer.
-                return (((EqualityComparer<Type>.Default.GetHashCode(this.EqualityContract) * -1521134295 + EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>.Default.GetHashCode(this.edge)) * -1521134295 + EqualityComparer<Point>.Default.GetHashCode(this.sourPoint)) * -1521134295 + EqualityComparer<Point>.Default.GetHashCode(this.targetPoint));
+                return (((EqualityComparer<Type>.Default.GetHashCode(this.EqualityContract) * -1521134295 + EqualityComparer<ISchematicEdge>.Default.GetHashCode(this.edge)) * -1521134295 + EqualityComparer<Point>.Default.GetHashCode(this.sourPoint)) * -1521134295 + EqualityComparer<Point>.Default.GetHashCode(this.targetPoint));
             }
 
             public override bool Equals(object obj)
@@ -118,7 +118,7 @@ namespace Numerics
 
             public virtual bool Equals(PlacedEdge other)
             {
-                return (object)this == other || ((object)other != null && this.EqualityContract == other.EqualityContract && EqualityComparer<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>.Default.Equals(this.edge, other.edge) && EqualityComparer<Point>.Default.Equals(this.sourPoint, other.sourPoint) && EqualityComparer<Point>.Default.Equals(this.targetPoint, other.targetPoint));
+                return (object)this == other || ((object)other != null && this.EqualityContract == other.EqualityContract && EqualityComparer<ISchematicEdge>.Default.Equals(this.edge, other.edge) && EqualityComparer<Point>.Default.Equals(this.sourPoint, other.sourPoint) && EqualityComparer<Point>.Default.Equals(this.targetPoint, other.targetPoint));
             }
 
             /// <summary>
@@ -136,7 +136,7 @@ namespace Numerics
                 this.targetPoint = original.targetPoint;
             }
 
-            public void Deconstruct(out RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, out Point source, out Point target)
+            public void Deconstruct(out ISchematicEdge edge, out Point source, out Point target)
             {
                 edge = this.Edge;
                 source = this.SourPoint;

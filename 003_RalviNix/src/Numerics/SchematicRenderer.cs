@@ -19,13 +19,13 @@ namespace Numerics
             renderer = render;
         }
 
-        public void DrawSchematic(RalviNix.SchematicTools.Models.Schematic.Graph.ElementGraph graph, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode startElement, RalviNix.SchematicTools.Models.Schematic.Graph.VisualSchematic schematic, RalviNix.SchematicTools.Models.SchematicDrawOptions drawOptions)
+        public void DrawSchematic(ElementGraph graph, ISchematicNode startElement, VisualSchematic schematic, RalviNix.SchematicTools.Models.SchematicDrawOptions drawOptions)
         {
             // The router is rebuilt on every call, so each draw uses its own options.
             edgeRouter = new SchematicEdgeRouter(drawOptions);
 
-            Dictionary<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode, Point> nodes = schematic.NodeLocations;
-            Dictionary<RalviNix.SchematicTools.Models.Schematic.Graph.ILevel, double> levelLocation = schematic.LevelsOffset;
+            Dictionary<ISchematicNode, Point> nodes = schematic.NodeLocations;
+            Dictionary<ILevel, double> levelLocation = schematic.LevelsOffset;
             renderer.Start(nodes[startElement], drawOptions);
             DrawGraph(graph, startElement, nodes);
             // Level lines run past the right-most node by the margin: a max X of 400 gives 465.
@@ -36,7 +36,7 @@ namespace Numerics
             renderer.End();
         }
 
-        private void DrawCrossingEdge(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, Point source, Point target)
+        private void DrawCrossingEdge(ISchematicEdge edge, Point source, Point target)
         {
             var path = edgeRouter.RouteWithCrossings(edge, source, target);
             // A vertical crossing edge takes the ordinary style. Only slanted crossing edges get
@@ -60,7 +60,7 @@ namespace Numerics
             renderer.RenderEdge(edge, source, target, ShapePathRef1);
         }
 
-        private void DrawEdge(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, Point source, Point target)
+        private void DrawEdge(ISchematicEdge edge, Point source, Point target)
         {
             System.Windows.Media.PathGeometry path;
             // The checks are ordered. A straight edge wins first, then a tee-branch source, then a
@@ -85,7 +85,7 @@ namespace Numerics
             RenderEdgePath(edge, path, source, target);
         }
 
-        private void RenderEdgePath(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, System.Windows.Media.PathGeometry path, Point source, Point target)
+        private void RenderEdgePath(ISchematicEdge edge, System.Windows.Media.PathGeometry path, Point source, Point target)
         {
             bool IsMainRoute = edge.Source.IsOnMainRoute && edge.Target.IsOnMainRoute;
             System.Windows.Media.SolidColorBrush stroke = System.Windows.Media.Brushes.Black;
@@ -109,7 +109,7 @@ namespace Numerics
             renderer.RenderEdge(edge, source, target, ShapePathRef2);
         }
 
-        private void DrawNode(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode node, Point nodePoint, bool collectedByChildren, bool hiddenNode)
+        private void DrawNode(ISchematicNode node, Point nodePoint, bool collectedByChildren, bool hiddenNode)
         {
             if (collectedByChildren)
             {
@@ -118,12 +118,12 @@ namespace Numerics
             renderer.RenderNode(node, nodePoint, hiddenNode);
         }
 
-        private void DrawLevelLines(Dictionary<RalviNix.SchematicTools.Models.Schematic.Graph.ILevel, double> levels, double offset)
+        private void DrawLevelLines(Dictionary<ILevel, double> levels, double offset)
         {
-            List<RalviNix.SchematicTools.Models.Schematic.Graph.ILevel> levelList = levels.OrderBy(x => x.Value).Select(x => x.Key).ToList();
+            List<ILevel> levelList = levels.OrderBy(x => x.Value).Select(x => x.Key).ToList();
             for (int i = 0; i < levels.Count; i++)
             {
-                RalviNix.SchematicTools.Models.Schematic.Graph.ILevel level = levelList[i];
+                ILevel level = levelList[i];
                 if (level is BranchRouting.HideableLevel && (level as BranchRouting.HideableLevel).HideLevel)
                 {
                     continue;
@@ -137,7 +137,7 @@ namespace Numerics
             }
         }
 
-        private void DrawGraph(QuikGraph.IVertexAndEdgeListGraph<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge> graph, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode root, Dictionary<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode, Point> nodes)
+        private void DrawGraph(QuikGraph.IVertexAndEdgeListGraph<ISchematicNode, ISchematicEdge> graph, ISchematicNode root, Dictionary<ISchematicNode, Point> nodes)
         {
             var jumpedEdges = new List<PlacedEdge>();
             var stack = new Stack<NodeVisit>();

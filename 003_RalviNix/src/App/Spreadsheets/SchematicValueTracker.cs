@@ -23,7 +23,7 @@ namespace App.Spreadsheets
     /// Values come out grouped by parameter and keep the order they were tracked within each group;
     /// duplicates are kept if a value is drawn twice.
     /// </summary>
-    public IEnumerable<IEditableParameterValue> ActiveValues => valuesByParameter.SelectMany<KeyValuePair<IElementParameter, IList<IEditableParameterValue>>, IEditableParameterValue>((Func<KeyValuePair<IElementParameter, IList<IEditableParameterValue>>, IEnumerable<IEditableParameterValue>>) (entry => entry.Value));
+    public IEnumerable<IEditableParameterValue> ActiveValues => valuesByParameter.SelectMany(entry => entry.Value);
 
     public SchematicValueTracker(ISchematicDrawer innerDrawer)
     {
@@ -40,18 +40,18 @@ namespace App.Spreadsheets
     {
       // The sequence is materialized once, so the same values are tracked and then forwarded;
       // enumerating a lazy sequence twice could yield different or repeated items.
-      List<IParameterValue> parameterValues = values.ToList<IParameterValue>();
+      List<IParameterValue> parameterValues = values.ToList();
       foreach (IParameterValue value in parameterValues)
         TrackValue(value);
-      drawer.DrawEdge(edge, start, end, options, (IEnumerable<IParameterValue>) parameterValues);
+      drawer.DrawEdge(edge, start, end, options, parameterValues);
     }
 
     public void DrawNode(ISchematicNode node, Point position, SchematicDrawOptions options, IEnumerable<IParameterValue> values)
     {
-      List<IParameterValue> parameterValues = values.ToList<IParameterValue>();
+      List<IParameterValue> parameterValues = values.ToList();
       foreach (IParameterValue value in parameterValues)
         TrackValue(value);
-      drawer.DrawNode(node, position, options,               (IEnumerable<IParameterValue>) parameterValues);
+      drawer.DrawNode(node, position, options, parameterValues);
     }
 
     public void DrawParameter(IElementParameter parameter)

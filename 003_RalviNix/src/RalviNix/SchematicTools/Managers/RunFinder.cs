@@ -18,8 +18,8 @@ namespace RalviNix.SchematicTools.Managers
     /// </summary>
     public class RunFinder
     {
-        private readonly RalviNix.SchematicTools.Models.Schematic.Graph.ElementGraph graph;
-        private readonly RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode root;
+        private readonly ElementGraph graph;
+        private readonly ISchematicNode root;
         private readonly SecondaryValueLookup secondaryValueLookup;
         private readonly FreeSizeParameter freeSizeParameter;
         private readonly AirFlowParameter airFlowParameter;
@@ -27,10 +27,10 @@ namespace RalviNix.SchematicTools.Managers
         private readonly NodeAreaCalculator nodeAreaCalculator;
         private readonly LengthCalculator lengthCalculator;
         private readonly NodeDiameterCalculator nodeDiameterCalculator;
-        private readonly System.Linq.ILookup<Autodesk.Revit.DB.BuiltInCategory, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>> familiesByCategory;
-        private readonly RalviNix.SchematicTools.Models.Schematic.Repository.IElementRepository elementRepository;
+        private readonly ILookup<BuiltInCategory, ILookup<string, FamilyModel>> familiesByCategory;
+        private readonly IElementRepository elementRepository;
 
-        public RunFinder(Autodesk.Revit.DB.Document document, RalviNix.SchematicTools.Models.Schematic.Graph.ElementGraph graph, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode root)
+        public RunFinder(Document document, ElementGraph graph, ISchematicNode root)
         {
             this.graph = graph;
             this.root = root;
@@ -49,18 +49,18 @@ namespace RalviNix.SchematicTools.Managers
                 var categories = exporter.BuildCategories();
                 // Each category maps to a lookup of its families by title; a title that repeats
                 // keeps every family, and BuildRun uses the first.
-                this.familiesByCategory = categories.ToLookup<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>((Func<RalviNix.SchematicTools.Models.CategoryModel, Autodesk.Revit.DB.BuiltInCategory>)(category => category.Category), (Func<RalviNix.SchematicTools.Models.CategoryModel, System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>)(category => category.Families.ToLookup<RalviNix.SchematicTools.Models.FamilyModel, string>((Func<RalviNix.SchematicTools.Models.FamilyModel, string>)(family => family.Title))));
+                this.familiesByCategory = categories.ToLookup(category => category.Category, category => category.Families.ToLookup(family => family.Title));
             }
         }
 
-        public IEnumerable<RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun> Find()
+        public IEnumerable<MepSystemRun> Find()
         {
-            var runs = new List<RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun>();
+            var runs = new List<MepSystemRun>();
             // Each edge out of the root starts its own set of paths; a root with no out edges
             // yields no runs.
             foreach (var edge in this.graph.OutEdges(this.root))
             {
-                this.CollectRuns(edge, (System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>)(new List<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>()), (System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun>)runs);
+                this.CollectRuns(edge, new List<ISchematicEdge>(), runs);
             }
 
             return runs;
@@ -70,37 +70,37 @@ namespace RalviNix.SchematicTools.Managers
         /// Depth-first walk; every node without out edges closes one run. There is no visited set,
         /// so a cycle in the graph recurses without end.
         /// </summary>
-        private void CollectRuns(RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge edge, System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge> path, System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun> runs)
+        private void CollectRuns(ISchematicEdge edge, ICollection<ISchematicEdge> path, ICollection<MepSystemRun> runs)
         {
             // The path is mutated here, so each child receives a copy below; otherwise sibling
             // branches would share and corrupt one list.
             path.Add(edge);
             var outEdges = this.graph.OutEdges(edge.Target).ToList();
-            if (!outEdges.Any<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>())
+            if (!outEdges.Any())
             {
                 runs.Add(this.BuildRun(path));
             }
 
             foreach (var outEdge in outEdges)
             {
-                this.CollectRuns(edge: outEdge, path: (System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>)(new List<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>((System.Collections.Generic.IEnumerable<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge>)path)), runs: runs);
+                this.CollectRuns(edge: outEdge, path: new List<ISchematicEdge>(path), runs: runs);
             }
         }
 
-        private RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun BuildRun(System.Collections.Generic.ICollection<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge> edges)
+        private MepSystemRun BuildRun(ICollection<ISchematicEdge> edges)
         {
             // Union removes nodes equal by reference or by their own equality, but the same
             // element may still appear as several node objects; the grouping by Id below handles
             // that.
-            var nodes = edges.Select<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>((Func<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>)(edge => edge.Target)).Union<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>(edges.Select<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>((Func<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>)(edge => edge.Source))).Union<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>(edges.SelectMany<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>((Func<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicEdge, System.Collections.Generic.IEnumerable<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>>)(edge => edge.MedianNodes))).ToList<RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode>();
+            var nodes = edges.Select(edge => edge.Target).Union(edges.Select(edge => edge.Source)).Union(edges.SelectMany(edge => edge.MedianNodes)).ToList();
             // For each Id an ElementNodeAdapter is preferred, since OrderBy puts false (is an
             // adapter) first; sections are then ordered by NodeIndex, not by walk order.
-            var sections = nodes.GroupBy(node => node.Id).Select((IGrouping<int, RalviNix.SchematicTools.Models.Schematic.Graph.ISchematicNode> group) => group.OrderBy(node => !(node is ElementNodeAdapter)).First()).OrderBy(node => node.NodeIndex).ToList();
-            var run = new RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemRun
+            var sections = nodes.GroupBy(node => node.Id).Select(group => group.OrderBy(node => !(node is ElementNodeAdapter)).First()).OrderBy(node => node.NodeIndex).ToList();
+            var run = new MepSystemRun
             {
                 Edges = edges,
                 Nodes = nodes,
-                Sections = new List<RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemSection>()
+                Sections = new List<MepSystemSection>()
             };
             foreach (var section in sections)
             {
@@ -109,8 +109,8 @@ namespace RalviNix.SchematicTools.Managers
                 var category = (BuiltInCategory) section.Category.Id.IntegerValue;
                 // Only the first family lookup for the category is searched; a missing category or
                 // title leaves family null and the figures fall back to 0.
-                var family = this.familiesByCategory[category].FirstOrDefault<System.Linq.ILookup<string, RalviNix.SchematicTools.Models.FamilyModel>>()?[section.FamilyName].FirstOrDefault<RalviNix.SchematicTools.Models.FamilyModel>();
-                var sectionModel = new RalviNix.SchematicTools.Models.Schematic.Graph.MepSystemSection(section)
+                var family = this.familiesByCategory[category].FirstOrDefault()?[section.FamilyName].FirstOrDefault();
+                var sectionModel = new MepSystemSection(section)
                 {
                     Size = this.freeSizeParameter.LookupValue(section)?.Value ?? this.secondaryValueLookup.LookupValue(section)?.Value,
                     KValue = family?.KValue ?? 0.0,
