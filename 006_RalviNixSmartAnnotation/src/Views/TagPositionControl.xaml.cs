@@ -867,7 +867,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         private void ComboBoxDirectionFilter_OnCheckChanged(object sender, RoutedEventArgs e)
         {
-            var selectedItems = ComboBoxDirectionFilter.Items.Cast<ElementDirectionModel>().Where<ElementDirectionModel>((item) => item.Selected.GetValueOrDefault()).ToList<ElementDirectionModel>();
+            var selectedItems = ComboBoxDirectionFilter.Items.Cast<ElementDirectionModel>().Where((item) => item.Selected.GetValueOrDefault()).ToList();
             // Builds the read-only summary text from the checked items, for example
             // "Horizontal,Vertical". With nothing checked, the text is empty.
             ComboBoxDirectionFilter.Text = selectedItems.Count == 0 ? string.Empty : String.Join(",", selectedItems.Select((t) => t.Title));
@@ -956,7 +956,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         private void ComboBoxWireShapeFilter_OnCheckChanged(object sender, RoutedEventArgs e)
         {
-            var selectedItems = ComboBoxWireShapeFilter.Items.Cast<WireShapeModel>().Where<WireShapeModel>((item) => item.Selected.GetValueOrDefault()).ToList<WireShapeModel>();
+            var selectedItems = ComboBoxWireShapeFilter.Items.Cast<WireShapeModel>().Where((item) => item.Selected.GetValueOrDefault()).ToList();
             ComboBoxWireShapeFilter.Text = selectedItems.Count == 0 ? string.Empty : String.Join(",", selectedItems.Select((t) => t.Title));
         }
 

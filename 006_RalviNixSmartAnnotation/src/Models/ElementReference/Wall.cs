@@ -136,7 +136,7 @@ internal class Wall : IElementReferenceModel
 
             // Walks every loop of the face, outer and inner, so openings add edges to the
             // candidate list.
-            var edges = GetEdges(faceGeometry).ToList<Edge>();
+            var edges = GetEdges(faceGeometry).ToList();
             var faceEdge = GetEdgesAlignedWithCenterLine(element, edges).FirstOrDefault();
             if (faceEdge?.AsCurve() is not Line faceLine) continue;
 
