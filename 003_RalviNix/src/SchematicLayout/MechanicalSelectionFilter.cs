@@ -1,5 +1,6 @@
 namespace SchematicLayout
 {
+    using App.Spreadsheets;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI.Selection;
     using RalviNix.SchematicTools.Models.Schematic.Graph;
@@ -9,7 +10,7 @@ namespace SchematicLayout
     /// <summary>
     /// Allows selecting duct system elements only.
     /// </summary>
-    internal class MechanicalSelectionFilter : global::App.Spreadsheets.ISchematicSelectionFilter, ISelectionFilter
+    internal class MechanicalSelectionFilter : ISchematicSelectionFilter, ISelectionFilter
     {
         /// <param name="elem"></param>
         /// <returns></returns>
