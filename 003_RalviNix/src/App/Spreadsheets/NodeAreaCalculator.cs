@@ -74,7 +74,7 @@ namespace App.Spreadsheets
         {
             // Ellipse area pi*a*b/4 on the inner dimensions; 10 by 4 with no thickness gives about
             // 31.42, less than the flat-oval area used for the diameter.
-            return 3.141592653589793d * (h - t * 2.0d) * (w - t * 2.0d) / 4.0d;
+            return Math.PI * (h - t * 2.0d) * (w - t * 2.0d) / 4.0d;
         }
 
         /// <param name="h"></param>
@@ -95,7 +95,7 @@ namespace App.Spreadsheets
             // Thickness is removed once from the radius, so the diameter shrinks by twice the
             // thickness.
             radius -= t;
-            return 3.141592653589793d * Math.Pow(radius, 2);
+            return Math.PI * Math.Pow(radius, 2);
         }
     }
 }

@@ -104,10 +104,10 @@ namespace App.Spreadsheets
             double minor = Math.Min(width, height);
             // Area of a flat oval: two half circles of diameter minor plus the straight middle.
             // Example: major 10, minor 4 gives 12.566 + 24 = 36.566.
-            double area = 3.141592653589793d *Math.Pow(minor, 2.0d) / 4.0d + minor * (major - minor);
+            double area = Math.PI *Math.Pow(minor, 2.0d) / 4.0d + minor * (major - minor);
             // Perimeter for the same shape; with major 10, minor 4 it is 12.566 + 12 = 24.566, so
             // the result is 4 * 36.566 / 24.566, about 5.95.
-            double perimeter = 3.141592653589793d * minor +2.0d * (major - minor);
+            double perimeter = Math.PI * minor +2.0d * (major - minor);
             return 4.0d* area / perimeter;
 
         }
