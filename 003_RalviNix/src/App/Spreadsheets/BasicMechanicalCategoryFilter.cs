@@ -33,13 +33,13 @@ namespace App.Spreadsheets
             {
                 return new List<BuiltInCategory>()
                 {
-          (BuiltInCategory)(-2008000),
-          (BuiltInCategory)(-2008016),
-          (BuiltInCategory)(-2008010),
-          (BuiltInCategory)(-2008013),
-          (BuiltInCategory)(-2001140),
-          (BuiltInCategory)(-2008020),
-          (BuiltInCategory)(-2008193)
+          BuiltInCategory.OST_DuctCurves,
+          BuiltInCategory.OST_DuctAccessory,
+          BuiltInCategory.OST_DuctFitting,
+          BuiltInCategory.OST_DuctTerminal,
+          BuiltInCategory.OST_MechanicalEquipment,
+          BuiltInCategory.OST_FlexDuctCurves,
+          BuiltInCategory.OST_FabricationDuctwork
                 };
             }
         }

@@ -11,26 +11,26 @@ namespace App.Spreadsheets
     internal class MechanicalCategoryFilter : ISelectionFilter
     {
         /// <summary>
-        /// Category values are kept numeric; the first seven match the basic filter, the rest
-        /// extend it.
+        /// The first seven categories match the basic filter, the rest extend it; the last four
+        /// are kept numeric.
         /// </summary>
         private readonly List<BuiltInCategory> categories = new List<BuiltInCategory>()
       {
-        (BuiltInCategory)(-2008000),
-        (BuiltInCategory)(-2008016),
-        (BuiltInCategory)(-2008010),
-        (BuiltInCategory)(-2008013),
-        (BuiltInCategory)(-2001140),
-        (BuiltInCategory)(-2008020),
-        (BuiltInCategory)(-2008193),
-        (BuiltInCategory)(-2008044),
-        (BuiltInCategory)(-2008055),
-        (BuiltInCategory)(-2008049),
-        (BuiltInCategory)(-2001160),
-        (BuiltInCategory)(-2008099),
-        (BuiltInCategory)(-2008050),
-        (BuiltInCategory)(-2008208),
-        (BuiltInCategory)(-2008122),
+        BuiltInCategory.OST_DuctCurves,
+        BuiltInCategory.OST_DuctAccessory,
+        BuiltInCategory.OST_DuctFitting,
+        BuiltInCategory.OST_DuctTerminal,
+        BuiltInCategory.OST_MechanicalEquipment,
+        BuiltInCategory.OST_FlexDuctCurves,
+        BuiltInCategory.OST_FabricationDuctwork,
+        BuiltInCategory.OST_PipeCurves,
+        BuiltInCategory.OST_PipeAccessory,
+        BuiltInCategory.OST_PipeFitting,
+        BuiltInCategory.OST_PlumbingFixtures,
+        BuiltInCategory.OST_Sprinklers,
+        BuiltInCategory.OST_FlexPipeCurves,
+        BuiltInCategory.OST_FabricationPipework,
+        BuiltInCategory.OST_PipeInsulations,
         (BuiltInCategory)(-2008073),
         (BuiltInCategory)(-2008071),
         (BuiltInCategory)(-2008070),

@@ -79,7 +79,7 @@ namespace RalviNix.SchematicTools.Helpers
             var e = GetElementFamily(element);
             // The null-conditional covers only a missing family; a family lacking the parameter
             // throws on AsInteger.
-            var partType = e?.get_Parameter((BuiltInParameter)(-1114206)).AsInteger();
+            var partType = e?.get_Parameter(BuiltInParameter.FAMILY_CONTENT_PART_TYPE).AsInteger();
             if (partType == null)
             {
                 return PartType.Undefined;
