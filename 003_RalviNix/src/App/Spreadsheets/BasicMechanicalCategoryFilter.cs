@@ -1,21 +1,20 @@
-namespace SchematicLayout
+namespace App.Spreadsheets
 {
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI.Selection;
-    using RalviNix.SchematicTools.Models.Schematic.Graph;
     using System.Collections.Generic;
     using System.Linq;
 
     /// <summary>
-    /// Allows selecting duct system elements only.
+    /// Allows selecting elements of the basic duct categories.
     /// </summary>
-    internal class MechanicalSelectionFilter : global::App.Spreadsheets.ISchematicSelectionFilter, ISelectionFilter
+    internal class BasicMechanicalCategoryFilter : ISelectionFilter
     {
         /// <param name="elem"></param>
         /// <returns></returns>
         public bool AllowElement(Element elem)
         {
-            // Elements without a category never match.
+            // Elements without a category never match; the list is rebuilt per call.
             return this.MechanicalElementsCategories.Any(category => (int)category == elem.Category?.Id.IntegerValue);
         }
 
@@ -32,20 +31,17 @@ namespace SchematicLayout
         {
             get
             {
-                // A new list is built on every access, once per element tested.
                 return new List<BuiltInCategory>()
                 {
-                    BuiltInCategory.OST_DuctCurves,
-                    BuiltInCategory.OST_DuctAccessory,
-                    BuiltInCategory.OST_DuctFitting,
-                    BuiltInCategory.OST_DuctTerminal,
-                    BuiltInCategory.OST_MechanicalEquipment,
-                    BuiltInCategory.OST_FlexDuctCurves
+          BuiltInCategory.OST_DuctCurves,
+          BuiltInCategory.OST_DuctAccessory,
+          BuiltInCategory.OST_DuctFitting,
+          BuiltInCategory.OST_DuctTerminal,
+          BuiltInCategory.OST_MechanicalEquipment,
+          BuiltInCategory.OST_FlexDuctCurves,
+          BuiltInCategory.OST_FabricationDuctwork
                 };
             }
         }
-
-        /// <inheritdoc />
-        public SchematicType SchematicType => SchematicType.DuctSystem;
     }
 }

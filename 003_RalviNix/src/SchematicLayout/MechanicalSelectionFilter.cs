@@ -1,20 +1,22 @@
-namespace App.Spreadsheets
+namespace SchematicLayout
 {
+    using App.Spreadsheets;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI.Selection;
+    using RalviNix.SchematicTools.Models.Schematic.Graph;
     using System.Collections.Generic;
     using System.Linq;
 
     /// <summary>
-    /// Allows selecting elements of the basic duct categories.
+    /// Allows selecting duct system elements only.
     /// </summary>
-    internal class BasicMechanicalCategoryFilter : ISelectionFilter
+    internal class MechanicalSelectionFilter : ISchematicSelectionFilter, ISelectionFilter
     {
         /// <param name="elem"></param>
         /// <returns></returns>
         public bool AllowElement(Element elem)
         {
-            // Elements without a category never match; the list is rebuilt per call.
+            // Elements without a category never match.
             return this.MechanicalElementsCategories.Any(category => (int)category == elem.Category?.Id.IntegerValue);
         }
 
@@ -31,17 +33,20 @@ namespace App.Spreadsheets
         {
             get
             {
+                // A new list is built on every access, once per element tested.
                 return new List<BuiltInCategory>()
                 {
-          (BuiltInCategory)(-2008000),
-          (BuiltInCategory)(-2008016),
-          (BuiltInCategory)(-2008010),
-          (BuiltInCategory)(-2008013),
-          (BuiltInCategory)(-2001140),
-          (BuiltInCategory)(-2008020),
-          (BuiltInCategory)(-2008193)
+                    BuiltInCategory.OST_DuctCurves,
+                    BuiltInCategory.OST_DuctAccessory,
+                    BuiltInCategory.OST_DuctFitting,
+                    BuiltInCategory.OST_DuctTerminal,
+                    BuiltInCategory.OST_MechanicalEquipment,
+                    BuiltInCategory.OST_FlexDuctCurves
                 };
             }
         }
+
+        /// <inheritdoc />
+        public SchematicType SchematicType => SchematicType.DuctSystem;
     }
 }
