@@ -133,11 +133,11 @@ namespace Numerics
                 // Each piece stops 20 short of the crossing and the next begins 20 beyond it,
                 // making a 40-unit gap; a crossing at Y 60 with direction 1 gives a stop at 80 and
                 // a restart at 40.
-                var currentPoint = new Point(intersectionPoints[i].X, intersectionPoints[i].Y + (20 * direction));
+                var currentPoint = new Point(intersectionPoints[i].X, intersectionPoints[i].Y + (LaneSpacing * direction));
                 // Flipping for every piece leaves arrows on alternate pieces of a split edge.
                 this._isBackwards = !this._isBackwards;
                 pathGeometry.Figures.Add(this.CreateFigure(edge, recent, currentPoint, this._isBackwards));
-                recent = new Point(intersectionPoints[i].X, intersectionPoints[i].Y - (20 * direction));
+                recent = new Point(intersectionPoints[i].X, intersectionPoints[i].Y - (LaneSpacing * direction));
             }
 
             this._isBackwards = !this._isBackwards;
@@ -194,8 +194,8 @@ namespace Numerics
         public PathGeometry RouteSideStep(ISchematicEdge edge, Point first, Point second)
         {
             // Goes out 20 to the right of first, runs to second's Y, then crosses over to second.
-            var firstPosition = new Point(first.X + 20d, first.Y);
-            var secondPosition = new Point(first.X + 20d, second.Y);
+            var firstPosition = new Point(first.X + LaneSpacing, first.Y);
+            var secondPosition = new Point(first.X + LaneSpacing, second.Y);
 
             // Only the final horizontal run is kept for crossing tests.
             this._drawnLines.Add(new RalviNix.SchematicTools.Models.Geometry.Line(secondPosition, second));
@@ -229,8 +229,8 @@ namespace Numerics
         public PathGeometry RouteSideStepWithArrows(ISchematicEdge edge, Point first, Point second)
         {
             var pathSegmentCollection = new PathSegmentCollection();
-            var firstPosition = new Point(first.X + 20d, first.Y);
-            var secondPosition = new Point(first.X + 20d, second.Y);
+            var firstPosition = new Point(first.X + LaneSpacing, first.Y);
+            var secondPosition = new Point(first.X + LaneSpacing, second.Y);
 
             // As in RouteSideStep, only the final horizontal run is kept for crossing tests.
             this._drawnLines.Add(new RalviNix.SchematicTools.Models.Geometry.Line(secondPosition, second));
