@@ -94,9 +94,9 @@ namespace Numerics
             {
                 return;
             }
-            foreach (var nodeOfTree in _vertexData)
+            foreach (var entry in _vertexData)
             {
-                var location = nodeOfTree.Value.Coordinates;
+                var location = entry.Value.Coordinates;
                 var temp = location.XCoordinate;
                 location.XCoordinate = location.YCoordinate;
                 location.YCoordinate = temp;
@@ -312,9 +312,9 @@ namespace Numerics
             // Shifts all coordinates so the smallest X and Y become 0.
             var minX = _vertexData.Values.Min(item => item.Coordinates.XCoordinate);
             var minY = _vertexData.Values.Min(item => item.Coordinates.YCoordinate);
-            foreach (var nodeOfTree in _vertexData)
+            foreach (var entry in _vertexData)
             {
-                var location = nodeOfTree.Value.Coordinates;
+                var location = entry.Value.Coordinates;
                 location.XCoordinate -= minX;
                 location.YCoordinate -= minY;
             }
