@@ -5,7 +5,9 @@ namespace Autodesk.Revit.DB
     {
         public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
         public bool HasLeader { get; set; }
-        public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Free;
+        private LeaderEndCondition _leaderEndCondition = LeaderEndCondition.Free;
+        /// <summary>As in Revit, refused on a tag without a leader.</summary>
+        public LeaderEndCondition LeaderEndCondition { get => _leaderEndCondition; set => _leaderEndCondition = HasLeader ? value : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The tag has no leader."); }
         public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
         public double RotationAngle { get; set; }
         public bool IsOrphaned => TaggedReferences.Count == 0;
