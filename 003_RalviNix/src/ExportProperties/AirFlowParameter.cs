@@ -79,9 +79,9 @@ namespace ExportProperties
             foreach (ISchematicEdge edge in graph.OutEdges(node))
             {
                 double childValue = Calculate(edge.Target);
-                int edgesCount = parentTree.Value.GetChildCount(edge.Target);
+                int edgesCount = parentTree.Value.GetParentCount(edge.Target);
                 // A child counted by more than one parent is split evenly. For example, a 300 flow
-                // with a child count of 3 adds 100 through each edge.
+                // with a parent count of 3 adds 100 through each edge.
                 if (edgesCount > 1)
                 {
                     childValue /= edgesCount;

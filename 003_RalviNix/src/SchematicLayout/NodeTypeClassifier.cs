@@ -77,9 +77,9 @@ namespace SchematicLayout
                 default: break;
             }
 
-            // More than one child in the parent tree is checked before the curve and fitting
+            // More than one parent in the parent tree is checked before the curve and fitting
             // rules, so such a node is a loop branch whatever its category.
-            if (_parentTree.GetChildCount(node) > 1)
+            if (_parentTree.GetParentCount(node) > 1)
             {
                 return TreeNodeType.LoopBranch;
             }

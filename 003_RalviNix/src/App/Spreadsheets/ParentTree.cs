@@ -54,7 +54,7 @@ namespace App.Spreadsheets
                 : default(TVertex);
         }
 
-        public int GetChildCount(TVertex vertex)
+        public int GetParentCount(TVertex vertex)
         {
             return parentedGraph.ContainsVertex(vertex)
                 ? parentedGraph.OutDegree(vertex)
