@@ -27,7 +27,7 @@ namespace RalviNix.SchematicTools
             {
                 new MechanicalSelectionFilter(),
                 new PipeSystemSelectionFilter(),
-                new FabricationPartSelectionFilter(),
+                new MechanicalSelectionFilter2(),
             };
 
             Reference picked;

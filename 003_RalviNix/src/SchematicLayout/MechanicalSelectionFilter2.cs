@@ -7,7 +7,7 @@ using RalviNix.SchematicTools.Models.Schematic.Graph;
 
 namespace SchematicLayout
 {
-    internal class FabricationPartSelectionFilter : ISchematicSelectionFilter, ISelectionFilter
+    internal class MechanicalSelectionFilter2 : ISchematicSelectionFilter, ISelectionFilter
     {
         public bool AllowElement(Element elem)
         {
