@@ -25,20 +25,4 @@ namespace App.Spreadsheets
             return VerticalDistance;
         }
     }
-
-    /// <summary>
-    /// Chooses the first child as the one the parent is placed over; throws if the edge sequence is
-    /// empty, so it must only get non-leaf vertices.
-    /// </summary>
-    class FirstChildSelector<TVertex, TEdge> : IEdgeConverter<TVertex, TEdge>
-        where TEdge : IEdge<TVertex>
-    {
-        public IEnumerable<TVertex> ToVertices(IEnumerable<TEdge> OutEdges)
-        {
-            return new List<TVertex>
-            {
-                OutEdges.First().Target
-            };
-        }
-    }
 }
