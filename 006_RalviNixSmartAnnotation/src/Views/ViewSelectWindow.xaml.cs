@@ -581,7 +581,6 @@ public partial class ViewSelectWindow : Window
     {
         string message;
 
-        var id = queueItem.ViewId;
         // The status is read from the queue entry; balloons are shown only for the finished
         // states.
         var status = queueItem.Status;
@@ -616,10 +615,6 @@ public partial class ViewSelectWindow : Window
             if (item.Equals(default(KeyValuePair<int, ProcessQueueItemModel>)) || !_smartArrangerContainer.TryGetValue(item.Key, out manager)) return;
         }
 
-        if (item.Equals(default(KeyValuePair<int, ProcessQueueItemModel>))) return;
-
-        var key = item.Key;
-        
         try
         {
             var submitResult = manager.SubmitNewRequest();
