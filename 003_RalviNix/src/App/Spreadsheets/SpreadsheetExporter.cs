@@ -470,9 +470,12 @@ namespace App.Spreadsheets
             // where the comma is the decimal separator; elsewhere "3,5" stays a String because
             // NumberStyles.Float allows no group separators. An empty string parses as neither and
             // becomes a String cell.
-            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue) && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out doubleValue))
-                text = doubleValue.ToString(CultureInfo.InvariantCulture);
             dataType = int.TryParse(text, out intValue) || double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue) ? DocumentFormat.OpenXml.Spreadsheet.CellValues.Number : DocumentFormat.OpenXml.Spreadsheet.CellValues.String;
+            if (dataType == DocumentFormat.OpenXml.Spreadsheet.CellValues.String && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out doubleValue))
+            {
+                text = doubleValue.ToString(CultureInfo.InvariantCulture);
+                dataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number;
+            }
             DocumentFormat.OpenXml.Spreadsheet.Cell cell = new DocumentFormat.OpenXml.Spreadsheet.Cell();
             // Style indexes point into the cellFormats list built in GenerateStylesPartContent: 0
             // is the default, 1 is thin-bordered and 2 is bold with a thin border. Reordering that
