@@ -53,7 +53,7 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
             return result;
         }
 
-        private IEnumerable<IReference> GetObjectCenterReference(Element element, View view)
+        internal static IEnumerable<IReference> GetObjectCenterReference(Element element, View view)
         {
             // Non-visible objects are included so that hidden reference points in the family
             // geometry can be found.
@@ -194,7 +194,7 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
         public IEnumerable<IReference> GetReferences(Element element, View view)
         {
             return this.GetCenterLineReferences(element, view)
-                .Union(this.GetObjectCenterReference(element, view))
+                .Union(GetObjectCenterReference(element, view))
                 .Union(this.GetFaceReferences(element, view));
         }
 
@@ -203,7 +203,7 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
             return type switch
             {
                 ElementReferenceType.CenterLine => this.GetCenterLineReferences(element, view),
-                ElementReferenceType.ObjectCenter => this.GetObjectCenterReference(element, view),
+                ElementReferenceType.ObjectCenter => GetObjectCenterReference(element, view),
                 ElementReferenceType.Face => this.GetFaceReferences(element, view),
                 _ => Enumerable.Empty<IReference>()
             };

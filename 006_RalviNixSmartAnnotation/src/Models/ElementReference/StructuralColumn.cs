@@ -122,40 +122,6 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
             return cMyrefRefClass;
         }
 
-        private IEnumerable<IReference> GetObjectCenterReference(Element element, View view)
-        {
-            // Non-visible objects are included and references computed, since the centre point a
-            // family carries is usually not visible geometry and a dimension needs its reference.
-            var geometryElement = element.get_Geometry(new Options
-            {
-                IncludeNonVisibleObjects = true,
-                View = view,
-                ComputeReferences = true
-            });
-            
-            foreach (var geometryObject in geometryElement)
-            {
-                if (geometryObject is GeometryInstance geometryInstance)
-                {
-                    var nestedPoint = geometryInstance.GetSymbolGeometry().OfType<Autodesk.Revit.DB.Point>().FirstOrDefault();
-                    if (nestedPoint != null)
-                        return new List<IReference> { new PointReference(element, nestedPoint.Reference) { Origin = geometryInstance.Transform.OfPoint(nestedPoint.Coord), Type = ElementReferenceType.ObjectCenter } };
-                }
-                if (geometryObject is Autodesk.Revit.DB.Point point)
-                {
-                    var pointReference = new PointReference(element, point.Reference)
-                    {
-                        Origin = point.Coord,
-                        Type = ElementReferenceType.ObjectCenter
-                    };
-                    // Only the first point in the geometry is returned; any further points are
-                    // ignored.
-                    return new List<IReference> { pointReference };
-                }
-            }
-            return Enumerable.Empty<IReference>();
-        }
-
         private IEnumerable<IFaceReference> GetFaceReferences(Element element, View view)
         {
             // Faces are only read from family instances; any other element yields no faces.
@@ -354,14 +320,14 @@ namespace RalviNix.SmartAnnotation.Models.ElementReference
         {
             // Union drops duplicates by equality across the three kinds of reference.
             return GetCenterLineReferences(element, view)
-                .Union(GetObjectCenterReference(element, view))
+                .Union(FamilyInstanceReference.GetObjectCenterReference(element, view))
                 .Union(GetFaceReferences(element, view));
         }
 
         public IEnumerable<IReference> GetReferences(Element element, View view, ElementReferenceType type)
         {
             if (type == ElementReferenceType.CenterLine) return GetCenterLineReferences(element, view);
-            if (type == ElementReferenceType.ObjectCenter) return GetObjectCenterReference(element, view);
+            if (type == ElementReferenceType.ObjectCenter) return FamilyInstanceReference.GetObjectCenterReference(element, view);
             if (type == ElementReferenceType.Face) return GetFaceReferences(element, view);
             return Enumerable.Empty<IReference>();
         }
