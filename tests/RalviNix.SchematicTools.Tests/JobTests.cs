@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using App.Spreadsheets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -59,6 +61,23 @@ namespace RalviNix.SchematicTools.Tests
             var schematic = GraphFactories.CreateSchematic(m.Document, terminal.Id.IntegerValue, SchematicType.DuctSystem);
 
             Assert.Null(new NodeDiameterCalculator(new Models.Schematic.Repository.ElementRepository(m.Document)).GetNodeSize(schematic.RootNode));
+        }
+
+        [Fact]
+        public void Pressure_drop_is_among_the_parameters_the_calculate_button_toggles()
+        {
+            // SchematicViewModel's CalculatePressureDropCommand toggles the parameter of this type; its window is WPF.
+            // The provider's constructor loads the saved names (UserSettings' key is a hidden table): the node
+            // parameters are gathered beneath it.
+            var m = new DuctModel();
+            var duct = m.Duct(new XYZ(0, 0, 10), new XYZ(10, 0, 10));
+            var schematic = GraphFactories.CreateSchematic(m.Document, duct.Id.IntegerValue, SchematicType.DuctSystem);
+            var provider = (ParameterSuggestionProvider)FormatterServices.GetUninitializedObject(typeof(ParameterSuggestionProvider));
+            foreach (var (name, value) in new (string, object)[] { ("document", m.Document), ("graph", GraphFactories.CreateElementGraph(m.Document, schematic)), ("parameters", new HashSet<Parameters.IElementParameter>()) })
+                typeof(ParameterSuggestionProvider).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, value);
+            typeof(ParameterSuggestionProvider).GetMethod("AddNodeParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(provider, new object[] { schematic.RootNode });
+
+            Assert.Equal("Pressure drop", provider.FindByType(typeof(ExportProperties.RoughnessSettings))?.FullName);
         }
 
         [Fact]

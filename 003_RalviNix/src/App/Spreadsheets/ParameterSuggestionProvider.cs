@@ -218,8 +218,8 @@ namespace App.Spreadsheets
         }
 
         /// <summary>
-        /// Each derived parameter is built on the one before: air flow gives velocity, and velocity
-        /// gives velocity pressure and friction loss.
+        /// Each derived parameter is built on the one before: air flow gives velocity, velocity
+        /// gives velocity pressure and friction loss, and friction loss gives the pressure drop.
         /// </summary>
         void AddNodeParameters(ISchematicNode schematicNode)
         {
@@ -231,6 +231,7 @@ namespace App.Spreadsheets
             parameters.Add(velocityPressure);
             FrictionLossParameter frictionLoss = new FrictionLossParameter(document, velocity);
             parameters.Add(frictionLoss);
+            parameters.Add(new RoughnessSettings(document, frictionLoss));
             parameters.Add(new HydraulicDiameterParameter(document));
         }
 
