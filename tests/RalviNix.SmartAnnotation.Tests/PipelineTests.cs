@@ -127,6 +127,21 @@ namespace RalviNix.SmartAnnotation.Tests
         }
 
         [Fact]
+        public void A_texts_box_extends_from_its_anchor_the_way_its_alignment_says()
+        {
+            var model = new PipeModel();
+            var pipe = model.Pipe(XYZ.Zero, new XYZ(10, 0, 0));
+            var context = new ExportContext2D(model.Document, model.View, CancellationToken.None);
+
+            context.OnElementBegin2D(new ElementNode(model.Document, pipe.Id));
+            foreach (var alignment in new[] { VerticalTextAlignment.Bottom, VerticalTextAlignment.Top, VerticalTextAlignment.Middle })
+                context.OnText(new TextNode { Width = 2, Height = 1, VerticalAlignment = alignment });
+
+            var boxes = context.ElementTexts[pipe].Select(t => t.BoundingBox).ToList();
+            Assert.Equal(new[] { (0.0, 1.0), (-1.0, 0.0), (-0.5, 0.5) }, boxes.Select(b => (b.Min.Y, b.Max.Y)));
+        }
+
+        [Fact]
         public async Task A_graph_build_that_fails_on_an_element_ends_with_the_error_instead_of_waiting_forever()
         {
             var model = new PipeModel();

@@ -337,14 +337,14 @@ namespace RalviNix.SmartAnnotation.Export
             switch (node.VerticalAlignment)
             {
                 case VerticalTextAlignment.Bottom:
-                    max -= XYZ.BasisY * node.Height;
-                    break;
-                case VerticalTextAlignment.Top:
                     max += XYZ.BasisY * node.Height;
                     break;
+                case VerticalTextAlignment.Top:
+                    min -= XYZ.BasisY * node.Height;
+                    break;
                 case VerticalTextAlignment.Middle:
-                    min += XYZ.BasisY * node.Height / 2;
-                    max -= XYZ.BasisY * node.Height / 2;
+                    max += XYZ.BasisY * node.Height / 2;
+                    min -= XYZ.BasisY * node.Height / 2;
                     break;
             }
 
