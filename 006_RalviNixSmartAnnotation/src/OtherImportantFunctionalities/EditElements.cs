@@ -32,7 +32,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
             Element e = doc.GetElement(r);
             FamilyInstance fi = e as FamilyInstance;
             LocationPoint lc = e.Location as LocationPoint;
-            XYZ point = lc.Point;
+            XYZ point = lc?.Point;
             // CopyElement takes a translation vector, so the offset alone is passed: the copy of an
             // instance at (10,20,3) lands at (10.005,20.005,3), beside it.
             XYZ offSet = new XYZ(0.005, 0.005, 0);
@@ -40,7 +40,7 @@ namespace RalviNix.SmartAnnotation.OtherImportantFunctionalities
             using (var tempTrans = new Transaction(doc, "TempDoubleCheck."))
             {
                 tempTrans.Start("TempDoubleCheck.");
-                ElementTransformUtils.CopyElement(doc, fi.Id, offSet);
+                ElementTransformUtils.CopyElement(doc, e.Id, offSet);
                 tempTrans.Commit();
             }
             TaskDialog.Show("Temp", "Done...");

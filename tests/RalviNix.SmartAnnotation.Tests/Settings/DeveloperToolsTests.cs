@@ -1,5 +1,6 @@
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using RalviNix.SmartAnnotation.OtherImportantFunctionalities;
 using Xunit;
@@ -45,7 +46,7 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
         }
 
         [Fact]
-        public void EditElements_copies_the_picked_instance_beside_it()
+        public void EditElements_copies_the_picked_instance_or_duct_beside_it()
         {
             var (host, document) = Model();
             var instance = document.Add(new FamilyInstance { Location = new LocationPoint(new XYZ(10, 20, 3)) });
@@ -55,6 +56,13 @@ namespace RalviNix.SmartAnnotation.Tests.Settings
             Assert.Equal(Result.Succeeded, host.Run(typeof(EditElements).FullName, document));
             var copy = document.Elements.OfType<FamilyInstance>().Single(e => e.Id != instance.Id);
             Assert.True(((LocationPoint)copy.Location).Point.IsAlmostEqualTo(new XYZ(10.005, 20.005, 3)));
+
+            var duct = document.Add(new Duct { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) });
+            host.Application.ActiveUIDocument.Selection.PickedReferences[0] = new Reference(duct);
+
+            Assert.Equal(Result.Succeeded, host.Run(typeof(EditElements).FullName, document));
+            var ductCopy = document.Elements.OfType<Duct>().Single(e => e.Id != duct.Id);
+            Assert.True(((LocationCurve)ductCopy.Location).Curve.GetEndPoint(0).IsAlmostEqualTo(new XYZ(0.005, 0.005, 0)));
         }
     }
 }
