@@ -95,8 +95,8 @@ namespace RalviNix.SmartAnnotation.Extensions
                 if (b is IPointReference pointReferenceB)
                 {
                     // Only the point-to-point case uses the location. The dimension direction is
-                    // flipped to point away from the target side so the projection measures along
-                    // the correct sense; with None it is used as given.
+                    // made positive in the view for an Above target and negative for a Below one;
+                    // with None it is used as given.
                     switch (referenceLocation)
                     {
                         case ReferenceLocation.Above:

@@ -122,14 +122,14 @@ namespace RalviNix.SmartAnnotation.Extensions
             {
                 var dot2 = vectorToTarget.DotProduct(view.UpDirection);
                 isPositive = dot2 > 0;
-                // With setNegative false, a vector counted as positive is negated. The XOR inverts
-                // this result when setNegative is true.
-                return setNegative  ^ isPositive? vectorToTarget.Negate() : vectorToTarget;
+                // With setNegative false, a vector counted as negative is negated; with
+                // setNegative true, one counted as positive is.
+                return setNegative == isPositive ? vectorToTarget.Negate() : vectorToTarget;
             }
             isPositive = dot > 0;
 
             // Return vector flipped
-            return setNegative ^ isPositive ? vectorToTarget.Negate() : vectorToTarget;
+            return setNegative == isPositive ? vectorToTarget.Negate() : vectorToTarget;
         }
 
 
