@@ -97,7 +97,7 @@ namespace RalviNix.SmartAnnotation.Views
 
         private void SaveSetting()
         {
-            var projectSetting = _tagSettingsManager.GetProjectSettings();
+            var projectSetting = _tagSettingsManager.GetProjectSettings() ?? new RevitJsonModels.ProjectSettings();
             // Only ArrangeTemplateId is replaced, so every other project setting is written back
             // as it was read.
             projectSetting.ArrangeTemplateId = _selectedTemplateId;
