@@ -195,7 +195,7 @@ public class DimensionReferenceSettingViewModel : BaseViewModel, INotifyDataErro
     /// gets the same error or none at once. Only the properties marked IncludeInCompare are
     /// checked, and only this rule's own errors change, not those of the other rules.
     /// </summary>
-    private void ValidateProperties()
+    internal void ValidateProperties()
     {
         var isDimensionReferenceSettingDuplicated = IsDimensionReferenceSettingDuplicated();
 

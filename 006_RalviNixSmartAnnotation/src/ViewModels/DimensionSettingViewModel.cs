@@ -161,6 +161,9 @@ namespace RalviNix.SmartAnnotation.ViewModels
         private void DeleteItem(DimensionReferenceSettingViewModel model)
         {
             Dimensions.Remove(model);
+            // A rule that duplicated the removed one is checked again, so its error clears.
+            foreach (var dimension in Dimensions)
+                dimension.ValidateProperties();
         }
 
 
