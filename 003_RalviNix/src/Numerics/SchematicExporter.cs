@@ -249,9 +249,9 @@ namespace Numerics
                 case BuiltInCategory.OST_MechanicalEquipment:
                     return FabricationTypes.Valves;
                 case BuiltInCategory.OST_DuctAccessory:
-                    return FabricationTypes.DuctElbows;
-                case BuiltInCategory.OST_PipeAccessory:
                     return FabricationTypes.DuctAccessories;
+                case BuiltInCategory.OST_PipeAccessory:
+                    return FabricationTypes.Valves;
             }
             return String.Empty;
         }
