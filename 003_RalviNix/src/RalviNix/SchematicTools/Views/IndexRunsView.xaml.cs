@@ -123,15 +123,15 @@ namespace RalviNix.SchematicTools.Views {
 
             var secondaryAirflowBinding = new Binding() {
                 Mode = BindingMode.OneWay,
-                Converter = new UnitDisplayConverter(units),
-                Path = new PropertyPath(DI_CONST.IR_HVAC_NOTES),
+                Converter = new AirflowValueConvert(units),
+                Path = new PropertyPath(DI_CONST.IR_HVAC_AIRFLOW),
             };
             this.secondaryAirflowColumn.Binding = secondaryAirflowBinding;
 
             var nameBinding = new Binding() {
                 Mode = BindingMode.OneWay,
-                Converter = new TimeValueConverter(units),
-                Path = new PropertyPath(DI_CONST.IR_HVAC_PRESSLOSS),
+                Converter = new UnitDisplayConverter(units),
+                Path = new PropertyPath(DI_CONST.IR_HVAC_NOTES),
             };
             this.nameColumn.Binding = nameBinding;
         }
